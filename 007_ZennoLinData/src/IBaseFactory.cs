@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+
+namespace ZennoLin.Data {
+    public interface IBaseFactory<TObj,TBuilder> where TBuilder: IBaseBuilder<TObj> {
+        void AddBuilder(TBuilder builder);
+        /// <summary>
+        /// This overload lets the caller say whether a builder with the same Type is replaced.
+        /// </summary>
+        void AddBuilder(TBuilder builder,bool repalce);
+        TBuilder GetBuilder(string type);
+        TObj Create(string type);
+        TObj Create(string type, object[] constructorValues);
+        ICollection<TBuilder> GetAllBulders();
+        ICollection<string> GetAllBulderTypes();
+
+    }
+    /// <summary>
+    /// Each builder reports its Type string, which GetBuilder and Create take to select it.
+    /// </summary>
+    public interface IBaseBuilder<T> {
+        T Build();
+        T Build(object[] constructorValues);
+        string Type { get;}
+    }
+    
+}
