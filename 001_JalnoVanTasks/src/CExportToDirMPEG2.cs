@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.IO;
 using CompositePlayerLib;
-using DShow;
 using DShow.Core;
 using System.Drawing.Imaging;
 using ZennoLin.Data;
@@ -108,6 +107,18 @@ namespace JalnoVan.Tasks
             m_Thread.Start();
         }
 
+        private void ExecuteThread()
+        {
+            m_Running = true;
+            m_AbortExportThread = false;
+            FireTaskStarted();
+            CExportRun run = new CExportRun( this, FireTaskProgress, delegate { return m_AbortExportThread; } );
+            run.Transcode( ".mpg", LoadCutlist, GetExportSettings, Exporter_FrameReceived );
+            m_Running = false;
+            FireTaskCompleted();
+            m_ThreadAbortEvent.Set();
+        }
+
         void Exporter_FrameReceived( double Position, object pMediaSampleUnk )
         {
             IMediaSample sample;
@@ -175,12 +186,12 @@ namespace JalnoVan.Tasks
 
             exporttSetting.AudioBitrate = profile.AudioBitrate;
             exporttSetting.AudioSampleRate = profile.AudioSampleRate;
-            exporttSetting.CompressionType = profile.CompressionType;
+            exporttSetting.CompressionType = (CompositePlayerLib.VideoCompressionType)profile.CompressionType;
             exporttSetting.FPS = profile.FPS;
             exporttSetting.Height = profile.Height;
             exporttSetting.VideoBitrate = profile.VideoBitrate;
             exporttSetting.Width = profile.Width;
-            exporttSetting.WMVVersion = profile.WMVVersion;
+            exporttSetting.WMVVersion = (CompositePlayerLib.WMVVersion)profile.WMVVersion;
             exporttSetting.Quality = profile.Quality;
 
             return exporttSetting;

@@ -66,7 +66,7 @@ namespace JalnoVan.Tasks
 
         public override IExportTaskControl GetTaskControl()
         {
-            return new ucBrowseFileTranscoder(ZennoLin.Data.CompressionTypes.MPEG2);
+            return new ucBrowseFileTranscoder(ZennoLin.Data.CompressionTypes.Wmv);
         }
 
         /// <summary>
@@ -139,6 +139,18 @@ namespace JalnoVan.Tasks
             thread.Name = "Execute Thread";
             thread.Start();
         }
+
+        private void ExecuteThread()
+        {
+            m_Running = true;
+            m_AbortExportThread = false;
+            FireTaskStarted();
+            CExportRun run = new CExportRun(this, FireTaskProgress, delegate { return m_AbortExportThread; });
+            run.Transcode(".wmv", LoadCutlist, GetExportSettings, Exporter_FrameReceived);
+            m_Running = false;
+            FireTaskCompleted();
+            m_ThreadAbortEvent.Set();
+        }
         #endregion
 
         private void Exporter_FrameReceived(double Position, object pMediaSampleUnk)
@@ -149,7 +161,7 @@ namespace JalnoVan.Tasks
             try
             {
                 pMediaSample = (IMediaSample)pMediaSampleUnk;
-                pMediaSample.GetPointer(ref addrBits);
+                pMediaSample.GetPointer(out addrBits);
 
                 // Each 24-bit row is padded to a multiple of 4 bytes. For example, width 321 gives
                 // 963 bytes, padded to 964.
@@ -215,12 +227,12 @@ namespace JalnoVan.Tasks
 
             exSet.AudioBitrate = pr.AudioBitrate;
             exSet.AudioSampleRate = pr.AudioSampleRate;
-            exSet.CompressionType = pr.CompressionType;
+            exSet.CompressionType = (CompositePlayerLib.VideoCompressionType)pr.CompressionType;
             exSet.FPS = pr.FPS;
             exSet.Height = pr.Height;
             exSet.VideoBitrate = pr.VideoBitrate;
             exSet.Width = pr.Width;
-            exSet.WMVVersion = pr.WMVVersion;
+            exSet.WMVVersion = (CompositePlayerLib.WMVVersion)pr.WMVVersion;
             exSet.Quality = pr.Quality;
 
             return exSet;

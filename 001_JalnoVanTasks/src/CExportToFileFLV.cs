@@ -9,7 +9,6 @@ using System.Threading;
 
 using ZennoLin.Data;
 
-using DShow;
 using DShow.Core;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
@@ -122,6 +121,18 @@ namespace JalnoVan.Tasks
 			t.Start();
 		}
 
+		private void ExecuteThread()
+		{
+			m_Running = true;
+			m_AbortExportThread = false;
+			FireTaskStarted();
+			CExportRun run = new CExportRun(this, FireTaskProgress, delegate { return m_AbortExportThread; });
+			run.Transcode(".flv", LoadCutlist, GetExportSettings, Exporter_FrameReceived);
+			m_Running = false;
+			FireTaskCompleted();
+			m_ThreadAbortEvent.Set();
+		}
+
         private void Exporter_FrameReceived(double Position, object pMediaSampleUnk)
         {
             try
@@ -189,12 +200,12 @@ namespace JalnoVan.Tasks
             VideoExportProfile profile = m_Profile;
             _settings.AudioBitrate = profile.AudioBitrate;
             _settings.AudioSampleRate = profile.AudioSampleRate;
-            _settings.CompressionType = profile.CompressionType;
+            _settings.CompressionType = (CompositePlayerLib.VideoCompressionType)profile.CompressionType;
             _settings.FPS = profile.FPS;
             _settings.Height = profile.Height;
             _settings.VideoBitrate = profile.VideoBitrate;
             _settings.Width = profile.Width;
-            _settings.WMVVersion = profile.WMVVersion;
+            _settings.WMVVersion = (CompositePlayerLib.WMVVersion)profile.WMVVersion;
             _settings.Quality = profile.Quality;
 
             return _settings;

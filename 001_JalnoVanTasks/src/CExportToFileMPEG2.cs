@@ -148,6 +148,18 @@ namespace JalnoVan.Tasks
             t.Start();
         }
 
+        private void ExecuteThread()
+        {
+            m_Running = true;
+            m_AbortExportThread = false;
+            FireTaskStarted();
+            CExportRun run = new CExportRun(this, FireTaskProgress, delegate { return m_AbortExportThread; });
+            run.Transcode(".mpg", LoadCutlist, GetExportSettings, Exporter_FrameReceived);
+            m_Running = false;
+            FireTaskCompleted();
+            m_ThreadAbortEvent.Set();
+        }
+
         /// <summary>
         /// Send frame to any preview listeners
         /// </summary>
@@ -235,12 +247,12 @@ namespace JalnoVan.Tasks
             VideoExportProfile P = m_Profile;
             Settings.AudioBitrate = P.AudioBitrate;
             Settings.AudioSampleRate = P.AudioSampleRate;
-            Settings.CompressionType = P.CompressionType;
+            Settings.CompressionType = (CompositePlayerLib.VideoCompressionType)P.CompressionType;
             Settings.FPS = P.FPS;
             Settings.Height = P.Height;
             Settings.VideoBitrate = P.VideoBitrate;
             Settings.Width = P.Width;
-            Settings.WMVVersion = P.WMVVersion;
+            Settings.WMVVersion = (CompositePlayerLib.WMVVersion)P.WMVVersion;
             Settings.Quality = P.Quality;
 
             return Settings;

@@ -102,6 +102,49 @@ namespace JalnoVan.Tasks {
             m_Thread.Start();
         }
 
+        /// <summary>
+        /// Joins the clips' time ranges into each file of the run; clips whose streams do not
+        /// match end the task with a message, as an aborted one.
+        /// </summary>
+        private void ExecuteThread() {
+            m_Running = true;
+            m_AbortExportThread = false;
+            FireTaskStarted();
+            CExportRun run = new CExportRun( this, FireTaskProgress, delegate { return m_AbortExportThread; } );
+            try {
+                foreach( CExportUnit unit in run.GetUnits( ".wmv" ) ) {
+                    WMVAppendClass appender = new WMVAppendClass();
+                    appender.Open();
+                    foreach( VideoClip clip in unit.Clips ) {
+                        LoadCutlist( clip.ClipFiles, appender, clip.StarTime, clip.EndTime, clip.Directory );
+                    }
+                    if( !appender.CompareProfiles() ) {
+                        MessageBox.Show( "The clips do not have the same format and cannot be joined without transcoding.", "ZennoLin Player" );
+                        m_AbortExportThread = true;
+                        m_Aborted = true;
+                    }
+                    if( m_AbortExportThread ) {
+                        break;
+                    }
+                    appender.Configure( run.Begin( unit ) );
+                    m_ExportText = "Joining: " + Path.GetFileName( unit.FileName );
+                    appender.StatusChanged += new _IWMVAppendEvents_StatusChangedEventHandler( Exporter_StatusChanged );
+                    appender.Start();
+                    while( !m_AbortExportThread && appender.GetProgress() < 100 ) {
+                        Thread.Sleep( 100 );
+                    }
+                    appender.Exit();
+                }
+            } catch( Exception ex ) {
+                MessageBox.Show( ex.Message, "ZennoLin Player" );
+            } finally {
+                run.End();
+                m_Running = false;
+                FireTaskCompleted();
+                m_ThreadAbortEvent.Set();
+            }
+        }
+
         void Exporter_StatusChanged( double Percents ) {
             FireTaskProgress( (int)Percents, m_ExportText );
         }

@@ -50,7 +50,7 @@ namespace JalnoVan.Tasks
 
         public override IExportTaskControl GetTaskControl()
         {
-            return new ucBrowseDirTranscoder(ZennoLin.Data.CompressionTypes.WMV);
+            return new ucBrowseDirTranscoder(ZennoLin.Data.CompressionTypes.Wmv);
         }
         
         public override bool ShowConfig(bool ReadOnly)
@@ -111,6 +111,18 @@ namespace JalnoVan.Tasks
             Thread threadDecompress = new Thread(new ThreadStart(this.ExecuteThread));
             threadDecompress.Name = "Execute Thread";
             threadDecompress.Start();
+        }
+
+        private void ExecuteThread()
+        {
+            m_Running = true;
+            m_AbortExportThread = false;
+            FireTaskStarted();
+            CExportRun run = new CExportRun(this, FireTaskProgress, delegate { return m_AbortExportThread; });
+            run.Transcode(".wmv", LoadCutlist, GetExportSettings, Exporter_FrameReceived);
+            m_Running = false;
+            FireTaskCompleted();
+            m_ThreadAbortEvent.Set();
         }
 
 
@@ -181,12 +193,12 @@ namespace JalnoVan.Tasks
             VideoExportProfile prof = m_Profile;
             dd.AudioBitrate = prof.AudioBitrate;
             dd.AudioSampleRate = prof.AudioSampleRate;
-            dd.CompressionType = prof.CompressionType;
+            dd.CompressionType = (CompositePlayerLib.VideoCompressionType)prof.CompressionType;
             dd.FPS = prof.FPS;
             dd.Height = prof.Height;
             dd.VideoBitrate = prof.VideoBitrate;
             dd.Width = prof.Width;
-            dd.WMVVersion = prof.WMVVersion;
+            dd.WMVVersion = (CompositePlayerLib.WMVVersion)prof.WMVVersion;
 
             dd.Quality = prof.Quality;
             

@@ -118,6 +118,18 @@ namespace JalnoVan.Tasks
             threadDecompress.Start();
         }
 
+        private void ExecuteThread()
+        {
+            m_Running = true;
+            m_AbortExportThread = false;
+            FireTaskStarted();
+            CExportRun run = new CExportRun(this, FireTaskProgress, delegate { return m_AbortExportThread; });
+            run.Transcode(".flv", LoadCutlist, GetExportSettings, Exporter_FrameReceived);
+            m_Running = false;
+            FireTaskCompleted();
+            m_ThreadAbortEvent.Set();
+        }
+
 
         void Exporter_FrameReceived(double Position, object pMediaSampleUnk)
         {
@@ -188,12 +200,12 @@ namespace JalnoVan.Tasks
             VideoExportProfile prof = m_Profile;
             dd.AudioBitrate = prof.AudioBitrate;
             dd.AudioSampleRate = prof.AudioSampleRate;
-            dd.CompressionType = prof.CompressionType;
+            dd.CompressionType = (CompositePlayerLib.VideoCompressionType)prof.CompressionType;
             dd.FPS = prof.FPS;
             dd.Height = prof.Height;
             dd.VideoBitrate = prof.VideoBitrate;
             dd.Width = prof.Width;
-            dd.WMVVersion = prof.WMVVersion;
+            dd.WMVVersion = (CompositePlayerLib.WMVVersion)prof.WMVVersion;
 
             dd.Quality = prof.Quality;
             

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using ZennoLin.Data;
-using ZennoLin.Data.Composite;
-using ZennoLin.Data.Communication;
 
 namespace JalnoVan.Tasks
 {

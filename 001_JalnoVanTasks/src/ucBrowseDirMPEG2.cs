@@ -13,7 +13,7 @@ namespace JalnoVan.Tasks
         /// Only profiles whose CompressionType equals this value are listed, and nothing in this
         /// class changes it.
         /// </summary>
-        private CompressionTypes m_CompressionType = CompressionTypes.WMV;
+        private CompressionTypes m_CompressionType = CompressionTypes.MPEG2;
         private IExportTask m_ExportTask;
         private bool m_ReadOnly;
 
@@ -24,7 +24,7 @@ namespace JalnoVan.Tasks
             // LoadProfiles clears the designer's placeholder item before listing the real
             // profiles.
             LoadProfiles();
-            m_frmEditProfile = new frmMPEG2Profile();
+            m_frmEditProfile = new frmProfiles(m_CompressionType);
         }
 
         private void btnFilesBrowser_Click(object sender, EventArgs e)
@@ -36,13 +36,13 @@ namespace JalnoVan.Tasks
 
         }
 
-        private frmMPEG2Profile m_frmEditProfile;
+        private frmProfiles m_frmEditProfile;
         private void btnEditProfile_Click(object sender, EventArgs e)
         {
             // A disposed form cannot be shown again, so a fresh editor replaces it.
             if (m_frmEditProfile.IsDisposed == true)
             {
-                m_frmEditProfile = new frmMPEG2Profile(); 
+                m_frmEditProfile = new frmProfiles(m_CompressionType); 
             }
 
             

@@ -14,7 +14,7 @@ namespace JalnoVan.Tasks
 	public class ucBrowseFileMPEG2 : UserControl, IExportTaskControl
 	{
 		private IContainer components;
-		private frmMPEG2Profile m_frmEditProfile;
+		private frmProfiles m_frmEditProfile;
 		private System.Windows.Forms.SaveFileDialog saveDlg;
 		private DevExpress.XtraEditors.LabelControl lblChooseProfile;
 		private DevExpress.XtraEditors.LabelControl labelControl1;
@@ -35,7 +35,7 @@ namespace JalnoVan.Tasks
 			cmbProfiles.DisplayMember = "ProfileName";
 			// LoadProfiles clears the list, which also removes the designer's placeholder item.
 			LoadProfiles();
-			m_frmEditProfile = new frmMPEG2Profile();
+			m_frmEditProfile = new frmProfiles(m_CompressionType);
 			saveDlg.Filter = "MPG File|*.mpg";
 		}
 
@@ -161,7 +161,7 @@ namespace JalnoVan.Tasks
 		{
 			// A disposed editor cannot be shown again, so a new one replaces it.
 			if (m_frmEditProfile.IsDisposed)
-				m_frmEditProfile = new frmMPEG2Profile();
+				m_frmEditProfile = new frmProfiles(m_CompressionType);
 			if (this.ParentForm != null)
 				m_frmEditProfile.Location = this.PointToScreen(new Point(ParentForm.Location.X + ParentForm.Size.Width, ParentForm.Location.Y));
 			// ShowDialog throws on a form that is already visible.

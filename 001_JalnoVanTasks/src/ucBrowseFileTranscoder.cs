@@ -38,7 +38,7 @@ namespace JalnoVan.Tasks
 			LoadProfiles();
 			m_frmEditProfile = new frmProfiles(m_CompressionType);
 			// Any other compression type leaves the filter empty, so the dialog lists all files.
-			if (m_CompressionType == CompressionTypes.WMV)
+			if (m_CompressionType == CompressionTypes.Wmv)
 				saveDlg.Filter = "Windows Media|*.wmv";
 			else if (m_CompressionType == CompressionTypes.FLV)
 				saveDlg.Filter = "Flash Video|*.flv";

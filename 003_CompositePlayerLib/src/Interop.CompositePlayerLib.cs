@@ -82,39 +82,6 @@ namespace CompositePlayerLib
         void Reset([In] int Width, [In] int Height);
     }
 
-    // Name: PlayerClass
-    [ComImport, ComSourceInterfaces("CompositePlayerLib._IPlayerEvents\0\0"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None), Guid("718D228F-5E11-4605-A816-1895D4C9762D")]
-    public class PlayerClass : IPlayer, Player, _IPlayerEvents_Event
-    {
-        // Methods
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(1)]
-        public virtual extern void Open(int hPreviewWnd, int Width, int Height, double FPS);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(2)]
-        public virtual extern void AddFile([MarshalAs(UnmanagedType.BStr)] string Filename, double StartTime, double EndTime);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(3)]
-        public virtual extern void Build();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(4)]
-        public virtual extern void Play();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(5)]
-        public virtual extern void Pause();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(6)]
-        public virtual extern void Stop();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(9)]
-        public virtual extern double GetFileLength([MarshalAs(UnmanagedType.BStr)] string Filename);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(11)]
-        public virtual extern void Clear();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(12)]
-        public virtual extern void AddImage([MarshalAs(UnmanagedType.BStr)] string Filename, double StartTime, double EndTime);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(13)]
-        public virtual extern void Export([MarshalAs(UnmanagedType.Interface)] ExportSettings pVal);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(15)]
-        public virtual extern void SetSize(int X, int Y, int Width, int Height);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x10)]
-        public virtual extern void SetRate(double Rate);
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x11)]
-        public virtual extern void Reset([In] int Width, [In] int Height);
-    }
-
     // Name: VideoCompressionType
     public enum VideoCompressionType
     {
@@ -173,5 +140,76 @@ namespace CompositePlayerLib
         WMV_V_7 = 0,
         WMV_V_8 = 1,
         WMV_V_9 = 2
+    }
+
+    // Name: Player
+    public interface Player : IPlayer
+    {
+    }
+
+    // Name: _IPlayerEvents_Event
+    [ComEventInterface(typeof(_IPlayerEvents), typeof(_IPlayerEvents_EventProvider)), ComVisible(false)]
+    public interface _IPlayerEvents_Event
+    {
+        event _IPlayerEvents_FrameReceivedEventHandler FrameReceived;
+    }
+
+    // Name: ExportSettings
+    public interface ExportSettings
+    {
+        /// <summary>
+        /// Bitrates are in kbit/s, as the export profiles hold them.
+        /// </summary>
+        int AudioBitrate { get; set; }
+        int AudioSampleRate { get; set; }
+        VideoCompressionType CompressionType { get; set; }
+        double FPS { get; set; }
+        int Height { get; set; }
+        int Width { get; set; }
+        int VideoBitrate { get; set; }
+        WMVVersion WMVVersion { get; set; }
+        int Quality { get; set; }
+        /// <summary>
+        /// The file the export writes.
+        /// </summary>
+        string FileName { get; set; }
+    }
+
+    // Name: _IPlayerEvents_EventProvider
+    internal sealed partial class _IPlayerEvents_EventProvider
+    {
+        event _IPlayerEvents_FrameReceivedEventHandler _IPlayerEvents_Event.FrameReceived
+        {
+            add { add_FrameReceived(value); }
+            remove { remove_FrameReceived(value); }
+        }
+
+        /// <summary>
+        /// Unadvises every sink still connected; Dispose calls it.
+        /// </summary>
+        public void Finalize()
+        {
+            System.Threading.Monitor.Enter(this);
+            try
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    foreach (_IPlayerEvents_SinkHelper eventSinkHelper in m_aEventSinkHelpers)
+                    {
+                        m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
+                    }
+                    if (Marshal.IsComObject(m_ConnectionPoint))
+                    {
+                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                    }
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(this);
+            }
+        }
     }
 }

@@ -43,9 +43,11 @@ namespace ZennoLin.Player.UI
 
         public ThumbnailsViewerControl()
         {
-            InitializeComponent();
+            // The cache comes first: under Mono the autoscale in InitializeComponent already
+            // creates the handle and raises Load, which starts the cache.
             _cache = new ThumbnailCache();
             _cache.OnImageReady += new ThumbnailCache.ImageReady(_cache_OnImageReady);
+            InitializeComponent();
             MouseWheel += new MouseEventHandler(ThumbnailsViewerControl_MouseWheel);
             // Double buffering stops flicker from the frequent repaints as pictures arrive.
             this.SetStyle(ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);

@@ -138,7 +138,7 @@ namespace ZennoLin.Data {
         /// </summary>
         private void LoadProfiles() {
             cmbProfiles.Items.Clear();
-            // Lists every profile in the container. m_CT is used only for naming checks.
+            // Lists every profile in the container. m_CT is used for naming checks and new profiles.
             cmbProfiles.Items.AddRange(m_ProfileContainer.Profiles.ToArray());
             if (OnProfileChanged != null) {
                 OnProfileChanged(this, new EventArgs());
@@ -151,6 +151,7 @@ namespace ZennoLin.Data {
         /// </summary>
         private void btnNew_Click(object sender, EventArgs e) {
             VideoExportProfile prof = new VideoExportProfile();
+            prof.CompressionType = m_CT;
             frmProfileName dlg = new frmProfileName(m_ProfileContainer, prof, false, m_CT);
             if (dlg.ShowDialog() == DialogResult.OK) {
                 m_ProfileContainer.SaveProfile(prof);

@@ -22,7 +22,7 @@ namespace ZennoLin.Timeline
         private Rectangle _bounds = new Rectangle();
         private Color _segmentColor1 = Color.Black;
         private Color _segmentColor2 = Color.Blue;
-        private Brush _trackBrush = Brushes.Red;
+        private Brush _trackBrush = new SolidBrush(Color.Red);
         private Pen _trackLinesPen;
         private int _scrollOffset;
         public event TrackScrollEventHandler TrackScroll;
@@ -766,4 +766,5 @@ namespace ZennoLin.Timeline
             get { return _scrollValue; }
         }
     }
+    public delegate void TrackScrollEventHandler(object sender, TrackScrollArgs e);
 }

@@ -8,9 +8,7 @@ using System.IO;
 using DevExpress.XtraEditors;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using DevExpress.XtraScheduler.UI;
 using DevExpress.XtraBars;
-using DevExpress.XtraScheduler;
 using JalnoVan.Properties;
 using ContinuousPlayerControl;
 
@@ -800,7 +798,7 @@ namespace JalnoVan
                                 SplitImage = Resources.split_black;
                             }
                         }
-                        else if (videoClip.ExportType[i] == TimelineExportType.None)
+                        else if (videoClip.ExportType[i] == TimelineExportType.NoExport)
                         {
                             if (selected)
                             {
@@ -837,7 +835,7 @@ namespace JalnoVan
                         }
                         else if (NoExportRect.Contains(_hitTest))
                         {
-                            videoClip.ExportType[i] = TimelineExportType.None;
+                            videoClip.ExportType[i] = TimelineExportType.NoExport;
                             playlist.Update();
                         }
                     }
@@ -1150,7 +1148,7 @@ namespace JalnoVan
                 {
                     // Tracks set to Join and tracks set to Split are both expanded here into one
                     // clip per segment.
-                    if (item.ExportType[i] != TimelineExportType.None)
+                    if (item.ExportType[i] != TimelineExportType.NoExport)
                     {
                         if (HasSegments(item, i))
                         {

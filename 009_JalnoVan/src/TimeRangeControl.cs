@@ -392,11 +392,11 @@ namespace JalnoVan
 
                 VideoClip ori = _timeline.CurrentVideoClip;
 
-                // Only the first non-audio track that has segments is exported. The break stops
-                // later tracks from being added.
+                // Only the first track that has segments is exported. The break stops later
+                // tracks from being added.
                 for (int i = 0; i < ori.ExportType.Length; i++)
                 {
-                    if (ori.ExportType[i] != TrackTypes.Audio && this.HasSegments(ori, i))
+                    if (this.HasSegments(ori, i))
                     {
                         List<TimelineSegment> segments = GetSegmentsForTrack(ori, i);
 

@@ -9,7 +9,6 @@ using CompositePlayerLib;
 
 namespace JalnoVan.Tasks.Controls {
 
-    public delegate void OnSelectTaskHandler( object sender, TaskSelectEventArgs args );
 
     public partial class ExportTaskControl : TaskBase {
 

@@ -1,0 +1,9 @@
+namespace AppendWMVLib
+{
+    /// <summary>
+    /// The coclass interface WMVAppendClass implements.
+    /// </summary>
+    public interface WMVAppend : IWMVAppend
+    {
+    }
+}

@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using JalnoVan.Tasks;
+using JalnoVan.Tasks.Controls;
+using Xunit;
+using ZennoLin.Data;
+
+// The queue and its list file are one per process: these tests run alone.
+[CollectionDefinition("ExportTasks", DisableParallelization = true)]
+public class ExportTasksCollection { }
+
+[Collection("ExportTasks")]
+public class ExportTaskTests : IDisposable
+{
+    // Two 4 s recordings, 10:00:00 and 10:00:10; clip One is all of the first, clip Two 2 s of the second.
+    static readonly DateTime A = new DateTime(2020, 1, 1, 10, 0, 0), B = A.AddSeconds(10);
+    static readonly string Rec = MakeRecordings();
+    readonly string m_Out = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+    readonly Form m_Form = new Form();
+    readonly ExportTaskListControl m_List = new ExportTaskListControl();
+
+    static string MakeRecordings()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        Directory.CreateDirectory(dir);
+        foreach (DateTime t in new[] { A, B })
+            Run("ffmpeg", "-v error -f lavfi -i testsrc=size=160x120:rate=25 -f lavfi -i sine -t 4 -c:v wmv2 -c:a wmav2 " + Path.Combine(dir, t.ToString("yyyyMMddHHmmss") + ".wmv"));
+        ExportListManager.TaskList.Clear();
+        ExportTasksManager.Initialize(new ExportTaskListControl());
+        foreach (CompressionTypes type in new[] { CompressionTypes.Wmv, CompressionTypes.FLV, CompressionTypes.MPEG2 })
+            ProfileManager.Profile.SaveProfile(new VideoExportProfile { ProfileName = "Small", CompressionType = type, Width = 128, Height = 96, AudioSampleRate = 48000 });
+        return dir;
+    }
+
+    static string Run(string tool, string args)
+    {
+        Process p = Process.Start(new ProcessStartInfo(tool, args) { UseShellExecute = false, RedirectStandardOutput = true });
+        string output = p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        return output;
+    }
+
+    static void Pump(Func<bool> until, double seconds = 60)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!until() && watch.Elapsed.TotalSeconds < seconds)
+        {
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
+    }
+
+    public ExportTaskTests()
+    {
+        ExportListManager.TaskList.Clear();
+        Directory.CreateDirectory(m_Out);
+        m_List.Dock = DockStyle.Fill;
+        m_Form.Controls.Add(m_List);
+        m_Form.Show();
+        m_List.Paused = false;
+    }
+
+    public void Dispose()
+    {
+        m_Form.Dispose();
+        Directory.Delete(m_Out, true);
+    }
+
+    static Playlist TwoClips()
+    {
+        Playlist pl = new Playlist();
+        pl.Playitems.Add(Clip("One", A, A.AddSeconds(4), A));
+        pl.Playitems.Add(Clip("Two", B.AddSeconds(1), B.AddSeconds(3), B));
+        VideoClip skipped = Clip("Skipped", A, A.AddSeconds(4), A);
+        skipped.ForExport = false;
+        pl.Playitems.Add(skipped);
+        return pl;
+    }
+
+    static VideoClip Clip(string name, DateTime start, DateTime end, DateTime file)
+    {
+        VideoClip clip = new VideoClip { ClipName = name, Directory = Rec, StarTime = start, EndTime = end };
+        clip.ClipFiles.Add(new VideoFileInfo { FileName = file.ToString("yyyyMMddHHmmss") + ".wmv", StartTime = file, Duration = 4000 });
+        return clip;
+    }
+
+    // Configures the task through its wizard page, as frmAddTask does, with the "Small" profile of the page's type.
+    IExportTask Configure(IExportTask task, string name)
+    {
+        task.ExportPlaylist = TwoClips();
+        IExportTaskControl page = task.GetTaskControl();
+        PropertyInfo profile = page.GetType().GetProperty("Profile");
+        string ext = ".wmv";
+        if (profile != null)
+        {
+            profile.SetValue(page, new VideoExportProfile { ProfileName = "Small" });
+            ext = new[] { ".wmv", ".avi", ".flv", ".mpg" }[(int)((VideoExportProfile)profile.GetValue(page)).CompressionType];
+        }
+        PropertyInfo dir = page.GetType().GetProperty("OutputDir");
+        if (dir != null)
+            dir.SetValue(page, Path.Combine(m_Out, name));
+        else
+            page.GetType().GetProperty("OutputFile").SetValue(page, Path.Combine(m_Out, name + ext));
+        Assert.True(page.IsValid());
+        task.UpdateValues(page);
+        page.TaskControl.Dispose();
+        return task;
+    }
+
+    // Length and picture of each file written: the clips (4 s, 2 s) one per file for a directory, all in one
+    // file else; the recordings themselves when copied. Transcoded files have the profile's codec and size.
+    static void AssertOutputs(IExportTask task, string codec)
+    {
+        bool transcoded = task.ExportProfile.ProfileName == "Small";
+        string[] files = task.OutputDir != "" ? Directory.GetFiles(task.OutputDir).OrderBy(f => f).ToArray() : new[] { task.OutputFile };
+        double[] lengths = task is CExportFiles ? new[] { 4.0, 4 } : task.OutputDir != "" ? new[] { 4.0, 2 } : new[] { 6.0 };
+        Assert.Equal(lengths.Length, files.Length);
+        for (int i = 0; i < files.Length; i++)
+        {
+            string[] info = Run("ffprobe", "-v error -select_streams v:0 -show_entries stream=codec_name,width,height:format=duration -of csv=p=0 \"" + files[i] + "\"")
+                .Split(new[] { ',', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(transcoded ? codec : "wmv2", info[0]);
+            Assert.Equal(transcoded ? "128x96" : "160x120", info[1] + "x" + info[2]);
+            Assert.True(Math.Abs(double.Parse(info[3], System.Globalization.CultureInfo.InvariantCulture) - lengths[i]) < 0.5, files[i] + ": " + string.Join(",", info));
+        }
+    }
+
+    [Fact]
+    public void OfferedTasksRunFromTheQueueOneAfterAnother()
+    {
+        List<CExportTaskBuilder> builders = ExportTasksFactory.Factory.GetAllBulders().ToList();
+        // The MPEG2 tasks stay behind the licence check, which refuses.
+        Assert.Equal(new[] { "CExportFiles", "CExportToDir", "CExportToDirFLV", "CExportToDirectoryFast", "CExportToFile", "CExportToFileFLV", "CExportToOneFileFast" },
+            builders.Select(b => b.Type).OrderBy(t => t, StringComparer.Ordinal));
+        List<string> events = new List<string>();
+        List<IExportTask> tasks = builders.Select(b => Configure(b.Build(), b.Type)).ToList();
+        foreach (IExportTask task in tasks)
+        {
+            string name = task.GetType().Name;
+            task.TaskStarted += delegate { lock (events) events.Add("start " + name); };
+            task.TaskCompleted += delegate { lock (events) events.Add("end " + name); };
+            m_List.AddTask(task);
+        }
+        Pump(() => tasks.All(t => t.Finished) && m_List.Status == ExportTasksStatus.RunningIdle, 180);
+        Assert.Equal(tasks.SelectMany(t => new[] { "start " + t.GetType().Name, "end " + t.GetType().Name }), events);
+        foreach (IExportTask task in tasks)
+            AssertOutputs(task, task.GetType().Name.Contains("FLV") ? "flv1" : "wmv2");
+    }
+
+    [Fact]
+    public void PauseHoldsTheQueueAbortRemovesTheFilesRestartAndRepeatRunAgain()
+    {
+        m_List.Paused = true;
+        IExportTask task = Configure(new CExportToDirBuilder().Build(), "dir");
+        string one = Path.Combine(task.OutputDir, "One.wmv");
+        bool held = false;
+        // Holds the export once a file is written, until the abort.
+        FrameProcessHandler hold = delegate
+        {
+            if (File.Exists(one))
+            {
+                held = true;
+                while (!task.Aborted) Thread.Sleep(10);
+            }
+        };
+        task.FrameProcess += hold;
+        m_List.AddTask(task);
+        Pump(() => false, 1);
+        Assert.False(task.Running || task.Finished);
+        Assert.Equal(ExportTasksStatus.Paused, m_List.Status);
+
+        m_List.Paused = false;
+        Pump(() => held);
+        task.Abort();
+        task.FrameProcess -= hold;
+        Assert.False(task.Finished);
+        Assert.Empty(Directory.GetFiles(task.OutputDir));
+        ExportTaskControl item = m_List.newPanel.Controls.Cast<ExportTaskControl>().Single();
+        Button button = (Button)item.Controls["btnAbort"];
+        Pump(() => button.Text == "Restart", 5);
+        Assert.Equal(ExportTasksStatus.RunningIdle, m_List.Status);
+        button.PerformClick();
+        Pump(() => task.Finished);
+        AssertOutputs(task, "wmv2");
+
+        Pump(() => button.Text == "Repeat", 5);
+        button.PerformClick();
+        Assert.Equal(2, ExportListManager.TaskList.Count);
+        Assert.NotSame(task, ExportListManager.TaskList[1]);
+        Pump(() => ExportListManager.TaskList[1].Finished);
+        Assert.Equal(task.OutputDir, ExportListManager.TaskList[1].OutputDir);
+    }
+
+    [Fact]
+    public void QueueSurvivesARestart()
+    {
+        IExportTask done = Configure(new CExportFilesBuilder().Build(), "files");
+        m_List.AddTask(done);
+        Pump(() => done.Finished);
+        m_List.Paused = true;
+        IExportTask waiting = Configure(new CExportToFileFLVBuilder().Build(), "file");
+        m_List.AddTask(waiting);
+        FieldInfo saving = typeof(ExportListManager).GetField("m_Saving", BindingFlags.NonPublic | BindingFlags.Static);
+        Pump(() => !(bool)saving.GetValue(null));
+
+        // A restart reads the list from the disk again.
+        typeof(ExportListManager).GetField("m_TaskList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ExportTaskListControl after = new ExportTaskListControl();
+        m_Form.Controls.Add(after);
+        after.LoadTasks();
+        IExportTaskList list = ExportListManager.TaskList;
+        Assert.Equal(new[] { done.GetType(), waiting.GetType() }, list.Select(t => t.GetType()));
+        Assert.Equal(2, after.newPanel.Controls.Count);
+        Assert.True(list[0].Finished);
+        Assert.Equal(waiting.Description, list[1].Description);
+        Assert.Equal(ExportTasksStatus.Paused, after.Status);
+        after.Paused = false;
+        Pump(() => list[1].Finished);
+        AssertOutputs(list[1], "flv1");
+    }
+
+    [Fact]
+    public void Mpeg2TasksCreatedDirectlyWriteMpeg2()
+    {
+        IExportTask[] tasks = { Configure(new CExportToFileMPEG2(), "mpeg2"), Configure(new CExportToDirMPEG2(), "mpeg2") };
+        foreach (IExportTask task in tasks)
+            m_List.AddTask(task);
+        Pump(() => tasks.All(t => t.Finished));
+        foreach (IExportTask task in tasks)
+            AssertOutputs(task, "mpeg2video");
+    }
+
+    [Fact]
+    public void CopyStopsAndRemovesThePartialCopyWhenTheRoutineReturnsOne()
+    {
+        string source = Path.Combine(m_Out, "source.wmv"), copy = Path.Combine(m_Out, "copy.wmv");
+        File.WriteAllBytes(source, new byte[300000]);
+        List<long> copied = new List<long>();
+        Assert.False(CCopyClass.CopyFileEx(source, copy, (total, done, size, streamDone, n, reason, from, to, data) => { copied.Add(streamDone); return 1; }, IntPtr.Zero, false, 0));
+        Assert.False(File.Exists(copy));
+        Assert.Single(copied);
+
+        Assert.True(CCopyClass.CopyFileEx(source, copy, (total, done, size, streamDone, n, reason, from, to, data) => { copied.Add(streamDone); return 0; }, IntPtr.Zero, false, 0));
+        Assert.Equal(300000, new FileInfo(copy).Length);
+        Assert.True(copied.Count > 2);
+        Assert.Equal(300000, copied.Last());
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ContinuousPlayerControl;
+using Xunit;
+using ZennoLin.Data;
+
+[Collection("PlayerState")]
+public class PlayerTests
+{
+    // Two 4 s recordings, 10:00:00 and 10:00:10, with a gap between.
+    static readonly DateTime A = new DateTime(2020, 1, 1, 10, 0, 0), B = A.AddSeconds(10);
+    static readonly string Dir = MakeRecordings();
+
+    static string MakeRecordings()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "notes.wmv"), "");
+        foreach (DateTime t in new[] { A, B })
+        {
+            Process p = Process.Start(new ProcessStartInfo("ffmpeg", "-v error -f lavfi -i testsrc=size=160x120:rate=25 -f lavfi -i sine -t 4 -c:v wmv2 -c:a wmav2 " +
+                Path.Combine(dir, t.ToString("yyyyMMddHHmmss") + ".wmv")) { UseShellExecute = false });
+            p.WaitForExit();
+        }
+        return dir;
+    }
+
+    // Runs action, closing (and counting) the message boxes it shows.
+    static int CountMessageBoxes(Action action)
+    {
+        int shown = 0;
+        using (Timer timer = new Timer { Interval = 100 })
+        {
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Text == "ZennoLin Player").ToList())
+                {
+                    shown++;
+                    f.Close();
+                }
+            };
+            timer.Start();
+            action();
+        }
+        return shown;
+    }
+
+    static void Pump(Func<bool> until)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!until() && watch.Elapsed.TotalSeconds < 15)
+            Application.DoEvents();
+    }
+
+    [Fact]
+    public void LoadsTheRecordingsOfARangeCutToThem()
+    {
+        using (ucPlayer player = new ucPlayer())
+        {
+            Assert.True(player.LoadRange(Dir, A.AddMinutes(-1), A.AddMinutes(1)));
+            Assert.Equal(new[] { "20200101100000.wmv", "20200101100010.wmv" }, player.GetVideoInfos().Select(i => i.FileName));
+            Assert.InRange(player.GetVideoInfos()[1].Duration, 3900, 4200);
+            Assert.Equal(A, player.StartTime);
+            Assert.Equal(player.GetVideoInfos()[1].EndTime, player.EndTime);
+            Assert.Equal(Dir, player.Directory);
+
+            Assert.True(player.LoadRange(Dir, B.AddSeconds(1), B.AddSeconds(2)));
+            Assert.Equal("20200101100010.wmv", player.GetVideoInfos().Single().FileName);
+            Assert.Equal(B.AddSeconds(1), player.StartTime);
+            Assert.Equal(B.AddSeconds(2), player.EndTime);
+
+            // A range within the gap has nothing to play.
+            Assert.False(player.LoadRange(Dir, A.AddSeconds(5), A.AddSeconds(9)));
+            Assert.False(player.FilesLoaded);
+        }
+    }
+
+    [Fact]
+    public void CutlistForPlaylistRefillsEachClipAndReportsClipsWithoutRecordings()
+    {
+        Playlist pl = new Playlist();
+        foreach (int start in new[] { 2, 5 })
+        {
+            VideoClip clip = new VideoClip();
+            clip.Directory = Dir;
+            clip.StarTime = A.AddSeconds(start);
+            clip.EndTime = A.AddSeconds(start == 2 ? 12 : 9);
+            clip.ClipFiles.Add(new VideoFileInfo());
+            pl.Playitems.Add(clip);
+        }
+        Assert.Equal(1, CountMessageBoxes(() => ucPlayer.LoadCutlistForPlaylist(pl, null)));
+        Assert.Equal(new[] { "20200101100000.wmv", "20200101100010.wmv" }, pl.Playitems[0].ClipFiles.Select(i => i.FileName));
+        Assert.Empty(pl.Playitems[1].ClipFiles);
+    }
+}
