@@ -1,5 +1,6 @@
 // Stands in for the WMV-join component's WMVAppendClass coclass: joins clips without transcoding through ffmpeg.
 using System;
+using ComStandIn;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
@@ -69,7 +70,7 @@ namespace AppendWMVLib
             string first = null;
             foreach (Content content in m_Contents)
             {
-                string streams = Probe("-show_entries stream=codec_type,codec_name,width,height,pix_fmt,sample_rate,channels,sample_fmt -of csv=p=0", content.FileName);
+                string streams = MediaTool.Probe("-show_entries stream=codec_type,codec_name,width,height,pix_fmt,sample_rate,channels,sample_fmt -of csv=p=0", content.FileName);
                 if (first == null)
                 {
                     first = streams;
@@ -98,14 +99,14 @@ namespace AppendWMVLib
             double total = 0;
             foreach (Content content in m_Contents)
             {
-                text.AppendFormat(Invariant, "file '{0}'\ninpoint {1}\noutpoint {2}\n", Path.GetFullPath(Unix(content.FileName)).Replace("'", "'\\''"), content.StartTime, content.EndTime);
+                text.AppendFormat(Invariant, "file '{0}'\ninpoint {1}\noutpoint {2}\n", Path.GetFullPath(content.FileName.Replace('\\', Path.DirectorySeparatorChar)).Replace("'", "'\\''"), content.StartTime, content.EndTime);
                 total += content.EndTime - content.StartTime;
             }
             File.WriteAllText(list, text.ToString());
             m_Progress = 0;
             m_Error = null;
             StringBuilder errors = new StringBuilder();
-            Process join = StartProcess("ffmpeg", "-v error -nostats -nostdin -y -f concat -safe 0 -i \"" + list + "\" -c copy -f asf -progress pipe:1 \"" + Unix(m_OutputFile) + "\"", errors);
+            Process join = MediaTool.StartProcess("ffmpeg", "-v error -nostats -nostdin -y -f concat -safe 0 -i \"" + list + "\" -c copy -f asf -progress pipe:1 " + MediaTool.Quote(m_OutputFile), errors);
             m_Process = join;
             m_Thread = new Thread(delegate() { JoinThread(join, list, total, errors); });
             m_Thread.Name = "WMVAppend";
@@ -202,47 +203,6 @@ namespace AppendWMVLib
                     // A failing sink does not stop the source, as with COM.
                 }
             }
-        }
-
-        private static string Unix(string FileName)
-        {
-            return FileName.Replace('\\', Path.DirectorySeparatorChar);
-        }
-
-        private static string Probe(string Arguments, string FileName)
-        {
-            StringBuilder errors = new StringBuilder();
-            Process probe = StartProcess("ffprobe", "-v error " + Arguments + " \"" + Unix(FileName) + "\"", errors);
-            string output = probe.StandardOutput.ReadToEnd().Trim();
-            probe.WaitForExit();
-            if (probe.ExitCode != 0)
-            {
-                throw new COMException(errors.ToString().Trim());
-            }
-            probe.Close();
-            return output;
-        }
-
-        private static Process StartProcess(string Tool, string Arguments, StringBuilder Errors)
-        {
-            ProcessStartInfo info = new ProcessStartInfo(Tool, Arguments);
-            info.UseShellExecute = false;
-            info.RedirectStandardInput = true;
-            info.RedirectStandardOutput = true;
-            info.RedirectStandardError = true;
-            Process process = Process.Start(info);
-            process.ErrorDataReceived += delegate(object sender, DataReceivedEventArgs e)
-            {
-                if (e.Data != null)
-                {
-                    lock (Errors)
-                    {
-                        Errors.AppendLine(e.Data);
-                    }
-                }
-            };
-            process.BeginErrorReadLine();
-            return process;
         }
     }
 }

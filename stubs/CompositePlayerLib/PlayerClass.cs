@@ -11,6 +11,7 @@ using System.Runtime.InteropServices.ComTypes;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using ComStandIn;
 using DShow.Core;
 
 namespace CompositePlayerLib
@@ -142,7 +143,7 @@ namespace CompositePlayerLib
 
         public double GetFileLength(string Filename)
         {
-            return double.Parse(Probe("-show_entries format=duration -of csv=p=0", Filename), Invariant);
+            return double.Parse(MediaTool.Probe("-show_entries format=duration -of csv=p=0", Filename), Invariant);
         }
 
         /// <summary>
@@ -236,9 +237,9 @@ namespace CompositePlayerLib
             for (int i = 0; i < items.Length; i++)
             {
                 double length = items[i].EndTime - items[i].StartTime;
-                if (!items[i].Image && Probe("-select_streams a -show_entries stream=index -of csv=p=0", items[i].FileName) != "")
+                if (!items[i].Image && MediaTool.Probe("-select_streams a -show_entries stream=index -of csv=p=0", items[i].FileName) != "")
                 {
-                    inputs.AppendFormat(Invariant, " -ss {0} -t {1} -i {2}", items[i].StartTime, length, Quote(items[i].FileName));
+                    inputs.AppendFormat(Invariant, " -ss {0} -t {1} -i {2}", items[i].StartTime, length, MediaTool.Quote(items[i].FileName));
                 }
                 else
                 {
@@ -253,10 +254,10 @@ namespace CompositePlayerLib
             graph.AppendFormat("concat=n={0}:v=0:a=1[a]", items.Length);
 
             StringBuilder errors = new StringBuilder();
-            Process encoder = StartProcess("ffmpeg", string.Format(Invariant,
+            Process encoder = MediaTool.StartProcess("ffmpeg", string.Format(Invariant,
                 "-v error -nostats -y -f rawvideo -pix_fmt bgr24 -s {0}x{1} -r {2} -i -{3} -filter_complex \"{4}\" -map 0:v -map \"[a]\" -vf vflip,scale={5}:{6} -r {7} -shortest -b:v {8}k -b:a {9}k {10} {11}",
                 m_Width, m_Height, Rate(m_FPS), inputs, graph, pVal.Width, pVal.Height, Rate(pVal.FPS), pVal.VideoBitrate, pVal.AudioBitrate,
-                string.Format(Codecs[(int)pVal.CompressionType], pVal.WMVVersion == WMVVersion.WMV_V_7 ? "wmv1" : "wmv2"), Quote(pVal.FileName)), errors);
+                string.Format(Codecs[(int)pVal.CompressionType], pVal.WMVVersion == WMVVersion.WMV_V_7 ? "wmv1" : "wmv2"), MediaTool.Quote(pVal.FileName)), errors);
             Stream input = encoder.StandardInput.BaseStream;
             int row = m_Width * 3;
             byte[] frame = new byte[row * m_Height];
@@ -347,10 +348,10 @@ namespace CompositePlayerLib
                     if (skip < length && m_Run == Run)
                     {
                         string input = item.Image
-                            ? string.Format(Invariant, "-loop 1 -framerate {0} -t {1} -i {2}", Rate(m_FPS), length - skip, Quote(item.FileName))
-                            : string.Format(Invariant, "-ss {0} -t {1} -i {2}", item.StartTime + skip, length - skip, Quote(item.FileName));
+                            ? string.Format(Invariant, "-loop 1 -framerate {0} -t {1} -i {2}", Rate(m_FPS), length - skip, MediaTool.Quote(item.FileName))
+                            : string.Format(Invariant, "-ss {0} -t {1} -i {2}", item.StartTime + skip, length - skip, MediaTool.Quote(item.FileName));
                         StringBuilder errors = new StringBuilder();
-                        Process decoder = StartProcess("ffmpeg", string.Format(Invariant,
+                        Process decoder = MediaTool.StartProcess("ffmpeg", string.Format(Invariant,
                             "-v error -nostdin {0} -an -sn -vf fps={1},scale={2}:{3},vflip -pix_fmt bgr24 -f rawvideo -", input, Rate(m_FPS), m_Width, m_Height), errors);
                         Stream output = decoder.StandardOutput.BaseStream;
                         try
@@ -457,47 +458,6 @@ namespace CompositePlayerLib
                 return ntsc * 1000 + "/1001";
             }
             return FPS.ToString(Invariant);
-        }
-
-        private static string Quote(string FileName)
-        {
-            return "\"" + FileName.Replace('\\', Path.DirectorySeparatorChar) + "\"";
-        }
-
-        private static string Probe(string Arguments, string FileName)
-        {
-            StringBuilder errors = new StringBuilder();
-            Process probe = StartProcess("ffprobe", "-v error " + Arguments + " " + Quote(FileName), errors);
-            string output = probe.StandardOutput.ReadToEnd().Trim();
-            probe.WaitForExit();
-            if (probe.ExitCode != 0)
-            {
-                throw new COMException(errors.ToString().Trim());
-            }
-            probe.Close();
-            return output;
-        }
-
-        private static Process StartProcess(string Tool, string Arguments, StringBuilder Errors)
-        {
-            ProcessStartInfo info = new ProcessStartInfo(Tool, Arguments);
-            info.UseShellExecute = false;
-            info.RedirectStandardInput = true;
-            info.RedirectStandardOutput = true;
-            info.RedirectStandardError = true;
-            Process process = Process.Start(info);
-            process.ErrorDataReceived += delegate(object sender, DataReceivedEventArgs e)
-            {
-                if (e.Data != null)
-                {
-                    lock (Errors)
-                    {
-                        Errors.AppendLine(e.Data);
-                    }
-                }
-            };
-            process.BeginErrorReadLine();
-            return process;
         }
     }
 }

@@ -9,7 +9,6 @@ using CompositePlayerLib;
 
 namespace JalnoVan.Tasks.Controls {
 
-
     public partial class ExportTaskControl : TaskBase {
 
         #region Fields
@@ -391,8 +390,8 @@ namespace JalnoVan.Tasks.Controls {
                 return;
             }
             if( !string.IsNullOrEmpty( this.ExportTask.OutputFile ) ) {
-                // Starting the output file opens it with the shell's default program for its type.
-                System.Diagnostics.Process.Start( this.ExportTask.OutputFile );
+                // explorer opens the output file with the shell's default program for its type.
+                System.Diagnostics.Process.Start( "explorer.exe", "\"" + this.ExportTask.OutputFile + "\"" );
             }
         }
 

@@ -1,9 +1,9 @@
-// Stands in for the connection point that the player component hands out for _IPlayerEvents.
+// Stands in for the connection point that a COM component (the player, the WMV join) hands out for its events.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices.ComTypes;
 
-namespace CompositePlayerLib
+namespace ComStandIn
 {
     internal class ConnectionPoint : IConnectionPoint
     {
