@@ -1,18 +1,122 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using JalnoVan;
+using JalnoVan.Tasks;
 using Xunit;
 using ZennoLin.Data;
 using ZennoLin.Player.UI;
+using ZennoLin.Timeline;
 
 [Collection("PlayerState")]
-public class MainWindowTests
+public class MainWindowTests : IDisposable
 {
+    // Two 4 s recordings of the channel "Ch", 10:00:00 and 10:00:10.
+    static readonly DateTime A = new DateTime(2020, 1, 1, 10, 0, 0), B = A.AddSeconds(10);
+    static readonly string Rec = MakeRecordings();
+
+    static string MakeRecordings()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        Directory.CreateDirectory(dir);
+        foreach (DateTime t in new[] { A, B })
+            Process.Start(new ProcessStartInfo("ffmpeg", "-v error -f lavfi -i testsrc=size=160x120:rate=25 -f lavfi -i sine -t 4 -c:v wmv2 -c:a wmav2 " +
+                Path.Combine(dir, t.ToString("yyyyMMddHHmmss") + ".wmv")) { UseShellExecute = false }).WaitForExit();
+        return dir;
+    }
+
+    class Main : frmMain
+    {
+        public void Key(Keys keys) { OnKeyDown(new KeyEventArgs(keys)); }
+    }
+
+    // The task builders are registered once a process, by the window: each window here is the process's first.
+    static Main NewMain()
+    {
+        ExportTasksFactory.AttachFactory(null);
+        Main f = new Main();
+        f.Show();
+        return f;
+    }
+
+    public void Dispose()
+    {
+        ExportTasksFactory.AttachFactory(null);
+    }
+
+    static Main ChannelMain()
+    {
+        Restart();
+        PlayerState.State.Channels = new List<PlayerState.ChannelInfo> { new PlayerState.ChannelInfo("Ch", Rec, null) };
+        PlayerState.State.ChannelName = "Ch";
+        return NewMain();
+    }
+
+    static void LoadRange(Form f, DateTime start, DateTime end)
+    {
+        TimeRangeControl range = Find<TimeRangeControl>(f, "timeRange");
+        range.StartDateTime = start;
+        range.EndDateTime = end;
+        Find<Button>(f, "cmdLoadRange").PerformClick();
+    }
+
+    static void Pump(Func<bool> until)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!until() && watch.Elapsed.TotalSeconds < 60)
+            Application.DoEvents();
+    }
+
+    // Acts on the next window of that title from inside its own message loop.
+    static void Answer(string title, Action<Form> act)
+    {
+        Timer timer = new Timer { Interval = 50 };
+        timer.Tick += delegate
+        {
+            Form form = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Text == title && o.Visible);
+            if (form == null)
+                return;
+            timer.Dispose();
+            act(form);
+        };
+        timer.Start();
+    }
+
+    // Clicks an item of the control's menu bar, opening the sub menus on the way.
+    static void Menu(Control c, params string[] path)
+    {
+        ToolStripMenuItem item = null;
+        ToolStripItemCollection items = c.Controls.OfType<MenuStrip>().Single().Items;
+        foreach (string text in path)
+        {
+            if (item != null)
+            {
+                item.ShowDropDown();
+                items = item.DropDownItems;
+            }
+            item = items.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
+        }
+        item.PerformClick();
+    }
+
+    // "New..." with that name; a name in use is refused, and the dialog then cancelled.
+    static void NewPlaylist(Control clips, string name, bool refused)
+    {
+        Answer("Playlist name", d =>
+        {
+            if (refused)
+                Answer("IxreZa Player Warning", m => { m.Close(); Answer("Playlist name", n => ((Button)n.Controls.Find("cmdCancel", true)[0]).PerformClick()); });
+            d.Controls.Find("txtName", true)[0].Text = name;
+            ((Button)d.Controls.Find("cmdOK", true)[0]).PerformClick();
+        });
+        Menu(clips, "Playlist operation", "New...");
+    }
+
     static T Find<T>(Control parent, string name) where T : Control
     {
         return (T)parent.Controls.Find(name, true)[0];
@@ -54,7 +158,7 @@ public class MainWindowTests
         Restart();
         PlayerState.State.Channels = new List<PlayerState.ChannelInfo> {
             new PlayerState.ChannelInfo("One", "/nowhere", null), new PlayerState.ChannelInfo("Two", dir, null) };
-        using (frmMain f = new frmMain())
+        using (frmMain f = NewMain())
         {
             ToolStripMenuItem menu = (ToolStripMenuItem)f.MainMenuStrip.Items[0];
             menu.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Two").PerformClick();
@@ -67,7 +171,7 @@ public class MainWindowTests
             Assert.Equal(Find<MonthCalendar>(f, "calDate").SelectionStart.Date.AddHours(7), viewer.StartTime);
         }
         Restart();
-        using (frmMain f = new frmMain())
+        using (frmMain f = NewMain())
         {
             Assert.Equal("Two", PlayerState.State.CurrentChannel.ChannelName);
             Assert.Equal(dir, Find<ThumbnailsViewerControl>(f, "thumbnailsViewer").ThumbnailDirectory);
@@ -94,5 +198,105 @@ public class MainWindowTests
         Assert.Equal("New", ch.ChannelName);
         Assert.Equal("/new", ch.Directory);
         Assert.Equal("New", PlayerState.State.Channels.Single().ChannelName);
+    }
+
+    [Fact]
+    public void LoadedRangeFollowsThePlayerAndTheKeysMarkAndCutIt()
+    {
+        using (Main f = ChannelMain())
+        {
+            TimeRangeControl range = Find<TimeRangeControl>(f, "timeRange");
+            ctrlTimeline timeline = Find<ctrlTimeline>(f, "timeline");
+            // A click on a thumbnail sets the start.
+            ThumbnailsViewerControl viewer = Find<ThumbnailsViewerControl>(f, "thumbnailsViewer");
+            ((Delegate)typeof(ThumbnailsViewerControl).GetField("OnThumbnailClicked", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer)).DynamicInvoke(A.AddMinutes(-1));
+            Assert.Equal(A.AddMinutes(-1), range.StartDateTime);
+            range.EndDateTime = A.AddMinutes(1);
+            Find<Button>(f, "cmdLoadRange").PerformClick();
+            // Cut to the recordings there are.
+            Assert.Equal(A, range.StartDateTime);
+            Assert.InRange(range.EndDateTime, B.AddSeconds(3), B.AddSeconds(5));
+            Assert.Equal(A, timeline.CurrentVideoClip.StarTime);
+
+            f.Key(Keys.Space);
+            Pump(() => timeline.PlayPosition > A.AddSeconds(1));
+            Assert.True(timeline.PlayPosition > A.AddSeconds(1));
+            f.Key(Keys.Space);
+            Assert.Equal(A, timeline.PlayPosition);
+
+            // Ctrl+K steps a second and the player follows; A and S mark from it, Ctrl+1 cuts track 1.
+            foreach (Keys key in new[] { Keys.K, Keys.K, Keys.A, Keys.D1, Keys.K, Keys.K, Keys.S, Keys.D1 })
+                f.Key(key == Keys.A || key == Keys.S ? key : key | Keys.Control);
+            Assert.Equal(new[] { A.AddSeconds(2), A.AddSeconds(4) }, new[] { range.StartDateTime, range.EndDateTime });
+            TimelineSegment s = timeline.CurrentVideoClip.TimelineSegments.Single();
+            Assert.Equal(new[] { 2.0, 4.0, 0 }, new[] { Math.Round((s.StartTime - A).TotalSeconds, 1), Math.Round((s.EndTime - A).TotalSeconds, 1), s.TrackNumber });
+            f.Close();
+        }
+        Restart();
+        using (Main f = NewMain())
+            Assert.Equal(A.AddSeconds(4), Find<TimeRangeControl>(f, "timeRange").EndDateTime);
+    }
+
+    [Fact]
+    public void ClipListKeepsTheChannelsPlaylistsAndExportsThem()
+    {
+        ExportListManager.TaskList.Clear();
+        ExportListManager.TaskList.Paused = false;
+        string output = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        using (Main f = ChannelMain())
+        {
+            Control clips = Find<Control>(f, "clipList");
+            ComboBox lists = Find<ComboBox>(clips, "cmbPlaylists");
+            ListBox list = Find<ListBox>(clips, "playlist");
+            NewPlaylist(clips, "One", false);
+            NewPlaylist(clips, "One", true);
+            NewPlaylist(clips, "Two", false);
+            Assert.Equal(new[] { "One", "Two" }, lists.Items.Cast<Playlist>().Select(p => p.PlaylistName));
+            lists.SelectedIndex = 0;
+            Playlist one = (Playlist)lists.SelectedItem;
+            LoadRange(f, A, A.AddSeconds(3));
+            Menu(clips, "Clip", "Fetch from player");
+            LoadRange(f, B, B.AddSeconds(2));
+            Menu(clips, "Clip", "Fetch from player");
+            Assert.Equal(new[] { B, B.AddSeconds(2) }, new[] { one.Playitems[1].StarTime, one.Playitems[1].EndTime });
+
+            // Loaded into the player, the first clip is the timeline's, and takes its segments.
+            list.SetSelected(0, true);
+            Menu(clips, "Clip", "Load into player");
+            Assert.Same(one.Playitems[0], Find<ctrlTimeline>(f, "timeline").CurrentVideoClip);
+            f.Key(Keys.D1 | Keys.Control);
+            Assert.Single(one.Playitems[0].TimelineSegments);
+
+            // The second, not for export, moves to Two; a copy of the first follows it.
+            list.ClearSelected();
+            list.SetSelected(1, true);
+            Find<CheckBox>(clips, "chkForExport").CheckState = CheckState.Unchecked;
+            Menu(clips, "Clip", "Move to playlist", "Two");
+            list.SetSelected(0, true);
+            Menu(clips, "Clip", "Copy to playlist", "Two");
+            Assert.Single(one.Playitems);
+            Assert.Equal(new[] { "Clip 2", "Clip 1" }, Playlist.Load(Path.Combine(Rec, "Two.vpl")).Playitems.Select(c => c.ClipName));
+
+            lists.SelectedIndex = 1;
+            Answer("Add Export Task", d =>
+            {
+                ((ucSelectTask)d.Controls.Find("ucSelectTask", true)[0]).SelectTaskType("CExportToDirectoryFast");
+                Button next = (Button)d.Controls.Find("btnCancel", true)[0];
+                next.PerformClick();
+                ((ucBrowseDir)d.Controls.Find("pnlConfig", true)[0].Controls[0]).OutputDir = output;
+                next.PerformClick();
+            });
+            Menu(clips, "Playlist operation", "Export files...");
+            IExportTask task = ExportListManager.TaskList.Single();
+            Pump(() => task.Finished);
+            Assert.Equal(new[] { "Clip 1.wmv" }, Directory.GetFiles(output).Select(Path.GetFileName));
+        }
+        // The channel's last playlist is chosen again.
+        Restart();
+        using (Main f = NewMain())
+        {
+            Assert.Equal("Two", ((Playlist)Find<ComboBox>(f, "cmbPlaylists").SelectedItem).PlaylistName);
+            Assert.Equal(2, Find<ListBox>(f, "playlist").Items.Count);
+        }
     }
 }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using ContinuousPlayerControl;
+using JalnoVan;
 using Xunit;
 using ZennoLin.Data;
 
@@ -95,5 +96,46 @@ public class PlayerTests
         Assert.Equal(1, CountMessageBoxes(() => ucPlayer.LoadCutlistForPlaylist(pl, null)));
         Assert.Equal(new[] { "20200101100000.wmv", "20200101100010.wmv" }, pl.Playitems[0].ClipFiles.Select(i => i.FileName));
         Assert.Empty(pl.Playitems[1].ClipFiles);
+    }
+
+    [Fact]
+    public void ControllerGoesThroughLoadPlayPauseStopAndStopsAtTheEnd()
+    {
+        PlayerState.State.Channels.Add(new PlayerState.ChannelInfo("PlayerTests", Dir, null));
+        PlayerState.State.SetChannelByName("PlayerTests");
+        using (Form form = new Form())
+        {
+            ucPlayer ucPlayer = new ucPlayer();
+            form.Controls.Add(ucPlayer);
+            form.Show();
+            PlayerController player = new PlayerController(ucPlayer);
+            List<string> states = new List<string>();
+            List<DateTime> positions = new List<DateTime>();
+            player.OnStateChanged += (o, n) => states.Add(o + ">" + n);
+            player.OnPositionChanged += p => positions.Add(p);
+
+            player.LoadRange(B.AddSeconds(2), B.AddMinutes(1));
+            Assert.Equal(B.AddSeconds(2), player.PlayerStartTime);
+            Assert.Equal(B.AddSeconds(2), player.CurrentVideoClip.StarTime);
+            player.PlayStop();
+            ucPlayer.Pause();
+            player.Seek(B.AddSeconds(3));
+            Assert.Equal(B.AddSeconds(3), player.PlayPosition);
+            player.PlayStop();
+            player.PlayStop();
+            Assert.Equal(B.AddSeconds(2), player.PlayPosition);
+            Assert.Equal(new[] { "Unloaded>Loading", "Loading>Stopped", "Stopped>Playing", "Playing>Paused", "Paused>Playing", "Playing>Stopped" }, states);
+
+            // Played to its end, the range stops; the position follows the clock on the way.
+            positions.Clear();
+            player.PlayStop();
+            Pump(() => player.State == PlayerController.PlayerState.Stopped);
+            Assert.Equal(PlayerController.PlayerState.Stopped, player.State);
+            Assert.Contains(positions, p => p > B.AddSeconds(3) && p < player.PlayerEndTime);
+
+            player.LoadRange(A.AddSeconds(5), A.AddSeconds(9));
+            Assert.Equal(PlayerController.PlayerState.Unloaded, player.State);
+            Assert.Null(player.CurrentVideoClip);
+        }
     }
 }

@@ -39,11 +39,21 @@ namespace JalnoVan
             this.pnlPlayer = new System.Windows.Forms.Panel();
             this.pnlTimeline = new System.Windows.Forms.Panel();
             this.pnlTimeRange = new System.Windows.Forms.Panel();
+            this.player = new ContinuousPlayerControl.ucPlayer();
+            this.timeline = new ZennoLin.Timeline.ctrlTimeline();
+            this.timeRange = new JalnoVan.TimeRangeControl();
+            this.clipList = new JalnoVan.ClipListControl();
+            this.taskList = new JalnoVan.Tasks.Controls.ExportTaskListControl();
             this.mnuMain.SuspendLayout();
             this.pnlLeft.SuspendLayout();
             this.pnlCalendar.SuspendLayout();
             this.pnlRight.SuspendLayout();
             this.pnlCenter.SuspendLayout();
+            this.pnlPlayer.SuspendLayout();
+            this.pnlTimeline.SuspendLayout();
+            this.pnlTimeRange.SuspendLayout();
+            this.pnlClipList.SuspendLayout();
+            this.pnlTaskQueue.SuspendLayout();
             this.SuspendLayout();
             // 
             // mnuMain
@@ -134,6 +144,7 @@ namespace JalnoVan
             // pnlClipList
             // 
             this.pnlClipList.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.pnlClipList.Controls.Add(this.clipList);
             this.pnlClipList.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlClipList.Location = new System.Drawing.Point(0, 0);
             this.pnlClipList.Name = "pnlClipList";
@@ -143,6 +154,7 @@ namespace JalnoVan
             // pnlTaskQueue
             // 
             this.pnlTaskQueue.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.pnlTaskQueue.Controls.Add(this.taskList);
             this.pnlTaskQueue.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.pnlTaskQueue.Location = new System.Drawing.Point(0, 526);
             this.pnlTaskQueue.Name = "pnlTaskQueue";
@@ -163,6 +175,7 @@ namespace JalnoVan
             // pnlPlayer
             // 
             this.pnlPlayer.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.pnlPlayer.Controls.Add(this.player);
             this.pnlPlayer.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlPlayer.Location = new System.Drawing.Point(0, 0);
             this.pnlPlayer.Name = "pnlPlayer";
@@ -172,6 +185,7 @@ namespace JalnoVan
             // pnlTimeline
             // 
             this.pnlTimeline.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.pnlTimeline.Controls.Add(this.timeline);
             this.pnlTimeline.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.pnlTimeline.Location = new System.Drawing.Point(0, 539);
             this.pnlTimeline.Name = "pnlTimeline";
@@ -181,17 +195,59 @@ namespace JalnoVan
             // pnlTimeRange
             // 
             this.pnlTimeRange.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.pnlTimeRange.Controls.Add(this.timeRange);
             this.pnlTimeRange.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.pnlTimeRange.Location = new System.Drawing.Point(0, 669);
             this.pnlTimeRange.Name = "pnlTimeRange";
             this.pnlTimeRange.Size = new System.Drawing.Size(620, 107);
             this.pnlTimeRange.TabIndex = 2;
             // 
+            // player
+            // 
+            this.player.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.player.Location = new System.Drawing.Point(0, 0);
+            this.player.Name = "player";
+            this.player.Size = new System.Drawing.Size(618, 537);
+            this.player.TabIndex = 0;
+            // 
+            // timeline
+            // 
+            this.timeline.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.timeline.Location = new System.Drawing.Point(0, 0);
+            this.timeline.Name = "timeline";
+            this.timeline.Size = new System.Drawing.Size(618, 128);
+            this.timeline.TabIndex = 0;
+            // 
+            // timeRange
+            // 
+            this.timeRange.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.timeRange.Location = new System.Drawing.Point(0, 0);
+            this.timeRange.Name = "timeRange";
+            this.timeRange.Size = new System.Drawing.Size(618, 105);
+            this.timeRange.TabIndex = 0;
+            // 
+            // clipList
+            // 
+            this.clipList.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.clipList.Location = new System.Drawing.Point(0, 0);
+            this.clipList.Name = "clipList";
+            this.clipList.Size = new System.Drawing.Size(268, 524);
+            this.clipList.TabIndex = 0;
+            // 
+            // taskList
+            // 
+            this.taskList.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.taskList.Location = new System.Drawing.Point(0, 0);
+            this.taskList.Name = "taskList";
+            this.taskList.Size = new System.Drawing.Size(268, 248);
+            this.taskList.TabIndex = 0;
+            // 
             // frmMain
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1200, 800);
+            this.KeyPreview = true;
             this.Controls.Add(this.pnlCenter);
             this.Controls.Add(this.pnlRight);
             this.Controls.Add(this.pnlLeft);
@@ -199,12 +255,20 @@ namespace JalnoVan
             this.MainMenuStrip = this.mnuMain;
             this.Name = "frmMain";
             this.Text = "ZennoLin Player";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMain_FormClosing);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmMain_KeyDown);
+            this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.frmMain_KeyUp);
             this.mnuMain.ResumeLayout(false);
             this.mnuMain.PerformLayout();
             this.pnlLeft.ResumeLayout(false);
             this.pnlCalendar.ResumeLayout(false);
             this.pnlRight.ResumeLayout(false);
             this.pnlCenter.ResumeLayout(false);
+            this.pnlPlayer.ResumeLayout(false);
+            this.pnlTimeline.ResumeLayout(false);
+            this.pnlTimeRange.ResumeLayout(false);
+            this.pnlClipList.ResumeLayout(false);
+            this.pnlTaskQueue.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -229,5 +293,10 @@ namespace JalnoVan
         private System.Windows.Forms.Panel pnlRight;
         private System.Windows.Forms.Panel pnlClipList;
         private System.Windows.Forms.Panel pnlTaskQueue;
+        private ContinuousPlayerControl.ucPlayer player;
+        private ZennoLin.Timeline.ctrlTimeline timeline;
+        private JalnoVan.TimeRangeControl timeRange;
+        private JalnoVan.ClipListControl clipList;
+        private JalnoVan.Tasks.Controls.ExportTaskListControl taskList;
     }
 }
