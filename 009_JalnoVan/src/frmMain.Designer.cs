@@ -63,7 +63,7 @@ namespace JalnoVan
             this.mnuOutputSettings});
             this.mnuMain.Location = new System.Drawing.Point(0, 0);
             this.mnuMain.Name = "mnuMain";
-            this.mnuMain.Size = new System.Drawing.Size(1200, 24);
+            this.mnuMain.Size = new System.Drawing.Size(1290, 24);
             this.mnuMain.TabIndex = 0;
             // 
             // mnuChannel
@@ -138,7 +138,7 @@ namespace JalnoVan
             this.pnlRight.Dock = System.Windows.Forms.DockStyle.Right;
             this.pnlRight.Location = new System.Drawing.Point(930, 24);
             this.pnlRight.Name = "pnlRight";
-            this.pnlRight.Size = new System.Drawing.Size(270, 776);
+            this.pnlRight.Size = new System.Drawing.Size(360, 776);
             this.pnlRight.TabIndex = 3;
             // 
             // pnlClipList
@@ -148,7 +148,7 @@ namespace JalnoVan
             this.pnlClipList.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlClipList.Location = new System.Drawing.Point(0, 0);
             this.pnlClipList.Name = "pnlClipList";
-            this.pnlClipList.Size = new System.Drawing.Size(270, 526);
+            this.pnlClipList.Size = new System.Drawing.Size(360, 526);
             this.pnlClipList.TabIndex = 0;
             // 
             // pnlTaskQueue
@@ -158,7 +158,7 @@ namespace JalnoVan
             this.pnlTaskQueue.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.pnlTaskQueue.Location = new System.Drawing.Point(0, 526);
             this.pnlTaskQueue.Name = "pnlTaskQueue";
-            this.pnlTaskQueue.Size = new System.Drawing.Size(270, 250);
+            this.pnlTaskQueue.Size = new System.Drawing.Size(360, 250);
             this.pnlTaskQueue.TabIndex = 1;
             // 
             // pnlCenter
@@ -231,7 +231,7 @@ namespace JalnoVan
             this.clipList.Dock = System.Windows.Forms.DockStyle.Fill;
             this.clipList.Location = new System.Drawing.Point(0, 0);
             this.clipList.Name = "clipList";
-            this.clipList.Size = new System.Drawing.Size(268, 524);
+            this.clipList.Size = new System.Drawing.Size(358, 524);
             this.clipList.TabIndex = 0;
             // 
             // taskList
@@ -239,14 +239,16 @@ namespace JalnoVan
             this.taskList.Dock = System.Windows.Forms.DockStyle.Fill;
             this.taskList.Location = new System.Drawing.Point(0, 0);
             this.taskList.Name = "taskList";
-            this.taskList.Size = new System.Drawing.Size(268, 248);
+            this.taskList.Size = new System.Drawing.Size(358, 248);
             this.taskList.TabIndex = 0;
             // 
             // frmMain
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(1200, 800);
+            // The parts' layouts are measured for a 6 x 13 font; Mono's default family gives that at 7.5 pt.
+            this.Font = new System.Drawing.Font(this.Font.FontFamily, 7.5F);
+            this.ClientSize = new System.Drawing.Size(1290, 800);
             this.KeyPreview = true;
             this.Controls.Add(this.pnlCenter);
             this.Controls.Add(this.pnlRight);

@@ -58,6 +58,7 @@ namespace ContinuousPlayerControl
             sldPosition.RightBitmap = MakeBitmap(4, Color.Gray);
             sldPosition.TrackerBitmap = MakeBitmap(8, Color.Silver, Box(1, 6, 7, 26));
             sldPosition.Step = 1;
+            sldPosition.MaximumValue = 1;
             pnlControls.PerformLayout();
             SetButtons();
         }
