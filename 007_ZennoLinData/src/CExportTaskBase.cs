@@ -218,13 +218,14 @@ namespace ZennoLin.Data
 		}
 
 		/// <summary>
-		/// Copies only OutputDir and OutputFile. An overriding Clone must copy the profile, the
-		/// playlist and any other state itself.
+		/// Copies only OutputDir and OutputFile, then rebuilds the clone's description. An overriding
+		/// Clone must copy the profile, the playlist and any other state itself, before this call.
 		/// </summary>
 		protected void CloneValues(IExportTask Task)
 		{
 			Task.OutputDir = this.OutputDir;
 			Task.OutputFile = this.OutputFile;
+			((CExportTaskBase)Task).CreateDescription();
 		}
 
 		#region ISerializable Members

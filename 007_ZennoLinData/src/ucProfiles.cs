@@ -39,7 +39,7 @@ namespace ZennoLin.Data
         /// </summary>
         public void SelectProfile(VideoExportProfile Profile)
         {
-            cmbProfiles.SelectedIndex = cmbProfiles.Items.IndexOf(Profile);
+            cmbProfiles.SelectedIndex = Profile == null ? -1 : cmbProfiles.Items.IndexOf(Profile);
         }
 
         public VideoExportProfile SelectedProfile

@@ -5,7 +5,8 @@ using System.Resources;
 namespace JalnoVan.Properties
 {
     /// <summary>
-    /// The images of the clip list (placeholders of one size: the list's layout is computed from them).
+    /// The images of the clip list (blank placeholders; the list's layout is computed from their sizes: a
+    /// NoExport icon spans the Join and Split icons above it).
     /// </summary>
     internal class Resources
     {

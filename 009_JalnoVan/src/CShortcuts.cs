@@ -190,6 +190,9 @@ namespace JalnoVan
                     }
                 break;
             }
+            // A matched key must not also type its letter into the focused field.
+            if (args.Handled)
+                args.SuppressKeyPress = true;
         }
     }
 }

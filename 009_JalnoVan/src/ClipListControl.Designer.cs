@@ -41,6 +41,8 @@ namespace JalnoVan
             this.cmdMoveToPlaylist = new DevExpress.XtraBars.BarListItem();
             this.barSubItem4 = new DevExpress.XtraBars.BarSubItem();
             this.cmdCopyToPlaylist = new DevExpress.XtraBars.BarListItem();
+            this.cmdMoveToPlaylistDialog = new DevExpress.XtraBars.BarButtonItem();
+            this.cmdCopyToPlaylistDialog = new DevExpress.XtraBars.BarButtonItem();
             this.cmdDelete = new DevExpress.XtraBars.BarButtonItem();
             this.cmdExportSelectedClips = new DevExpress.XtraBars.BarButtonItem();
             this.cmdExportSelectedSegments = new DevExpress.XtraBars.BarButtonItem();
@@ -131,6 +133,8 @@ namespace JalnoVan
             this.barSubItem4,
             this.cmdMoveToPlaylist,
             this.cmdCopyToPlaylist,
+            this.cmdMoveToPlaylistDialog,
+            this.cmdCopyToPlaylistDialog,
             this.barCheckItem1,
             this.barSubItem5,
             this.barSelectForJoin,
@@ -273,7 +277,8 @@ namespace JalnoVan
             this.barSubItem3.Caption = "Move to playlist";
             this.barSubItem3.Id = 19;
             this.barSubItem3.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
-            new DevExpress.XtraBars.LinkPersistInfo(this.cmdMoveToPlaylist)});
+            new DevExpress.XtraBars.LinkPersistInfo(this.cmdMoveToPlaylist),
+            new DevExpress.XtraBars.LinkPersistInfo(this.cmdMoveToPlaylistDialog, true)});
             this.barSubItem3.Name = "barSubItem3";
             // 
             // cmdMoveToPlaylist
@@ -284,12 +289,20 @@ namespace JalnoVan
             this.cmdMoveToPlaylist.GetItemData += new System.EventHandler(this.cmdMoveToPlaylist_GetItemData);
             this.cmdMoveToPlaylist.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdMoveToPlaylist_ItemClick_1);
             // 
+            // cmdMoveToPlaylistDialog
+            // 
+            this.cmdMoveToPlaylistDialog.Caption = "Choose playlist ...";
+            this.cmdMoveToPlaylistDialog.Id = 37;
+            this.cmdMoveToPlaylistDialog.Name = "cmdMoveToPlaylistDialog";
+            this.cmdMoveToPlaylistDialog.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdMoveToPlaylist_ItemClick);
+            // 
             // barSubItem4
             // 
             this.barSubItem4.Caption = "Copy to playlist";
             this.barSubItem4.Id = 20;
             this.barSubItem4.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
-            new DevExpress.XtraBars.LinkPersistInfo(this.cmdCopyToPlaylist)});
+            new DevExpress.XtraBars.LinkPersistInfo(this.cmdCopyToPlaylist),
+            new DevExpress.XtraBars.LinkPersistInfo(this.cmdCopyToPlaylistDialog, true)});
             this.barSubItem4.Name = "barSubItem4";
             // 
             // cmdCopyToPlaylist
@@ -299,6 +312,13 @@ namespace JalnoVan
             this.cmdCopyToPlaylist.Name = "cmdCopyToPlaylist";
             this.cmdCopyToPlaylist.GetItemData += new System.EventHandler(this.cmdCopyToPlaylist_GetItemData);
             this.cmdCopyToPlaylist.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdCopyToPlaylist_ItemClick_1);
+            // 
+            // cmdCopyToPlaylistDialog
+            // 
+            this.cmdCopyToPlaylistDialog.Caption = "Choose playlist ...";
+            this.cmdCopyToPlaylistDialog.Id = 38;
+            this.cmdCopyToPlaylistDialog.Name = "cmdCopyToPlaylistDialog";
+            this.cmdCopyToPlaylistDialog.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdCopyToPlaylist_ItemClick);
             // 
             // cmdDelete
             // 
@@ -441,6 +461,8 @@ namespace JalnoVan
         private DevExpress.XtraBars.BarSubItem barSubItem4;
         private DevExpress.XtraBars.BarListItem cmdMoveToPlaylist;
         private DevExpress.XtraBars.BarListItem cmdCopyToPlaylist;
+        private DevExpress.XtraBars.BarButtonItem cmdMoveToPlaylistDialog;
+        private DevExpress.XtraBars.BarButtonItem cmdCopyToPlaylistDialog;
         private DevExpress.XtraEditors.CheckEdit chkForExport;
         private DevExpress.XtraBars.BarCheckItem barCheckItem1;
         private DevExpress.XtraBars.BarSubItem barSubItem5;

@@ -161,7 +161,7 @@ namespace JalnoVan
             // MarkerStripControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.Controls.Add(this.cmd6);
             this.Controls.Add(this.cmd5);
             this.Controls.Add(this.cmd4);

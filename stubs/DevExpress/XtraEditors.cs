@@ -122,7 +122,7 @@ namespace DevExpress.XtraEditors
             {
                 m_ToolTip = value;
                 if (s_ToolTip == null)
-                    s_ToolTip = new ToolTip();
+                    s_ToolTip = new ToolTip { ShowAlways = true };
                 s_ToolTip.SetToolTip(this, value);
             }
         }
@@ -276,7 +276,7 @@ namespace DevExpress.XtraEditors
                 if (button.ToolTip != null)
                 {
                     if (m_ButtonToolTip == null)
-                        m_ButtonToolTip = new ToolTip();
+                        m_ButtonToolTip = new ToolTip { ShowAlways = true };
                     m_ButtonToolTip.SetToolTip(control, button.ToolTip);
                 }
                 Controls.Add(control);
@@ -299,6 +299,15 @@ namespace DevExpress.XtraEditors
         private string Format
         {
             get { return string.IsNullOrEmpty(Properties.Mask.EditMask) ? "HH:mm:ss" : Properties.Mask.EditMask; }
+        }
+
+        /// <summary>
+        /// As the time mask does, takes digits and ':' only.
+        /// </summary>
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            e.Handled = !char.IsDigit(e.KeyChar) && e.KeyChar != ':' && !char.IsControl(e.KeyChar);
+            base.OnKeyPress(e);
         }
 
         protected override object ConvertEditValue(object value)
@@ -426,7 +435,18 @@ namespace DevExpress.XtraEditors
 
         public CheckEdit()
         {
+            AutoCheck = false;
             m_Properties.PropertiesChanged += new EventHandler(Properties_PropertiesChanged);
+        }
+
+        /// <summary>
+        /// A click goes Unchecked, Checked, then Indeterminate when grayed is allowed (Mono's own
+        /// check box goes through Indeterminate first).
+        /// </summary>
+        protected override void OnClick(EventArgs e)
+        {
+            CheckState = CheckState == CheckState.Unchecked ? CheckState.Checked : CheckState == CheckState.Checked && ThreeState ? CheckState.Indeterminate : CheckState.Unchecked;
+            base.OnClick(e);
         }
 
         public RepositoryItemCheckEdit Properties
