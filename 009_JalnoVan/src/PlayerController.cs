@@ -29,7 +29,6 @@ namespace JalnoVan
         private ucPlayer m_Player;
         private PlayerState m_State = PlayerState.Unloaded;
         private VideoClip m_CurrentVideoClip;
-        private Playlist m_CurrentPlaylist;
 
         public PlayerController(ucPlayer Player)
         {
@@ -75,14 +74,6 @@ namespace JalnoVan
             get { return m_CurrentVideoClip; }
         }
 
-        /// <summary>
-        /// The playlist of the clip loaded; null for a range.
-        /// </summary>
-        public Playlist CurrentPlaylist
-        {
-            get { return m_CurrentPlaylist; }
-        }
-
         public List<VideoFileInfo> GetVideoInfos()
         {
             return m_Player.GetVideoInfos();
@@ -108,7 +99,7 @@ namespace JalnoVan
             }
             finally
             {
-                Loaded(clip, null);
+                Loaded(clip);
             }
         }
 
@@ -125,20 +116,16 @@ namespace JalnoVan
             }
             finally
             {
-                if (loaded)
-                    Loaded(Clip, Playlist);
-                else
-                    Loaded(null, null);
+                Loaded(loaded ? Clip : null);
             }
         }
 
         /// <summary>
         /// Ends a load, also one that failed, with the player's state.
         /// </summary>
-        private void Loaded(VideoClip Clip, Playlist Playlist)
+        private void Loaded(VideoClip Clip)
         {
             m_CurrentVideoClip = Clip;
-            m_CurrentPlaylist = Playlist;
             SetState(PlayerStateOf());
         }
 
