@@ -201,6 +201,32 @@ public class ExportTaskTests : IDisposable
     }
 
     [Fact]
+    public void ConfigOfAWaitingTaskShowsOnItsItem()
+    {
+        m_List.Paused = true;
+        IExportTask task = Configure(new CExportToOneFileFastBuilder().Build(), "C");
+        m_List.AddTask(task);
+        ExportTaskControl item = m_List.newPanel.Controls.Cast<ExportTaskControl>().Single();
+        string file = Path.Combine(m_Out, "C2.wmv");
+        // Answers the configuration dialog from inside its own message loop.
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+        timer.Tick += delegate
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+            if (dialog == null)
+                return;
+            timer.Dispose();
+            ((ucBrowseFile)dialog.Controls.Find("pnlConfig", true)[0].Controls[0]).OutputFile = file;
+            ((Button)dialog.Controls.Find("btnOK", true)[0]).PerformClick();
+        };
+        timer.Start();
+        ((Button)item.Controls["btnConfig"]).PerformClick();
+        Assert.Equal(file, task.OutputFile);
+        Assert.Contains("C2.wmv", item.Controls["lblDescription"].Text);
+        ExportListManager.TaskList.Clear();
+    }
+
+    [Fact]
     public void QueueSurvivesARestart()
     {
         IExportTask done = Configure(new CExportFilesBuilder().Build(), "files");

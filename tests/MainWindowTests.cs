@@ -8,6 +8,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using JalnoVan;
 using JalnoVan.Tasks;
+using JalnoVan.Tasks.Controls;
 using Xunit;
 using ZennoLin.Data;
 using ZennoLin.Player.UI;
@@ -288,7 +289,10 @@ public class MainWindowTests : IDisposable
             });
             Menu(clips, "Playlist operation", "Export files...");
             IExportTask task = ExportListManager.TaskList.Single();
-            Pump(() => task.Finished);
+            // The window's queue takes the task's end before the window closes: a completion it
+            // got later would start the next test's task from the shared list.
+            ExportTaskListControl queue = Find<ExportTaskListControl>(f, "taskList");
+            Pump(() => task.Finished && queue.Status == ExportTasksStatus.RunningIdle);
             Assert.Equal(new[] { "Clip 1.wmv" }, Directory.GetFiles(output).Select(Path.GetFileName));
         }
         // The channel's last playlist is chosen again.

@@ -15,6 +15,7 @@ namespace JalnoVan.Tests
         class Timeline : ctrlTimeline
         {
             public void Hover(int x, int track) { OnMouseMove(Args(MouseButtons.None, x, track, 0)); }
+            public void Down(int x, int track) { OnMouseDown(Args(MouseButtons.Left, x, track, 1)); }
             public void Press(int x, int track) { OnMouseDown(Args(MouseButtons.Left, x, track, 1)); OnMouseUp(Args(MouseButtons.Left, x, track, 1)); }
             public void Drag(int x, int toX, int track)
             {
@@ -107,6 +108,12 @@ namespace JalnoVan.Tests
                     Assert.DoesNotContain(b, clip.TimelineSegments);
 
                     Hold(0x12, true);
+                    t.Hover(150, 1);
+                    // No keeps the segment; the dialog takes the release, and a hover then resizes nothing.
+                    Answer(d => d.DialogResult = DialogResult.No);
+                    t.Down(150, 1);
+                    t.Hover(300, 1);
+                    Assert.Equal(20, Seconds(a.EndTime));
                     t.Hover(150, 1);
                     Answer(d => d.DialogResult = DialogResult.Yes);
                     t.Press(150, 1);

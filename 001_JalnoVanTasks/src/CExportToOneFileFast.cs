@@ -67,6 +67,7 @@ namespace JalnoVan.Tasks {
                     //form the descriptions
                     CreateDescription();
                     ExportListManager.Save();
+                    FireUpdateUI();
                 }
                 if( configForm != null ) {
                     configForm.Dispose();

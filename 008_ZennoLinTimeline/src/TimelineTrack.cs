@@ -623,10 +623,14 @@ namespace ZennoLin.Timeline
                     DialogResult result = XtraMessageBox.Show(
                         string.Format("Are you sure you want to delete {0}?",segment.Name), 
                         "ZennoLin Player",MessageBoxButtons.YesNoCancel,MessageBoxIcon.Question);
-                    // Cancel and No both leave the segment in place. _mouseDown stays set until
-                    // the button is released.
+                    // Cancel and No both leave the segment in place and end the press, as the
+                    // modal dialog can swallow the matching MouseUp.
                     if ((result == DialogResult.Cancel) || (result == DialogResult.No))
+                    {
+                        _trackAction = TrackAction.None;
+                        _mouseDown = false;
                         return;
+                    }
                     _segments.Remove(segment);
                     if (_videoClip != null)
                         _videoClip.TimelineSegments.Remove(segment);

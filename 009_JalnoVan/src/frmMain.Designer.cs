@@ -63,7 +63,7 @@ namespace JalnoVan
             this.mnuOutputSettings});
             this.mnuMain.Location = new System.Drawing.Point(0, 0);
             this.mnuMain.Name = "mnuMain";
-            this.mnuMain.Size = new System.Drawing.Size(1290, 24);
+            this.mnuMain.Size = new System.Drawing.Size(1264, 24);
             this.mnuMain.TabIndex = 0;
             // 
             // mnuChannel
@@ -136,7 +136,7 @@ namespace JalnoVan
             this.pnlRight.Controls.Add(this.pnlClipList);
             this.pnlRight.Controls.Add(this.pnlTaskQueue);
             this.pnlRight.Dock = System.Windows.Forms.DockStyle.Right;
-            this.pnlRight.Location = new System.Drawing.Point(930, 24);
+            this.pnlRight.Location = new System.Drawing.Point(904, 24);
             this.pnlRight.Name = "pnlRight";
             this.pnlRight.Size = new System.Drawing.Size(360, 776);
             this.pnlRight.TabIndex = 3;
@@ -169,7 +169,7 @@ namespace JalnoVan
             this.pnlCenter.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlCenter.Location = new System.Drawing.Point(310, 24);
             this.pnlCenter.Name = "pnlCenter";
-            this.pnlCenter.Size = new System.Drawing.Size(620, 776);
+            this.pnlCenter.Size = new System.Drawing.Size(594, 776);
             this.pnlCenter.TabIndex = 2;
             // 
             // pnlPlayer
@@ -179,7 +179,7 @@ namespace JalnoVan
             this.pnlPlayer.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlPlayer.Location = new System.Drawing.Point(0, 0);
             this.pnlPlayer.Name = "pnlPlayer";
-            this.pnlPlayer.Size = new System.Drawing.Size(620, 539);
+            this.pnlPlayer.Size = new System.Drawing.Size(594, 539);
             this.pnlPlayer.TabIndex = 0;
             // 
             // pnlTimeline
@@ -189,7 +189,7 @@ namespace JalnoVan
             this.pnlTimeline.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.pnlTimeline.Location = new System.Drawing.Point(0, 539);
             this.pnlTimeline.Name = "pnlTimeline";
-            this.pnlTimeline.Size = new System.Drawing.Size(620, 130);
+            this.pnlTimeline.Size = new System.Drawing.Size(594, 130);
             this.pnlTimeline.TabIndex = 1;
             // 
             // pnlTimeRange
@@ -199,7 +199,7 @@ namespace JalnoVan
             this.pnlTimeRange.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.pnlTimeRange.Location = new System.Drawing.Point(0, 669);
             this.pnlTimeRange.Name = "pnlTimeRange";
-            this.pnlTimeRange.Size = new System.Drawing.Size(620, 107);
+            this.pnlTimeRange.Size = new System.Drawing.Size(594, 107);
             this.pnlTimeRange.TabIndex = 2;
             // 
             // player
@@ -207,7 +207,7 @@ namespace JalnoVan
             this.player.Dock = System.Windows.Forms.DockStyle.Fill;
             this.player.Location = new System.Drawing.Point(0, 0);
             this.player.Name = "player";
-            this.player.Size = new System.Drawing.Size(618, 537);
+            this.player.Size = new System.Drawing.Size(592, 537);
             this.player.TabIndex = 0;
             // 
             // timeline
@@ -215,7 +215,7 @@ namespace JalnoVan
             this.timeline.Dock = System.Windows.Forms.DockStyle.Fill;
             this.timeline.Location = new System.Drawing.Point(0, 0);
             this.timeline.Name = "timeline";
-            this.timeline.Size = new System.Drawing.Size(618, 128);
+            this.timeline.Size = new System.Drawing.Size(592, 128);
             this.timeline.TabIndex = 0;
             // 
             // timeRange
@@ -223,7 +223,7 @@ namespace JalnoVan
             this.timeRange.Dock = System.Windows.Forms.DockStyle.Fill;
             this.timeRange.Location = new System.Drawing.Point(0, 0);
             this.timeRange.Name = "timeRange";
-            this.timeRange.Size = new System.Drawing.Size(618, 105);
+            this.timeRange.Size = new System.Drawing.Size(592, 105);
             this.timeRange.TabIndex = 0;
             // 
             // clipList
@@ -248,7 +248,7 @@ namespace JalnoVan
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             // The parts' layouts are measured for a 6 x 13 font; Mono's default family gives that at 7.5 pt.
             this.Font = new System.Drawing.Font(this.Font.FontFamily, 7.5F);
-            this.ClientSize = new System.Drawing.Size(1290, 800);
+            this.ClientSize = new System.Drawing.Size(1264, 800);
             this.KeyPreview = true;
             this.Controls.Add(this.pnlCenter);
             this.Controls.Add(this.pnlRight);
@@ -256,6 +256,7 @@ namespace JalnoVan
             this.Controls.Add(this.mnuMain);
             this.MainMenuStrip = this.mnuMain;
             this.Name = "frmMain";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "ZennoLin Player";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMain_FormClosing);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.frmMain_KeyDown);

@@ -37,8 +37,9 @@ namespace Recorder
 
                 string thumbs = Path.Combine(Path.GetTempPath(), "recorder-thumbs-" + Process.GetCurrentProcess().Id);
                 Directory.CreateDirectory(thumbs);
-                // Frame n of the fps filter is the picture at n x 15 s.
-                Ffmpeg(string.Format("-i \"{0}\" -vf fps=1/15:round=down,scale=160:120 \"{1}\"", file, Path.Combine(thumbs, "%05d.png")));
+                // Frame n of the fps filter is the picture at n x 15 s: the video, which starts a little after
+                // the sound, is moved to 0, and round=up keeps the frame at the start of each slot.
+                Ffmpeg(string.Format("-i \"{0}\" -vf setpts=PTS-STARTPTS,fps=1/15:round=up,scale=160:120 \"{1}\"", file, Path.Combine(thumbs, "%05d.png")));
 
                 ImageDb db = null;
                 DateTime dbDate = DateTime.MinValue;
