@@ -138,4 +138,51 @@ public class PlayerTests
             Assert.Null(player.CurrentVideoClip);
         }
     }
+
+    class Slider : talrizo.common.ImageSlider
+    {
+        public void DragTo(int X) { OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, X, 5, 0)); }
+    }
+
+    static System.Drawing.Bitmap Plain(int Width, System.Drawing.Color Colour)
+    {
+        System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(Width, 10);
+        using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
+            g.Clear(Colour);
+        return bmp;
+    }
+
+    [Fact]
+    public void PositionSliderDrawsAndDragsFromItsMinimum()
+    {
+        using (Form form = new Form())
+        using (Slider slider = new Slider())
+        {
+            form.Controls.Add(slider);
+            form.Show();
+            // Dragging before the pictures and the step are set does nothing.
+            slider.Capture = true;
+            slider.DragTo(30);
+            Assert.Equal(0, slider.Value);
+
+            // Caps 10 wide and a track of 80: limits 10 to 60, value 35 is the middle of the track.
+            slider.LeftBitmap = Plain(10, System.Drawing.Color.Gray);
+            slider.CenterBitmap = Plain(10, System.Drawing.Color.Gray);
+            slider.RightBitmap = Plain(10, System.Drawing.Color.Gray);
+            slider.TrackerBitmap = Plain(2, System.Drawing.Color.Lime);
+            slider.Width = 100;
+            slider.MinimumValue = 10;
+            slider.MaximumValue = 60;
+            slider.Step = 1;
+            slider.Value = 35;
+            using (System.Drawing.Bitmap shot = new System.Drawing.Bitmap(100, 10))
+            {
+                slider.DrawToBitmap(shot, new System.Drawing.Rectangle(0, 0, 100, 10));
+                Assert.Equal(System.Drawing.Color.Lime.ToArgb(), shot.GetPixel(50, 5).ToArgb());
+            }
+            slider.Capture = true;
+            slider.DragTo(50);
+            Assert.Equal(35, slider.Value);
+        }
+    }
 }

@@ -70,10 +70,10 @@ namespace talrizo.common
 		}
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
-			if (Capture)
+			if (Capture && ParametersValid() && _step != 0)
 			{
-				// Runs only while the mouse is captured. A value outside the limits is clamped and
-				// stored without raising OnChange.
+				// Runs only while the mouse is captured and the pictures and a step are set. A value
+				// outside the limits is clamped and stored without raising OnChange.
 				_value = CalculateValue(ToControl(e.X));
 				if (_value < _min)
 					_value = _min;
@@ -116,9 +116,11 @@ namespace talrizo.common
 			// Setting the source resolution to the target's DPI makes DrawImage copy pixel for
 			// pixel instead of scaling. The 24bpp copy has no alpha.
 			Bitmap RetVal = new Bitmap(SizedBitmap.Width, SizedBitmap.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-			Graphics G = Graphics.FromImage(RetVal);
-			SizedBitmap.SetResolution(G.DpiX, G.DpiY);		
-			G.DrawImage(SizedBitmap, 0, 0);
+			using (Graphics G = Graphics.FromImage(RetVal))
+			{
+				SizedBitmap.SetResolution(G.DpiX, G.DpiY);		
+				G.DrawImage(SizedBitmap, 0, 0);
+			}
 
 			return RetVal;
 		}
@@ -137,13 +139,13 @@ namespace talrizo.common
 		private int CalculateTrackerPosition()
 		{
 			// Example: Width 100, caps 10, limits 0 to 50, value 25 gives 10 + 25*80/50 = 50.
-			return _left.Width + _value*(Width - _left.Width - _right.Width)/(_max - _min);
+			return _left.Width + (_value - _min)*(Width - _left.Width - _right.Width)/(_max - _min);
 		}
 		private int CalculateValue(int X)
 		{
 			// Integer math, then rounding to the nearest step. Example: same sizes, step 5, X 47
 			// gives 37*50/80 = 23, then (23 + 2) / 5 * 5 = 25. Step must not be zero.
-			int RetVal = (X - _left.Width) * (_max - _min)/(Width - _left.Width - _right.Width); 
+			int RetVal = _min + (X - _left.Width) * (_max - _min)/(Width - _left.Width - _right.Width); 
 
 			RetVal -= _min - _step/2;
 			RetVal /= _step;

@@ -114,7 +114,8 @@ namespace WMSdk.Core
                 // Get the media type.
                 props.GetMediaType(formatType, ref propsSize);
 
-                mediaType = (WM_MEDIA_TYPE)Marshal.PtrToStructure(formatType, typeof(WM_MEDIA_TYPE));
+                // The field keeps the video output's type, which setPixelFormat reads.
+                WM_MEDIA_TYPE mediaType = (WM_MEDIA_TYPE)Marshal.PtrToStructure(formatType, typeof(WM_MEDIA_TYPE));
                 // Find output for the media type.
 
                 // Retrieve the stream number associated with this output number.
@@ -128,6 +129,7 @@ namespace WMSdk.Core
                 {
                     videoOutputNumber = i;
                     selectedVideoStream = streamNumber;
+                    this.mediaType = mediaType;
                     StreamSelections[i] = WMT_STREAM_SELECTION.WMT_ON;
 
                     // If the media major type is video.
@@ -143,6 +145,8 @@ namespace WMSdk.Core
                     {
                         // Only WMFORMAT_VideoInfo headers are handled; any other video format
                         // makes Init and therefore OpenFileName fail.
+                        Marshal.FreeCoTaskMem(formatType);
+                        Marshal.ReleaseComObject(props);
                         throw new Exception(string.Format("The media type format with guid '{0}' isn't able to process.", mediaType.formattype));
                     }
                 }
@@ -192,6 +196,8 @@ namespace WMSdk.Core
             else
             {
                 // A file whose header lacks a Duration attribute cannot be opened.
+                editor.Close();
+                Marshal.ReleaseComObject(editor);
                 throw new AbsentDurationException();
             }
 
@@ -217,8 +223,8 @@ namespace WMSdk.Core
             movieInfo.Height = bitmapInfoHeader.biHeight;
             movieInfo.Duration = totalDurationInMs;
             // AvgTimePerFrame is in 100-nanosecond units; a zero value gives 0 instead of dividing
-            // by zero. With 400,000 (40 ms per frame) this yields 0.025.
-            movieInfo.FrameRate = videoInfoHeader.AvgTimePerFrame == 0 ? 0 : 10000.0 / (double)videoInfoHeader.AvgTimePerFrame;
+            // by zero. With 400,000 (40 ms per frame) this yields 25.
+            movieInfo.FrameRate = videoInfoHeader.AvgTimePerFrame == 0 ? 0 : 10000000.0 / (double)videoInfoHeader.AvgTimePerFrame;
 
             if (totalFrames != 0)
             { // Attribute NumberOfFrames defined in the stream.
@@ -561,7 +567,16 @@ namespace WMSdk.Core
             reader = Functions.CreateSyncReader(WMT_RIGHTS.WMT_RIGHT_NO_DRM);
             reader.Open(name);
 
-            Init();
+            // A file Init refuses is closed again, so the instance can open another.
+            try
+            {
+                Init();
+            }
+            catch
+            {
+                Dispose(true);
+                throw;
+            }
         }
 
         /// <summary>
@@ -632,8 +647,11 @@ namespace WMSdk.Core
 
             Bitmap resultBmp = null;
             
-            // Create Bitmap with the loaded sample.
-            resultBmp = new Bitmap(movieInfo.Width, movieInfo.Height, movieInfo.Stride, (PixelFormat)movieInfo.Format, bitmapBuffer);
+            // Create Bitmap with the loaded sample, copied out of the buffer the next frame overwrites.
+            using (Bitmap sampleBmp = new Bitmap(movieInfo.Width, movieInfo.Height, movieInfo.Stride, (PixelFormat)movieInfo.Format, bitmapBuffer))
+            {
+                resultBmp = sampleBmp.Clone(new Rectangle(0, 0, movieInfo.Width, movieInfo.Height), sampleBmp.PixelFormat);
+            }
             // With a positive height, DIB rows are stored bottom-up; rotating 180 degrees and
             // flipping horizontally amounts to a vertical flip that puts the top row first.
             resultBmp.RotateFlip(RotateFlipType.Rotate180FlipX);
