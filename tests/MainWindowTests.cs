@@ -303,4 +303,57 @@ public class MainWindowTests : IDisposable
             Assert.Equal(2, Find<ListBox>(f, "playlist").Items.Count);
         }
     }
+
+    static int IconWidth(string name)
+    {
+        return ((System.Drawing.Image)typeof(frmMain).Assembly.GetType("JalnoVan.Properties.Resources")
+            .GetProperty(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Width;
+    }
+
+    [Fact]
+    public void SegmentIconsSetTheirOwnTrackAndShowItAndMovesNeedAPlaylist()
+    {
+        // A playlist whose clip has a segment on each of the four tracks, and a second one.
+        string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        Directory.CreateDirectory(dir);
+        VideoClip clip = new VideoClip { ClipName = "Clip 1", StarTime = A, EndTime = A.AddSeconds(4), Directory = dir };
+        for (int t = 0; t < 4; t++)
+            clip.TimelineSegments.Add(new TimelineSegment { StartTime = A, EndTime = A.AddSeconds(1), TrackNumber = t });
+        foreach (string name in new[] { "Segs", "Other" })
+        {
+            Playlist p = new Playlist { PlaylistName = name };
+            p.Playitems.Add(clip);
+            p.Save(Path.Combine(dir, name + ".vpl"));
+        }
+        Restart();
+        PlayerState.State.Channels = new List<PlayerState.ChannelInfo> { new PlayerState.ChannelInfo("Segs", dir, "Segs") };
+        PlayerState.State.ChannelName = "Segs";
+        using (Main f = NewMain())
+        {
+            Control clips = Find<Control>(f, "clipList");
+            ListBox list = Find<ListBox>(clips, "playlist");
+            list.SetSelected(0, true);
+            Application.DoEvents();
+            int drawn = 0;
+            list.DrawItem += delegate { drawn++; };
+
+            // A click on track 0's Split icon and one on track 2's Join icon; a track's cell holds its
+            // Join and Split icons side by side, 2 pixels apart, and a pixel of space.
+            System.Drawing.Rectangle row = list.GetItemRectangle(0);
+            int cell = IconWidth("join_black") + 2 + IconWidth("split_black") + 1, y = row.Y + list.ItemHeight + 4;
+            MethodInfo click = typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
+            click.Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, row.X + 2 + IconWidth("join_black") + 4, y, 0) });
+            click.Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, row.X + 2 + 2 * cell + 2, y, 0) });
+            VideoClip shown = (VideoClip)list.Items[0];
+            Assert.Equal(new[] { TimelineExportType.Split, TimelineExportType.NoExport, TimelineExportType.Join, TimelineExportType.NoExport }, shown.ExportType);
+            Assert.True(drawn >= 2);
+
+            // With the current playlist deleted none is selected: moving or copying to another does nothing.
+            Menu(clips, "Playlist operation", "Delete");
+            Assert.Null(Find<ComboBox>(clips, "cmbPlaylists").SelectedItem);
+            Menu(clips, "Clip", "Move to playlist", "Other");
+            Menu(clips, "Clip", "Copy to playlist", "Other");
+            Assert.Single(Playlist.Load(Path.Combine(dir, "Other.vpl")).Playitems);
+        }
+    }
 }

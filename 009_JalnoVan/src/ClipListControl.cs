@@ -334,6 +334,7 @@ namespace JalnoVan
         private void MoveTo(Playlist SelectedPlaylist)
         {
             Playlist CurrentPlaylist = (Playlist)cmbPlaylists.SelectedItem;
+            if (CurrentPlaylist == null || SelectedPlaylist == null) { return; }
             List<VideoClip> _selectedItems = new List<VideoClip>();
             foreach (VideoClip item in playlist.SelectedItems)
             {
@@ -349,6 +350,7 @@ namespace JalnoVan
         private void CopyTo(Playlist SelectedPlaylist)
         {
             Playlist CurrentPlaylist = (Playlist)cmbPlaylists.SelectedItem;
+            if (CurrentPlaylist == null || SelectedPlaylist == null) { return; }
             List<VideoClip> _selectedItems = new List<VideoClip>();
 
             foreach (VideoClip item in playlist.SelectedItems)
@@ -689,6 +691,8 @@ namespace JalnoVan
                 // The second line starts half a base row down. That matches the height of two text
                 // lines set in SetListItemHeight.
                 e.Graphics.DrawString(String.Format("{0} - {1}", videoClip.StarTime, videoClip.EndTime), this.Font, b, firstLineRect.X, firstLineRect.Y + playlist.ItemHeight / 2);
+                b.Dispose();
+                fill.Dispose();
 
                 if (videoClip.ForExport)
                 { 
@@ -826,17 +830,17 @@ namespace JalnoVan
                         if (JoinRect.Contains(_hitTest))
                         {
                             videoClip.ExportType[i] = TimelineExportType.Join;
-                            playlist.Update();
+                            playlist.Refresh();
                         }
                         else if (SplitRect.Contains(_hitTest))
                         {
                             videoClip.ExportType[i] = TimelineExportType.Split;
-                            playlist.Update();
+                            playlist.Refresh();
                         }
                         else if (NoExportRect.Contains(_hitTest))
                         {
                             videoClip.ExportType[i] = TimelineExportType.NoExport;
-                            playlist.Update();
+                            playlist.Refresh();
                         }
                     }
                 }

@@ -209,9 +209,10 @@ namespace JalnoVan
         private void cmd_Click(System.Object sender, System.EventArgs e)
         {
             // With no handler attached, a click does nothing.
-            if (moveMarker != null)
+            MarkerStripControl.MoveMarker handler = moveMarker;
+            if (handler != null)
             {
-                moveMarker((TimeSpan)((SimpleButton)sender).Tag);
+                handler((TimeSpan)((SimpleButton)sender).Tag);
             }
         }
     }
