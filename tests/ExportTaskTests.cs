@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -264,6 +265,33 @@ public class ExportTaskTests : IDisposable
         PumpIdle(m_List);
         foreach (IExportTask task in tasks)
             AssertOutputs(task, "mpeg2video");
+    }
+
+    // What each task's LoadCutlist puts on its player (or joiner) for the two recordings and a clip from start to
+    // end, as "file from-to" in seconds.
+    static string[] Timeline(IExportTask task, DateTime start, DateTime end)
+    {
+        MethodInfo load = task.GetType().GetMethod("LoadCutlist");
+        object player = Activator.CreateInstance(load.GetParameters()[1].ParameterType);
+        List<VideoFileInfo> files = new[] { A, B }.Select(t => new VideoFileInfo { FileName = t.ToString("yyyyMMddHHmmss") + ".wmv", StartTime = t, Duration = 4000 }).ToList();
+        load.Invoke(task, new object[] { files, player, start, end, Rec });
+        IEnumerable items = (IEnumerable)player.GetType().GetField(player is CompositePlayerLib.PlayerClass ? "m_Items" : "m_Contents", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player);
+        Func<object, string, object> value = (item, name) => item.GetType().GetProperty(name) != null ? item.GetType().GetProperty(name).GetValue(item) : item.GetType().GetField(name).GetValue(item);
+        return items.Cast<object>().Select(i => ((string)value(i, "FileName")).Split('\\').Last() + " " + value(i, "StartTime") + "-" + value(i, "EndTime")).ToArray();
+    }
+
+    [Fact]
+    public void TimelinesHoldNothingOutsideTheClip()
+    {
+        IExportTask[] tasks = { new CExportToFileBuilder().Build(), new CExportToFileFLVBuilder().Build(), new CExportToFileMPEG2(),
+            new CExportToDirBuilder().Build(), new CExportToDirFLVBuilder().Build(), new CExportToDirMPEG2(), new CExportToOneFileFastBuilder().Build() };
+        foreach (IExportTask task in tasks)
+        {
+            // The gap after the first recording lies before the clip: no NoSignal for it.
+            Assert.Equal(new[] { B.ToString("yyyyMMddHHmmss") + ".wmv 1-3" }, Timeline(task, B.AddSeconds(1), B.AddSeconds(3)));
+            // The clip ends in the gap: the second recording, which starts after it, is left out.
+            Assert.Equal(new[] { A.ToString("yyyyMMddHHmmss") + ".wmv 0-4" }, Timeline(task, A, A.AddSeconds(6)));
+        }
     }
 
     [Fact]

@@ -135,6 +135,7 @@ namespace JalnoVan.Tasks
                 // the sample is released in the finally block.
                 Bitmap bmp = new Bitmap( m_Profile.Width, m_Profile.Height, scanline, System.Drawing.Imaging.PixelFormat.Format24bppRgb, source );
                 FireFrameProcess( Position, bmp );
+                bmp.Dispose();
             }
             catch
             {
@@ -214,6 +215,9 @@ namespace JalnoVan.Tasks
             String NoSignalFilename = AppDomain.CurrentDomain.BaseDirectory + "\\NoSignal.jpg";
             foreach( VideoFileInfo clip in Cutlist )
             {
+                // Clips that start at or after the range end, and all after them, are left out.
+                if( clip.StartTime >= _endTime )
+                    break;
 
                 // Clips that end before the range are skipped, but their duration still advances
                 // TotalEnd.
@@ -224,8 +228,9 @@ namespace JalnoVan.Tasks
                 }
                 if( clip.StartTime > TotalEnd )
                 {
-                    // Add NoSignal clip
-                    if( File.Exists( NoSignalFilename ) )
+                    // Add NoSignal clip, except for the gap before the first queued clip, which
+                    // starts before the range.
+                    if( fileCount > 0 && File.Exists( NoSignalFilename ) )
                     {
                         // Gap length is rounded to whole seconds: a gap of 12.6 s adds a 13 s
                         // NoSignal image.

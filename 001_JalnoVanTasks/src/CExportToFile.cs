@@ -171,6 +171,7 @@ namespace JalnoVan.Tasks
                 // The bitmap wraps the sample's buffer without copying, so handlers must not keep
                 // it after this call returns.
                 FireFrameProcess(Position, aBmp);
+                aBmp.Dispose();
             }
             catch (Exception)
             {
@@ -240,8 +241,8 @@ namespace JalnoVan.Tasks
 
         /// <summary>
         /// Builds the player timeline from Cutlist, which is taken to be in start-time order. _date
-        /// tracks how far the timeline has reached. Files ending before _startTime are skipped but
-        /// still advance _date.
+        /// tracks how far the timeline has reached. Files ending before _startTime or starting at
+        /// or after _endTime are skipped, and no gap is filled before the first file used.
         /// </summary>
         public void LoadCutlist(List<VideoFileInfo> Cutlist, CompositePlayerLib.PlayerClass _player, DateTime _startTime, DateTime _endTime, string _directory)
         {
@@ -260,6 +261,11 @@ namespace JalnoVan.Tasks
 
             foreach (VideoFileInfo fileInfo in Cutlist)
             {
+                // File is after end of clip, and so are the rest.
+                if (fileInfo.StartTime >= _endTime)
+                {
+                    break;
+                }
                 // File is before start of clip, ignore it.
                 if (_startTime > fileInfo.EndTime)
                 {
@@ -270,9 +276,10 @@ namespace JalnoVan.Tasks
                     // Check if there's a gap before this file, and insert a NO SIGNAL.JPG for that time
                     if (fileInfo.StartTime > _date)
                     {
-                        // If the image is missing, the gap is left out but _date still jumps to
+                        // If the image is missing, or this is the first file used (its gap
+                        // starts before _startTime), the gap is left out but _date still jumps to
                         // the file start.
-                        if (File.Exists(NoSignalImage))
+                        if (_fileCount > 0 && File.Exists(NoSignalImage))
                         {
                             _player.AddImage(NoSignalImage, 0, Math.Round(fileInfo.StartTime.Subtract(_date).TotalSeconds));
                         }

@@ -148,6 +148,7 @@ namespace JalnoVan.Tasks
                 // until the sample is released in the finally block.
                 Bitmap frame = new Bitmap(m_Profile.Width, m_Profile.Height, stride, System.Drawing.Imaging.PixelFormat.Format24bppRgb, ptr);
                 FireFrameProcess(Position, frame);
+                frame.Dispose();
             }
             catch (Exception)
             {
@@ -229,6 +230,12 @@ namespace JalnoVan.Tasks
 
             foreach (VideoFileInfo inf in Cutlist)
             {
+                // Clips that start at or after the requested end, and all after them, are left out.
+                if (inf.StartTime >= _endTime)
+                {
+                    break;
+                }
+
                 // Clips that end before the requested start are skipped, but their duration still
                 // moves the timeline position forward.
                 if (_startTime > inf.EndTime)
@@ -241,8 +248,9 @@ namespace JalnoVan.Tasks
                 if (inf.StartTime > fileTimePosition)
                 {
                     // If the image file is missing, the gap is dropped with no filler, so later
-                    // clips play earlier.
-                    if (File.Exists(noshowImage))
+                    // clips play earlier. The gap before the first file added starts before the
+                    // requested start, so it is dropped too.
+                    if (x > 0 && File.Exists(noshowImage))
                     {
                         // The gap length is rounded to whole seconds, so a 1.4 s gap becomes a 1 s
                         // image.

@@ -184,6 +184,7 @@ namespace JalnoVan.Tasks
                                                 _Stride, System.Drawing.Imaging.PixelFormat.Format24bppRgb, pBuff);
                 // Send
                 FireFrameProcess(Position, _TempFrame);
+                _TempFrame.Dispose();
             }
             catch (Exception) { }
             finally
@@ -276,10 +277,16 @@ namespace JalnoVan.Tasks
 			// therefore we need to add the clip partially
 			foreach (VideoFileInfo Clip in Cutlist)
 			{
+				// Clips that start at or after the end time, and all after them, are left out.
+				if (Clip.StartTime >= _endTime)
+				{
+					break;
+				}
+
 				if (_startTime > Clip.EndTime)
 				{
 					// Clips that end before the range are skipped, but their duration still moves
-					// the running time so gaps after them are measured correctly.
+					// the running time.
 					_lastTime = _lastTime.AddMilliseconds(Clip.Duration);
 					continue;
 				}
@@ -287,10 +294,11 @@ namespace JalnoVan.Tasks
 				// Add black to represent missing footage
 				if (Clip.StartTime > _lastTime)
 				{
-					if (File.Exists(_black))
+					if (i > 0 && File.Exists(_black))
 					{
 						// The gap is rounded to whole seconds for the still picture; when the
-						// picture file is absent nothing fills the gap but the time still
+						// picture file is absent, or the gap comes before the first clip taken
+						// (it starts before the range), nothing fills the gap but the time still
 						// advances.
 						_player.AddImage(_black, 0, Math.Round(Clip.StartTime.Subtract(_lastTime).TotalSeconds));
 					}

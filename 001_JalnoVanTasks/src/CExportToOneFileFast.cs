@@ -186,6 +186,11 @@ namespace JalnoVan.Tasks {
         public void LoadCutlist( List<VideoFileInfo> Cutlist, WMVAppendClass _player, DateTime _startTime, DateTime _endTime, string _directory ) {
             int i = 0;
             foreach( VideoFileInfo Info in Cutlist ) {
+                // Clips that start at or after the end of the window, and all after them, are left
+                // out.
+                if( Info.StartTime >= _endTime ) {
+                    break;
+                }
                 // Clips that end before the window starts are skipped, and skipping them does not
                 // increase i.
                 if( _startTime > Info.EndTime ) {

@@ -141,6 +141,7 @@ namespace JalnoVan.Tasks
                 // until the release below.
                 Bitmap bitmap = new Bitmap(m_Profile.Width, m_Profile.Height, stride, PixelFormat.Format24bppRgb, buffer);
                 FireFrameProcess(Position, bitmap);
+                bitmap.Dispose();
             }
             catch (Exception)
             {
@@ -221,6 +222,10 @@ namespace JalnoVan.Tasks
 
           foreach (VideoFileInfo fi in Cutlist)
           {
+            // Clips that start at or after the range end, and all after them, are left out.
+            if (fi.StartTime >= _endTime)
+              break;
+
             // Clips that end before the range are skipped, but the timeline cursor still moves
             // past them.
             if(_startTime > fi.EndTime)
@@ -230,10 +235,11 @@ namespace JalnoVan.Tasks
             }
 
             // Example: a 5 s gap between the cursor and the clip's start adds a 5 s image, then
-            // the cursor jumps to the clip's start.
+            // the cursor jumps to the clip's start. The gap before the first clip added starts
+            // before the range and gets no image.
             if (fi.StartTime > commonStartTime)
             {
-              if (System.IO.File.Exists(ImagePath))
+              if ((i > 0) && System.IO.File.Exists(ImagePath))
               {
                 _player.AddImage(ImagePath, 0.0, Math.Round(fi.StartTime.Subtract(commonStartTime).TotalSeconds));
               }

@@ -146,6 +146,7 @@ namespace JalnoVan.Tasks
                 // valid only until the sample is released below.
                 Bitmap bitmap = new Bitmap(m_Profile.Width, m_Profile.Height, stride, PixelFormat.Format24bppRgb, buffer);
                 FireFrameProcess(Position, bitmap);
+                bitmap.Dispose();
             }
             catch (Exception)
             {
@@ -229,6 +230,10 @@ namespace JalnoVan.Tasks
 
           foreach (VideoFileInfo fi in Cutlist)
           {
+            // Clips that start at or after the range end, and all after them, are left out.
+            if (fi.StartTime >= _endTime)
+              break;
+
             // Clips that end before the range are skipped, but the timeline cursor still moves
             // past them.
             if (_startTime > fi.EndTime)
@@ -238,10 +243,11 @@ namespace JalnoVan.Tasks
             }
 
             // Example: the cursor is at 10:00:00 and the clip starts at 10:00:05. A 5 s image is
-            // added, and the cursor jumps to the clip's start.
+            // added, and the cursor jumps to the clip's start. The gap before the first clip added
+            // starts before the range and gets no image.
             if (fi.StartTime > commonStartTime)
             {
-              if (System.IO.File.Exists(ImagePath))
+              if ((i > 0) && System.IO.File.Exists(ImagePath))
               {
                 _player.AddImage(ImagePath, 0.0, Math.Round(fi.StartTime.Subtract(commonStartTime).TotalSeconds));
               }
