@@ -281,4 +281,117 @@ public class ExportTaskTests : IDisposable
         Assert.True(copied.Count > 2);
         Assert.Equal(300000, copied.Last());
     }
+
+    // Runs the list until idle, closing (and counting) the message boxes the export thread shows.
+    int RunClosingMessages()
+    {
+        int shown = 0;
+        Pump(() =>
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList())
+            {
+                shown++;
+                f.BeginInvoke(new MethodInvoker(f.Close));
+            }
+            return m_List.Status == ExportTasksStatus.RunningIdle;
+        }, 120);
+        return shown;
+    }
+
+    [Fact]
+    public void FilesExportKeepsSameNamedFilesAndEndsAFailureAsAborted()
+    {
+        // A second channel recorded at the same time: its file has the same name.
+        string other = Path.Combine(m_Out, "other"), name = A.ToString("yyyyMMddHHmmss") + ".wmv";
+        Directory.CreateDirectory(other);
+        File.WriteAllBytes(Path.Combine(other, name), new byte[1000]);
+        IExportTask task = Configure(new CExportFilesBuilder().Build(), "same");
+        task.ExportPlaylist.Playitems[1].Directory = other;
+        task.ExportPlaylist.Playitems[1].ClipFiles[0].FileName = name;
+        m_List.AddTask(task);
+        PumpIdle(m_List);
+        Assert.True(task.Finished);
+        Assert.Equal(new long[] { new FileInfo(Path.Combine(Rec, name)).Length, 1000 }, Directory.GetFiles(task.OutputDir).Select(f => new FileInfo(f).Length).OrderByDescending(l => l));
+
+        // A missing recording, and an output folder that cannot be made, end the task as aborted.
+        IExportTask missing = Configure(new CExportFilesBuilder().Build(), "missing");
+        missing.ExportPlaylist.Playitems[1].ClipFiles[0].FileName = "20200101100020.wmv";
+        File.WriteAllText(Path.Combine(m_Out, "file"), "");
+        IExportTask badDir = Configure(new CExportFilesBuilder().Build(), "file");
+        badDir.OutputDir = Path.Combine(m_Out, "file", "sub");
+        foreach (IExportTask failing in new[] { missing, badDir })
+        {
+            m_List.AddTask(failing);
+            Assert.Equal(1, RunClosingMessages());
+            Assert.True(failing.Aborted);
+            Assert.False(failing.Finished);
+        }
+        Assert.Empty(Directory.GetFiles(missing.OutputDir));
+    }
+
+    [Fact]
+    public void ProfileEditorLeavesAListedProfileWhenProfilesAreDeleted()
+    {
+        Func<Control>[] pages = { () => new ucBrowseDirTranscoder(CompressionTypes.Wmv), () => new ucBrowseFileTranscoder(CompressionTypes.FLV), () => new ucBrowseDirMPEG2(), () => new ucBrowseFileMPEG2() };
+        CompressionTypes[] types = { CompressionTypes.Wmv, CompressionTypes.FLV, CompressionTypes.MPEG2, CompressionTypes.MPEG2 };
+        for (int i = 0; i < pages.Length; i++)
+        {
+            foreach (string name in new[] { "Gone1", "Gone2" })
+                ProfileManager.Profile.SaveProfile(new VideoExportProfile { ProfileName = name, CompressionType = types[i] });
+            Control page = pages[i]();
+            m_Form.Controls.Add(page);
+            ComboBox profiles = (ComboBox)page.Controls["cmbProfiles"];
+            profiles.SelectedIndex = profiles.Items.Count - 1;
+            // Deletes both new profiles in the editor, which then has none selected, and closes it.
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (dialog == null)
+                    return;
+                timer.Dispose();
+                ComboBox edited = (ComboBox)dialog.Controls.Find("cmbProfiles", true)[0];
+                foreach (string name in new[] { "Gone1", "Gone2" })
+                {
+                    edited.SelectedItem = edited.Items.Cast<VideoExportProfile>().Single(p => p.ProfileName == name);
+                    ((Button)dialog.Controls.Find("btnDelete", true)[0]).PerformClick();
+                }
+                dialog.Close();
+            };
+            timer.Start();
+            ((Button)page.Controls["btnEditProfile"]).PerformClick();
+            Assert.DoesNotContain(profiles.Items.Cast<VideoExportProfile>(), p => p.ProfileName.StartsWith("Gone"));
+            Assert.Equal(profiles.Items.Count - 1, profiles.SelectedIndex);
+            page.Dispose();
+        }
+    }
+
+    [Fact]
+    public void DeleteKeyRemovesOnlyATaskThatIsNotRunning()
+    {
+        IExportTask task = Configure(new CExportToDirBuilder().Build(), "dir");
+        bool held = false, release = false;
+        FrameProcessHandler hold = delegate
+        {
+            held = true;
+            while (!release) Thread.Sleep(10);
+        };
+        task.FrameProcess += hold;
+        m_List.AddTask(task);
+        Pump(() => held);
+        ExportTaskControl item = m_List.newPanel.Controls.Cast<ExportTaskControl>().Single();
+        MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+        item.Selected = true;
+        keyDown.Invoke(item, new object[] { new KeyEventArgs(Keys.Delete) });
+        Assert.Contains(task, ExportListManager.TaskList);
+        Assert.False(item.IsDisposed);
+
+        release = true;
+        PumpIdle(m_List);
+        task.FrameProcess -= hold;
+        Assert.True(task.Finished);
+        keyDown.Invoke(item, new object[] { new KeyEventArgs(Keys.Delete) });
+        Assert.Empty(ExportListManager.TaskList);
+        Assert.True(item.IsDisposed);
+    }
 }

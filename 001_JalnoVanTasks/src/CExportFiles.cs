@@ -105,19 +105,22 @@ namespace JalnoVan.Tasks
         {
             m_Running = true;
             m_AbortExportThread = false;
+            // A run that failed set the event with no Abort waiting; a later Abort must wait for
+            // this run.
+            m_ThreadAbortEvent.Reset();
             FireTaskStarted();
             String ExportDir = this.OutputDir;
-            // Create directory if it does not exist
-            if( !Directory.Exists( ExportDir ) )
-            {
-                // The output directory is created before copying; a failure here throws outside
-                // the try, so the completion events do not fire.
-                Directory.CreateDirectory( ExportDir );
-            }
             List<string> files = new List<string>();
             List<string> newfiles = new List<string>();
             try
             {
+                // Create directory if it does not exist
+                if( !Directory.Exists( ExportDir ) )
+                {
+                    // The output directory is created before copying; a failure here ends the
+                    // task as failed, like any other error below.
+                    Directory.CreateDirectory( ExportDir );
+                }
                 // Gather all files
                 foreach( VideoClip clip in m_Playlist.Playitems )
                 {
@@ -127,9 +130,15 @@ namespace JalnoVan.Tasks
                          files.AddRange( list );
                          foreach( string file in list )
                          {
-                             // Destination names keep only the file name, so files with the same
-                             // name from different directories overwrite each other.
+                             // Destination names keep only the file name; a file of the same name
+                             // from another directory gets its place in the list added, so that it
+                             // does not overwrite the first.
                              string name = ExportDir + "\\" + Path.GetFileName( file );
+                             int same = newfiles.IndexOf( name );
+                             if( same >= 0 && files[same] != file )
+                             {
+                                 name = ExportDir + "\\" + Path.GetFileNameWithoutExtension( file ) + "_" + newfiles.Count + Path.GetExtension( file );
+                             }
                              newfiles.Add( name );
                          }
                      }
@@ -148,12 +157,20 @@ namespace JalnoVan.Tasks
                     // only its value at the time of the call.
                     if( m_AbortExportThread ) break;
                     m_ProgressText = "Copying file: " + Path.GetFileName( files[i] );
-                    CCopyClass.CopyFileEx( files[i], newfiles[i], lpProgress, IntPtr.Zero, m_AbortExportThread, 0 );
+                    // A copy that fails without an abort fails the task.
+                    if( !CCopyClass.CopyFileEx( files[i], newfiles[i], lpProgress, IntPtr.Zero, m_AbortExportThread, 0 ) && !m_AbortExportThread )
+                    {
+                        throw new IOException( "Cannot copy file: " + files[i] );
+                    }
                 }
             }
             catch( Exception ex )
             {
                 MessageBox.Show( ex.Message );
+                // A failed task ends as an aborted one: its files are removed and it can be
+                // restarted.
+                m_AbortExportThread = true;
+                m_Aborted = true;
             }
             finally
             {

@@ -59,6 +59,7 @@ namespace JalnoVan.Tasks
                     m_TaskListControl.AddTask( dlg.Task );
                 }
             }
+            dlg.Dispose();
         }
     }
 }

@@ -148,8 +148,10 @@ namespace JalnoVan.Tasks
 						// shown the message.
 						if (m_TaskControl.IsValid())
 						{
-							DialogResult = DialogResult.OK;
+							// OK is set only once the values are applied, so a throw keeps the wizard
+							// open.
 							m_Task.UpdateValues(m_TaskControl);
+							DialogResult = DialogResult.OK;
 							m_TaskControl.TaskControl.Dispose();
 						}
 						else
@@ -168,9 +170,10 @@ namespace JalnoVan.Tasks
 					return;
 				}
 				m_Task.ExportPlaylist = m_ExportPlaylist;
+				// Controls.Clear does not dispose, so the task type page is disposed first.
+				pnlConfig.Controls[0].Dispose();
 				pnlConfig.Controls.Clear();
-				// Controls.Clear does not dispose, so a leftover settings control is disposed
-				// here.
+				// A leftover settings control is disposed here too.
 				if (m_TaskControl != null && m_TaskControl.TaskControl != null)
 					m_TaskControl.TaskControl.Dispose();
 				m_TaskControl = m_Task.GetTaskControl();

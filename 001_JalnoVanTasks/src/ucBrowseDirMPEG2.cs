@@ -58,9 +58,11 @@ namespace JalnoVan.Tasks
 
                 // The list is rebuilt so it matches the profiles as they stand after editing.
                 LoadProfiles();
+                // With profiles deleted in the editor, the old index may be past the end of the
+                // list, and the last entry is selected.
                 if (prof == null)
                 {
-                    cmbProfiles.SelectedIndex = CurIndex;
+                    cmbProfiles.SelectedIndex = Math.Min(CurIndex, cmbProfiles.Items.Count - 1);
                 }
                 else
                 {

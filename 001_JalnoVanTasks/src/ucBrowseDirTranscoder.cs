@@ -56,10 +56,10 @@ namespace JalnoVan.Tasks
                 int SelectedIndex = cmbProfiles.SelectedIndex;
                 VideoExportProfile p = m_frmEditProfile.SelectedProfile; 
                 LoadProfiles();
-                // A null profile from the dialog keeps the previous index. That index can be out
-                // of range if profiles were deleted while the dialog was open.
+                // A null profile from the dialog keeps the previous index, or the last entry if
+                // profiles were deleted while the dialog was open.
                 if (p == null)
-                    cmbProfiles.SelectedIndex = SelectedIndex;
+                    cmbProfiles.SelectedIndex = Math.Min(SelectedIndex, cmbProfiles.Items.Count - 1);
                 else
                     cmbProfiles.SelectedItem = p;
                     

@@ -61,7 +61,7 @@ namespace JalnoVan.Tasks
 			if (m_frmEditProfile.IsDisposed)
 				m_frmEditProfile = new frmProfiles(m_CompressionType);
 			if (this.ParentForm != null)
-				m_frmEditProfile.Location = this.PointToScreen(new Point(ParentForm.Location.X + ParentForm.Size.Width, ParentForm.Location.Y));
+				m_frmEditProfile.Location = new Point(ParentForm.Location.X + ParentForm.Size.Width, ParentForm.Location.Y);
 			// ShowDialog throws on a form that is already visible.
 			if (!m_frmEditProfile.Visible)
 			{
@@ -72,9 +72,10 @@ namespace JalnoVan.Tasks
 				int selectedIndex = cmbProfiles.SelectedIndex;
 				VideoExportProfile profile = m_frmEditProfile.SelectedProfile;
 				LoadProfiles();
-				// If the editor returns no profile, the earlier list position is restored.
+				// If the editor returns no profile, the earlier list position is restored, or the
+				// last entry if profiles were deleted in the editor.
 				if (profile == null)
-					cmbProfiles.SelectedIndex = selectedIndex;
+					cmbProfiles.SelectedIndex = Math.Min(selectedIndex, cmbProfiles.Items.Count - 1);
 				else
 					cmbProfiles.SelectedItem = profile;
 			}

@@ -170,8 +170,8 @@ namespace JalnoVan.Tasks.Controls {
                 m_ExportTask.TaskProgress += new TaskProgressHandler( m_ExportTask_TaskProgress );
                 m_ExportTask.UpdateUI += new EventHandler( m_ExportTask_UpdateUI );
                 m_ExportTask.TaskStarted += new EventHandler( m_ExportTask_TaskStarted );
-                // FrameProcess is subscribed here but DeregisterEvents does not unsubscribe it, so
-                // the task keeps calling this control's frame handler after disposal.
+                // FrameProcess is subscribed here and DeregisterEvents unsubscribes it, so the task
+                // stops calling this control's frame handler after disposal.
                 m_ExportTask.FrameProcess += new FrameProcessHandler( m_ExportTask_FrameProcess );
                 this.lblDescription.Text = m_ExportTask.Description;
                 // Finished is checked before Aborted, so a task flagged as both is displayed as
@@ -242,6 +242,7 @@ namespace JalnoVan.Tasks.Controls {
                 m_ExportTask.TaskProgress -= new TaskProgressHandler( m_ExportTask_TaskProgress );
                 m_ExportTask.UpdateUI -= new EventHandler( m_ExportTask_UpdateUI );
                 m_ExportTask.TaskStarted -= new EventHandler( m_ExportTask_TaskStarted );
+                m_ExportTask.FrameProcess -= new FrameProcessHandler( m_ExportTask_FrameProcess );
             }
 
             this.GotFocus -= new EventHandler( this.ExportTaskControl_GotFocus );
@@ -338,10 +339,11 @@ namespace JalnoVan.Tasks.Controls {
 
         private void ExportTaskControl_KeyDown( object sender, KeyEventArgs e ) {
             // Delete removes only the selected item; because focus sets Selected, this check
-            // normally passes whenever the key event arrives.
+            // normally passes whenever the key event arrives. Like the remove button, it leaves a
+            // running task.
             if( !this.Selected )
                 return;
-            if( e.KeyCode == Keys.Delete ) {
+            if( e.KeyCode == Keys.Delete && !ExportTask.Running ) {
                 if( onRemove != null ) {
                     onRemove( this, new TaskSelectEventArgs( this ) );
                 }
@@ -355,8 +357,8 @@ namespace JalnoVan.Tasks.Controls {
             this.Selected = true;
         }
         private void btnRemove_Click( object sender, EventArgs e ) {
-            // A running task cannot be removed with the button, but the Delete key path in KeyDown
-            // does not perform this check.
+            // A running task cannot be removed with the button, nor with the Delete key in
+            // KeyDown.
             if( ExportTask.Running )
                 return;
             if( onRemove != null ) {
@@ -485,12 +487,19 @@ namespace JalnoVan.Tasks.Controls {
             // displayed.
             Graphics g = Graphics.FromImage( args.FrameImage );
             System.Drawing.Drawing2D.Matrix myMatrix = new System.Drawing.Drawing2D.Matrix( 1, 0, 0, -1, 0, 0 );
-            myMatrix.Translate( 0, args.FrameImage.Height, System.Drawing.Drawing2D.MatrixOrder.Append );
-            g.Transform = myMatrix;
-            // A new Font is created for every frame and is never disposed.
-            g.DrawString( args.PlayPosition.ToString(), new Font( "Verdana", 15 ), Brushes.Green, new PointF( 10, 10 ) );
-            g.Dispose();
-            g = null;
+            // The Font, the Matrix and the Graphics of each frame are released even if drawing
+            // throws.
+            Font font = new Font( "Verdana", 15 );
+            try {
+                myMatrix.Translate( 0, args.FrameImage.Height, System.Drawing.Drawing2D.MatrixOrder.Append );
+                g.Transform = myMatrix;
+                g.DrawString( args.PlayPosition.ToString(), font, Brushes.Green, new PointF( 10, 10 ) );
+            } finally {
+                font.Dispose();
+                myMatrix.Dispose();
+                g.Dispose();
+                g = null;
+            }
         }
 
         #endregion  //TaskEvents

@@ -90,8 +90,6 @@ namespace JalnoVan.Tasks.Controls
             // An angle of 90 degrees runs the gradient from top to bottom, from c1 down to Color2.
             Brush backBrush = new LinearGradientBrush(rect, c1, c2, 90);
 
-            System.Windows.Forms.ControlPaint.DrawBorder3D(graph, rect, Border3DStyle.Raised, Border3DSide.Bottom);
-
             // The fill is inset by one pixel so the gray top and left border stays visible. A
             // 415x98 control gets a 414x97 fill starting at (1,1).
             Rectangle newRect = rect;
@@ -101,6 +99,9 @@ namespace JalnoVan.Tasks.Controls
             newRect.Height = newRect.Height - 1;
 
             graph.FillRectangle(backBrush, newRect);
+
+            // The raised bottom border goes over the fill, which reaches the last row.
+            System.Windows.Forms.ControlPaint.DrawBorder3D(graph, rect, Border3DStyle.Raised, Border3DSide.Bottom);
 
             backBrush.Dispose();
         }
