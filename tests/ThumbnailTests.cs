@@ -69,6 +69,37 @@ namespace JalnoVan.Tests
         }
 
         [Fact]
+        public void CacheKeepsToItsCapacity()
+        {
+            string dir = NewFolder();
+            ImageDb db = new ImageDb(dir, Hour.Date);
+            for (int i = 0; i < 10; i++)
+                db.Add(Hour.AddSeconds(i * 15), new Bitmap(8, 6));
+
+            using (AutoResetEvent ready = new AutoResetEvent(false))
+            using (ThumbnailCache cache = new ThumbnailCache { CacheCapacity = 3, CacheReadDelay = 1, CacheIdleDelay = 1 })
+            {
+                int loaded = 0;
+                cache.OnImageReady += (date, hour, index) => { if (Interlocked.Increment(ref loaded) >= 10) ready.Set(); };
+                cache.SetImageDb(db, true);
+                cache.Start();
+                // Each picture is asked for once, as when the user scrolls on to another hour.
+                for (short i = 0; i < 10; i++)
+                    Assert.Null(cache.GetImage(Hour, 14, i));
+                Assert.True(ready.WaitOne(5000));
+                // A further request wakes the worker, which then trims the cache.
+                Assert.Null(cache.GetImage(Hour, 14, 10));
+                Assert.True(ready.WaitOne(5000));
+                Thread.Sleep(1000);
+                int kept = 0;
+                for (short i = 9; i >= 0; i--)
+                    if (cache.GetImage(Hour, 14, i) != null)
+                        kept++;
+                Assert.InRange(kept, 0, 3);
+            }
+        }
+
+        [Fact]
         public void ViewerShowsStoredThumbnail()
         {
             string dir = NewFolder();

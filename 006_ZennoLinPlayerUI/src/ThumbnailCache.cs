@@ -181,12 +181,14 @@ namespace ZennoLin.Player.UI
                                 // The disk read happens while holding the queue lock, so GetImage
                                 // callers block for the duration of each read.
                                 _cacheObject[cacheRequest.Date.Date][cacheRequest.Hour].Add(cacheRequest.Index, (Image)_imagedb.Get(RetrieveDate));
+                                _cachedItems.AddFirst(cacheRequest);
                             }
 
                             // The request is dequeued only after a load attempt with an image
                             // store present; without one it stays queued and the loop keeps
-                            // retrying it every CacheReadDelay.
-                            _requestQueue.RemoveFirst();
+                            // retrying it every CacheReadDelay. A reset between the two locks may
+                            // have dropped it already, so it is removed by value, not as the head.
+                            _requestQueue.Remove(cacheRequest);
                         }
                     }
 
@@ -259,6 +261,7 @@ namespace ZennoLin.Player.UI
         public void Dispose()
         {
             StopThread();
+            _requestPending.Close();
         }
 
         #endregion

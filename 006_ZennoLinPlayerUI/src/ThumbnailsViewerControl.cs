@@ -26,7 +26,7 @@ namespace ZennoLin.Player.UI
         S.Timer _refreshTimer;
         DateTime _lastRefreshTime;
         bool _shouldRefresh;
-        bool _inTimer;
+        int _inTimer;
         int _thumbWidth = 53;
         int _thumbHeight = 42;
         int _thumbXDistance = 1;
@@ -187,7 +187,7 @@ namespace ZennoLin.Player.UI
         private void PaintOrHittest(PaintEventArgs e, bool Paint)
         {
             if (Paint)
-                e.Graphics.DrawRectangle(new Pen(System.Drawing.Color.Gray), new Rectangle(0, 0, Width - 1, Height - 1));
+                e.Graphics.DrawRectangle(Pens.Gray, new Rectangle(0, 0, Width - 1, Height - 1));
 
             Graphics g = e.Graphics;
             // Width of the widest HH:mm label, used to place the picture columns.
@@ -199,9 +199,9 @@ namespace ZennoLin.Player.UI
 
             if (thumbsPerWidth > 0)
             {
-                Pen thumbRectangePen = new Pen(System.Drawing.Color.Green);
-                Pen tick = new Pen(System.Drawing.Color.Gray);
-                Brush textBrush = new SolidBrush(System.Drawing.Color.Gray);
+                Pen thumbRectangePen = Pens.Green;
+                Pen tick = Pens.Gray;
+                Brush textBrush = Brushes.Gray;
 
                 int thumbCounter = 0;
                 int thumbXCount = 0;
@@ -319,7 +319,7 @@ namespace ZennoLin.Player.UI
             {
                 g.DrawRectangle(thumbRectangePen, thumbRect);
                 SizeF stringSize = g.MeasureString(thumbCounter.ToString(), Font);
-                g.DrawString(thumbCounter.ToString(), Font, new SolidBrush(System.Drawing.Color.Green),
+                g.DrawString(thumbCounter.ToString(), Font, Brushes.Green,
                     thumbRect.X + thumbRect.Width / 2 - stringSize.Width / 2,
                     thumbRect.Y + thumbRect.Height / 2 - stringSize.Height / 2);
             }
@@ -350,6 +350,8 @@ namespace ZennoLin.Player.UI
                     scroller.Enabled = false;
                     // Content fits, so any old offset is cleared or rows would stay shifted up.
                     scroller.Value = 0;
+                    // The old range goes too, or the mouse wheel would shift them up again.
+                    scroller.Maximum = 0;
                 }
             }
         }
@@ -367,7 +369,7 @@ namespace ZennoLin.Player.UI
             _cache.Dispose();
             // Leaves the flag set so any later tick does nothing and never calls Invoke on a
             // destroyed handle.
-            _inTimer = true;
+            _inTimer = 1;
             if (_refreshTimer != null)
                 _refreshTimer.Stop();
             base.OnHandleDestroyed(e);
@@ -391,11 +393,10 @@ namespace ZennoLin.Player.UI
 
         private void _refreshTimer_Elapsed(object sender, S.ElapsedEventArgs e)
         {
-            // Elapsed runs on a pool thread, and ticks can overlap; this flag lets only one run at
-            // a time.
-            if (!_inTimer)
+            // Elapsed runs on a pool thread, and ticks can overlap; this flag, taken atomically,
+            // lets only one run at a time.
+            if (Interlocked.CompareExchange(ref _inTimer, 1, 0) == 0)
             {
-                _inTimer = true;
                 TimeSpan elapsed = DateTime.Now - _lastRefreshTime;
                 int elapsedms = (int)elapsed.TotalMilliseconds;
                 // Image-ready events that arrive in a burst collapse into one repaint at most
@@ -407,7 +408,7 @@ namespace ZennoLin.Player.UI
                     // Refresh must run on the UI thread, so the call is marshalled there.
                     Invoke(new MethodInvoker(Refresh));
                 }
-                _inTimer = false;
+                _inTimer = 0;
             }
         }
 
