@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -127,6 +128,18 @@ namespace JalnoVan.Tests
                 Assert.Equal(3, clip.TimelineSegments.Count);
                 // Once when each track got its first segment, once when track 1 lost its last.
                 Assert.Equal(5, emptied);
+            }
+        }
+
+        [Fact]
+        public void LayingOutTracksLeavesSharedBrushesUsable()
+        {
+            using (new Timeline())
+            using (Bitmap shot = new Bitmap(2, 2))
+            using (Graphics g = Graphics.FromImage(shot))
+            {
+                g.FillRectangle(Brushes.Red, 0, 0, 2, 2);
+                Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(1, 1).ToArgb());
             }
         }
 

@@ -189,6 +189,7 @@ namespace ZennoLin.Timeline
                         }
                     }
                     g.DrawString(text, _segmentFont, Brushes.Black, textRect, stringFormat);
+                    stringFormat.Dispose();
                 }
             }
         }
@@ -224,7 +225,8 @@ namespace ZennoLin.Timeline
         /// <summary>
         /// Unhooks every handler the parent constructor attached. Without this the parent keeps the
         /// track alive and it still reacts to mouse input. Tracks built with the parameterless
-        /// constructor have no parent and return at once.
+        /// constructor have no parent and return at once. Others also free their pen, font, brush
+        /// and tooltip.
         /// </summary>
         public void Release()
         {
@@ -238,6 +240,10 @@ namespace ZennoLin.Timeline
             _parent.MouseDown -= new MouseEventHandler(Parent_MouseDown);
             _parent.MouseClick -= new MouseEventHandler(Parent_MouseClick);
             _parent.MouseDoubleClick -= new MouseEventHandler(Parent_MouseDoubleClick);
+            _trackLinesPen.Dispose();
+            _segmentFont.Dispose();
+            _trackBrush.Dispose();
+            _toolTip.Dispose();
         }
         /// <summary>
         /// A point inside an existing segment moves that segment's end to the point. A point
