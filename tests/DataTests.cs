@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 using ZennoLin.Data;
@@ -45,6 +46,54 @@ namespace JalnoVan.Tests
             reloaded.DeletePlaylist(back);
             Assert.Empty(Directory.GetFiles(dir));
             Assert.Empty(reloaded.Playlists);
+        }
+
+        class OddClip : VideoClip { }
+
+        // Runs action, closing the message boxes it shows; returns their captions.
+        static List<string> CloseMessageBoxes(Action action)
+        {
+            List<string> shown = new List<string>();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+                        if (f.GetType().DeclaringType == typeof(System.Windows.Forms.MessageBox)) { shown.Add(f.Text); f.Close(); }
+                };
+                timer.Start();
+                action();
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void FailedRenameKeepsTheOldFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            PlaylistManager manager = new PlaylistManager(null);
+            manager.PlaylistsDirectory = dir;
+            Playlist playlist = manager.NewPlaylist();
+            playlist.Playitems.Add(Clip("Intro"));
+            manager.SavePlaylist(playlist);
+            playlist.Playitems.Add(new OddClip());
+            List<string> shown = CloseMessageBoxes(() => manager.RenamePlaylist(playlist, "News"));
+            Assert.Equal("Intro", Playlist.Load(Path.Combine(dir, "Playlist 1.vpl")).Playitems[0].ClipName);
+            Assert.Equal(new[] { "ZennoLin Player" }, shown);
+        }
+
+        [Fact]
+        public void ContainerPlaylistsSavedReloadedRenamed()
+        {
+            ProfileContainer container = new ProfileContainer();
+            Playlist playlist = container.NewPlaylist();
+            playlist.Playitems.Add(Clip("Intro"));
+            container.SavePlaylist(playlist);
+            Assert.True(File.Exists(Path.Combine(container.PlaylistsDirectory, playlist.PlaylistName)));
+            container.RenamePlaylist(playlist, playlist.PlaylistName);
+            Playlist back = new ProfileContainer().Playlists.Find(p => p.PlaylistName == playlist.PlaylistName);
+            Assert.Equal("Intro", back.Playitems[0].ClipName);
+            container.DeletePlaylist(playlist);
         }
 
         [Fact]
@@ -98,7 +147,9 @@ namespace JalnoVan.Tests
             Assert.Equal(128, back.AudioBitrate);
 
             container.RenameProfile(profile, name + " renamed");
+            container.RenameProfile(profile, name + " renamed");
             Assert.Null(new ProfileContainer().Profiles.Find(p => p.ProfileName == name));
+            Assert.NotNull(new ProfileContainer().Profiles.Find(p => p.ProfileName == name + " renamed"));
             container.DeleteProfile(profile);
             Assert.DoesNotContain(new ProfileContainer().Profiles, p => p.ProfileName.StartsWith(name));
         }
@@ -218,6 +269,19 @@ namespace JalnoVan.Tests
             public IExportTask Build() { IExportTask task = new CExportTaskBase(); task.Description = m_Description; return task; }
             public IExportTask Build(object[] constructorValues) { return Build(); }
             public string Type { get { return m_Type; } }
+        }
+
+        class UnsavedTask : CExportTaskBase { }
+
+        [Fact]
+        public void FailedTaskListSaveKeepsTheSavedQueue()
+        {
+            CExportTaskList list = new CExportTaskList();
+            list.Add(new CExportTaskBase());
+            list.Save();
+            list.Add(new UnsavedTask());
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => list.Save());
+            Assert.Single(CExportTaskList.Read());
         }
 
         [Fact]

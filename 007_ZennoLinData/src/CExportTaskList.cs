@@ -135,16 +135,17 @@ namespace ZennoLin.Data
             string DataFile = FolderName + @"\Tasks.dat";
 
             IFormatter formatter = new BinaryFormatter();
-            // FileMode.Create truncates before writing, and the catch below swallows errors, so a
-            // failed write can silently leave an empty or partial file.
-            Stream stream = new FileStream(DataFile, FileMode.Create, FileAccess.Write, FileShare.None);
+            // The file is opened without truncating it and cut only once the list has been
+            // serialized into memory, so a list that fails to serialize leaves the saved queue as it
+            // was; errors reach the caller, as in Read.
+            Stream stream = new FileStream(DataFile, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None);
             try
             {
                 IExportTaskList temp = this;
-                formatter.Serialize(stream, temp);
-            }
-            catch (System.Exception)
-            {
+                MemoryStream memory = new MemoryStream();
+                formatter.Serialize(memory, temp);
+                stream.SetLength(0);
+                memory.WriteTo(stream);
             }
             finally
             {

@@ -88,15 +88,18 @@ namespace ZennoLin.Data {
 
         /// <summary>
         /// FileMode.Create truncates an existing file. Open failures propagate to the caller.
-        /// Serialization errors are shown in a message box and are not thrown.
+        /// Serialization errors are shown in a message box and are not thrown: Save then returns
+        /// false.
         /// </summary>
-        public void Save(string FileName) {
+        public bool Save(string FileName) {
             FileStream stream = new FileStream(FileName, FileMode.Create, FileAccess.Write);
             try {
                 XmlSerializer ser = new XmlSerializer(typeof(Playlist));
                 ser.Serialize(stream, this);
+                return true;
             } catch (Exception ex) {
-                MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message, "ZennoLin Player");
+                return false;
             } finally {
                 if (stream != null) {
                     stream.Close();

@@ -176,11 +176,13 @@ namespace ZennoLin.Data
             string NewFile = string.Format(@"{0}\{1}.vpl", PlaylistsDirectory, newName);
 
             playlist.PlaylistName = newName;
-            playlist.Save(NewFile);
+            bool saved = playlist.Save(NewFile);
 
             // The equal-name check stops a rename to the same name from deleting the file just
-            // written.
-            if (OldFile != NewFile && System.IO.File.Exists(OldFile))
+            // written; on Windows names that differ only in letter case are the same file. A failed
+            // save keeps the old file.
+            if (saved && !string.Equals(OldFile, NewFile, Environment.OSVersion.Platform == PlatformID.Win32NT
+                ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal) && System.IO.File.Exists(OldFile))
             {
                 System.IO.File.Delete(OldFile);
             }

@@ -23,6 +23,7 @@ namespace ZennoLin.Data
         {
             string dir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\ZennoLin Player";
             m_ProfileDir = dir + "\\Profiles\\";
+            m_PlayListDir = dir + "\\Playlists\\";
 
             if (!Directory.Exists(m_ProfileDir))
             {
@@ -43,6 +44,7 @@ namespace ZennoLin.Data
             }
 
             LoadProfiles();
+            LoadPlaylists();
         }
 
         ~ProfileContainer()
@@ -191,8 +193,8 @@ namespace ZennoLin.Data
 
         /// <summary>
         /// The name is set before Save so that the file written under newFile holds the new name.
-        /// The old file is deleted only after Save returns, so if Save throws, the old file stays
-        /// in place.
+        /// The old file is deleted only after Save succeeds, so if Save throws or returns false,
+        /// the old file stays in place; it is not deleted either when it is the file just written.
         /// </summary>
         public void RenamePlaylist(Playlist playlist, string newName)
         {
@@ -200,9 +202,11 @@ namespace ZennoLin.Data
             string newFile = PlaylistsDirectory + "\\" + newName;
 
             playlist.PlaylistName = newName;
-            playlist.Save(newFile);
+            bool saved = playlist.Save(newFile);
 
-            if (File.Exists(oldFile))
+            // On Windows names that differ only in letter case are the same file.
+            if (saved && !string.Equals(oldFile, newFile, Environment.OSVersion.Platform == PlatformID.Win32NT
+                ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal) && File.Exists(oldFile))
             {
                 File.Delete(oldFile);
             }
@@ -257,9 +261,10 @@ namespace ZennoLin.Data
             string newFile = ProfilesDirectory + "\\" + CT + "\\" + NewName;
 
             profile.ProfileName = NewName;
-            profile.Save(newFile);
+            bool saved = profile.Save(newFile);
 
-            if (File.Exists(oldFile))
+            if (saved && !string.Equals(oldFile, newFile, Environment.OSVersion.Platform == PlatformID.Win32NT
+                ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal) && File.Exists(oldFile))
             {
                 File.Delete(oldFile);
             }

@@ -149,9 +149,9 @@ namespace ZennoLin.Data
                     }
                     else if (context.PropertyDescriptor.Name == "AudioBitrate")
                     {
-                        // Appends "K" to any value, so a stored 128 shows as "128K" to match the
-                        // list entries.
-                        return value.ToString() + "K";
+                        // Appends "K" unless the value already ends with it, so a stored 128 shows
+                        // as "128K" and the list entry "128K" shows as itself.
+                        return value.ToString().TrimEnd('K') + "K";
                     }
 
                 }

@@ -96,15 +96,18 @@ namespace ZennoLin.Data {
         }
 
         /// <summary>
-        /// Same handling as Playlist.Save: open failures propagate, serialization errors are shown.
+        /// Same handling as Playlist.Save: open failures propagate, serialization errors are shown
+        /// and make Save return false.
         /// </summary>
-        public void Save(string FileName) {
+        public bool Save(string FileName) {
             FileStream stream = new FileStream(FileName, FileMode.Create, FileAccess.Write);
             try {
                 XmlSerializer ser = new XmlSerializer(typeof(VideoExportProfile));
                 ser.Serialize(stream, this);
+                return true;
             } catch (Exception ex) {
                 MessageBox.Show(ex.Message, "ZennoLin Player");
+                return false;
             } finally {
                 stream.Close();
             }
