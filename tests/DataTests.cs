@@ -273,6 +273,15 @@ namespace JalnoVan.Tests
 
         class UnsavedTask : CExportTaskBase { }
 
+        public TaskListTests()
+        {
+            // A save that an export test's task started in the background must not write the
+            // file under these tests.
+            FieldInfo saving = typeof(ExportListManager).GetField("m_Saving", BindingFlags.NonPublic | BindingFlags.Static);
+            while ((bool)saving.GetValue(null))
+                System.Threading.Thread.Sleep(20);
+        }
+
         [Fact]
         public void FailedTaskListSaveKeepsTheSavedQueue()
         {
