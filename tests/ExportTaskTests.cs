@@ -58,6 +58,21 @@ public class ExportTaskTests : IDisposable
         }
     }
 
+    // Answers the next modal dialog from inside its own message loop.
+    static void AnswerDialog(Action<Form> answer)
+    {
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+        timer.Tick += delegate
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+            if (dialog == null)
+                return;
+            timer.Dispose();
+            answer(dialog);
+        };
+        timer.Start();
+    }
+
     public ExportTaskTests()
     {
         ExportListManager.TaskList.Clear();
@@ -209,18 +224,11 @@ public class ExportTaskTests : IDisposable
         m_List.AddTask(task);
         ExportTaskControl item = m_List.newPanel.Controls.Cast<ExportTaskControl>().Single();
         string file = Path.Combine(m_Out, "C2.wmv");
-        // Answers the configuration dialog from inside its own message loop.
-        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
-        timer.Tick += delegate
+        AnswerDialog(dialog =>
         {
-            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-            if (dialog == null)
-                return;
-            timer.Dispose();
             ((ucBrowseFile)dialog.Controls.Find("pnlConfig", true)[0].Controls[0]).OutputFile = file;
             ((Button)dialog.Controls.Find("btnOK", true)[0]).PerformClick();
-        };
-        timer.Start();
+        });
         ((Button)item.Controls["btnConfig"]).PerformClick();
         Assert.Equal(file, task.OutputFile);
         Assert.Contains("C2.wmv", item.Controls["lblDescription"].Text);
@@ -371,13 +379,8 @@ public class ExportTaskTests : IDisposable
             ComboBox profiles = (ComboBox)page.Controls["cmbProfiles"];
             profiles.SelectedIndex = profiles.Items.Count - 1;
             // Deletes both new profiles in the editor, which then has none selected, and closes it.
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += delegate
+            AnswerDialog(dialog =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (dialog == null)
-                    return;
-                timer.Dispose();
                 ComboBox edited = (ComboBox)dialog.Controls.Find("cmbProfiles", true)[0];
                 foreach (string name in new[] { "Gone1", "Gone2" })
                 {
@@ -385,8 +388,7 @@ public class ExportTaskTests : IDisposable
                     ((Button)dialog.Controls.Find("btnDelete", true)[0]).PerformClick();
                 }
                 dialog.Close();
-            };
-            timer.Start();
+            });
             ((Button)page.Controls["btnEditProfile"]).PerformClick();
             Assert.DoesNotContain(profiles.Items.Cast<VideoExportProfile>(), p => p.ProfileName.StartsWith("Gone"));
             Assert.Equal(profiles.Items.Count - 1, profiles.SelectedIndex);

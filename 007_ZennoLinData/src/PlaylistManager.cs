@@ -181,11 +181,19 @@ namespace ZennoLin.Data
             // The equal-name check stops a rename to the same name from deleting the file just
             // written; on Windows names that differ only in letter case are the same file. A failed
             // save keeps the old file.
-            if (saved && !string.Equals(OldFile, NewFile, Environment.OSVersion.Platform == PlatformID.Win32NT
-                ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal) && System.IO.File.Exists(OldFile))
+            if (saved && !IsSameFile(OldFile, NewFile) && System.IO.File.Exists(OldFile))
             {
                 System.IO.File.Delete(OldFile);
             }
+        }
+
+        /// <summary>
+        /// Paths name the same file when equal, ignoring letter case on Windows.
+        /// </summary>
+        internal static bool IsSameFile(string First, string Second)
+        {
+            return string.Equals(First, Second, Environment.OSVersion.Platform == PlatformID.Win32NT
+                ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
         }
 
         /// <summary>

@@ -204,9 +204,7 @@ namespace ZennoLin.Data
             playlist.PlaylistName = newName;
             bool saved = playlist.Save(newFile);
 
-            // On Windows names that differ only in letter case are the same file.
-            if (saved && !string.Equals(oldFile, newFile, Environment.OSVersion.Platform == PlatformID.Win32NT
-                ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal) && File.Exists(oldFile))
+            if (saved && !PlaylistManager.IsSameFile(oldFile, newFile) && File.Exists(oldFile))
             {
                 File.Delete(oldFile);
             }
@@ -263,8 +261,7 @@ namespace ZennoLin.Data
             profile.ProfileName = NewName;
             bool saved = profile.Save(newFile);
 
-            if (saved && !string.Equals(oldFile, newFile, Environment.OSVersion.Platform == PlatformID.Win32NT
-                ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal) && File.Exists(oldFile))
+            if (saved && !PlaylistManager.IsSameFile(oldFile, newFile) && File.Exists(oldFile))
             {
                 File.Delete(oldFile);
             }
