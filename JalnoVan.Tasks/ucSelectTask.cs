@@ -21,7 +21,7 @@ namespace JalnoVan.Tasks
             this.InitializeComponent();
             this.cmbExportTypes.Items.Clear();
             this.cmbExportTypes.DisplayMember = "DisplayName";
-            foreach (CExportTaskBuilder builder in vpFactory<IExportTask, CExportTaskBuilder>.Factory.GetAllBulders())
+            foreach (CExportTaskBuilder builder in vpFactory<IExportTask, CExportTaskBuilder>.Factory.GetAllBuilders())
             {
                 // When true, only builders whose descriptor supports a single clip are listed.
                 if (ExportOneClip)

@@ -14,7 +14,7 @@ namespace ZennoLin.Data
         /// <summary>
         /// Keep the builders in a Dictionary so future filters can be added with minimum fuss.
         /// </summary>
-        protected Dictionary<string, TBuilder> m_Buiders = new Dictionary<string, TBuilder>();
+        protected Dictionary<string, TBuilder> m_Builders = new Dictionary<string, TBuilder>();
         #endregion
         #region [  Method  ]
 
@@ -26,9 +26,9 @@ namespace ZennoLin.Data
         {
             // Keys are the builder's Type value, so each type may have only one builder unless
             // replace is requested.
-            if (!m_Buiders.ContainsKey(builder.Type))
+            if (!m_Builders.ContainsKey(builder.Type))
             {
-                m_Buiders.Add(builder.Type, builder);
+                m_Builders.Add(builder.Type, builder);
             }
             else
             {
@@ -41,25 +41,25 @@ namespace ZennoLin.Data
         /// Add a builder to the factory.
         /// </summary>
         /// <param name="builder">The builder to add.</param>
-        /// <param name="repalce">Allows you to specify if you would like to replace any duplicate builder types.</param>
-        public virtual void AddBuilder(TBuilder builder, bool repalce)
+        /// <param name="replace">Allows you to specify if you would like to replace any duplicate builder types.</param>
+        public virtual void AddBuilder(TBuilder builder, bool replace)
         {
-            // With repalce false this behaves like the one-argument overload and throws on a
+            // With replace false this behaves like the one-argument overload and throws on a
             // duplicate.
-            if (!repalce)
+            if (!replace)
             {
                 AddBuilder(builder);
             }
             else
             {
-                if (!m_Buiders.ContainsKey(builder.Type))
+                if (!m_Builders.ContainsKey(builder.Type))
                 {
-                    m_Buiders.Add(builder.Type, builder);
+                    m_Builders.Add(builder.Type, builder);
                 }
                 else
                 {
                     // The newer builder replaces the old one for that type.
-                    m_Buiders[builder.Type] = builder;
+                    m_Builders[builder.Type] = builder;
                 }
             }
         }
@@ -68,9 +68,9 @@ namespace ZennoLin.Data
         {
             // Returns default(TBuilder), null for reference types, when the type is unknown; a
             // null type key throws.
-            TBuilder b = default(TBuilder);
-            m_Buiders.TryGetValue(type, out b);
-            return b;
+            TBuilder builder = default(TBuilder);
+            m_Builders.TryGetValue(type, out builder);
+            return builder;
         }
 
         /// <summary>
@@ -113,15 +113,15 @@ namespace ZennoLin.Data
         /// Gets an ICollection instance of all the builders.
         /// </summary>
         /// <returns></returns>
-        public virtual ICollection<TBuilder> GetAllBulders()
+        public virtual ICollection<TBuilder> GetAllBuilders()
         {
             // A live view of the dictionary; adding builders while enumerating it throws.
-            return m_Buiders.Values;
+            return m_Builders.Values;
         }
 
-        public virtual ICollection<string> GetAllBulderTypes()
+        public virtual ICollection<string> GetAllBuilderTypes()
         {
-            return m_Buiders.Keys;
+            return m_Builders.Keys;
         }
 
         #endregion

@@ -7,12 +7,12 @@ namespace ZennoLin.Data {
         /// <summary>
         /// This overload lets the caller say whether a builder with the same Type is replaced.
         /// </summary>
-        void AddBuilder(TBuilder builder,bool repalce);
+        void AddBuilder(TBuilder builder,bool replace);
         TBuilder GetBuilder(string type);
         TObj Create(string type);
         TObj Create(string type, object[] constructorValues);
-        ICollection<TBuilder> GetAllBulders();
-        ICollection<string> GetAllBulderTypes();
+        ICollection<TBuilder> GetAllBuilders();
+        ICollection<string> GetAllBuilderTypes();
 
     }
     /// <summary>

@@ -326,7 +326,7 @@ namespace JalnoVan.Tests
             Assert.Throws<InvalidOperationException>(() => factory.AddBuilder(new Builder("copy", "second"), false));
             factory.AddBuilder(new Builder("copy", "second"), true);
             Assert.Equal("second", factory.Create("copy", new object[0]).Description);
-            Assert.Single(factory.GetAllBulderTypes());
+            Assert.Single(factory.GetAllBuilderTypes());
             Assert.Null(factory.GetBuilder("join"));
             Assert.Throws<InvalidOperationException>(() => factory.Create("join"));
         }

@@ -151,7 +151,7 @@ public class ExportTaskTests : IDisposable
     [Fact]
     public void OfferedTasksRunFromTheQueueOneAfterAnother()
     {
-        List<CExportTaskBuilder> builders = ExportTasksFactory.Factory.GetAllBulders().ToList();
+        List<CExportTaskBuilder> builders = ExportTasksFactory.Factory.GetAllBuilders().ToList();
         // The MPEG2 tasks stay behind the licence check, which refuses.
         Assert.Equal(new[] { "CExportFiles", "CExportToDir", "CExportToDirFLV", "CExportToDirectoryFast", "CExportToFile", "CExportToFileFLV", "CExportToOneFileFast" },
             builders.Select(b => b.Type).OrderBy(t => t, StringComparer.Ordinal));
