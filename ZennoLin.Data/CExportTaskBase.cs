@@ -240,11 +240,11 @@ namespace ZennoLin.Data
 			PropertyInfo[] properties = typeof(IExportTask).GetProperties();
 			Type type = this.GetType();
 
-			object obj2;
+			object value;
 			foreach (PropertyInfo p in properties)
 			{
-				obj2 = type.GetProperty(p.Name).GetValue(this, null);
-				info.AddValue(p.Name, obj2);
+				value = type.GetProperty(p.Name).GetValue(this, null);
+				info.AddValue(p.Name, value);
 			}
 		}
 

@@ -141,9 +141,8 @@ namespace ZennoLin.Data
             Stream stream = new FileStream(DataFile, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None);
             try
             {
-                IExportTaskList temp = this;
                 MemoryStream memory = new MemoryStream();
-                formatter.Serialize(memory, temp);
+                formatter.Serialize(memory, this);
                 stream.SetLength(0);
                 memory.WriteTo(stream);
             }

@@ -55,8 +55,7 @@ namespace ZennoLin.Data
 		{
 			get
 			{
-				TimeSpan ts = new TimeSpan(0, 0, 0, 0, m_Duration);
-				return ts;
+				return new TimeSpan(0, 0, 0, 0, m_Duration);
 			}
 		}
 
