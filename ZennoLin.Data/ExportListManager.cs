@@ -42,7 +42,7 @@ namespace ZennoLin.Data
             }
 
             m_Saving = true;
-            Thread t = new Thread(DoneSaving);
+            Thread t = new Thread(SaveTaskList);
             t.Start();
         }
 
@@ -50,7 +50,7 @@ namespace ZennoLin.Data
         /// m_TaskList must already be loaded through TaskList, or Save hits null; the catch
         /// swallows that too.
         /// </summary>
-        private static void DoneSaving()
+        private static void SaveTaskList()
         {
             try
             {

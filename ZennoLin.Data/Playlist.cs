@@ -63,7 +63,7 @@ namespace ZennoLin.Data {
                     Playitems.Remove(clip);
                     // A clash with a name in the target playlist gets a numeric suffix.
                     if (playList.CheckIfClipNameExists(clip.ClipName)) {
-                        clip.ClipName = CreateNonExistantName(clip.ClipName, playList);
+                        clip.ClipName = CreateNonExistentName(clip.ClipName, playList);
                     }
                     playList.Playitems.Add(clip);
                 }
@@ -80,7 +80,7 @@ namespace ZennoLin.Data {
             foreach (VideoClip clip in Items) {
                 curClip = (VideoClip)clip.Clone();
                 if (playList.CheckIfClipNameExists(curClip.ClipName)) {
-                    curClip.ClipName = CreateNonExistantName(curClip.ClipName, playList);
+                    curClip.ClipName = CreateNonExistentName(curClip.ClipName, playList);
                 }
                 playList.Playitems.Add(curClip);
             }
@@ -159,7 +159,7 @@ namespace ZennoLin.Data {
         /// The suffix is always added to the original name, never stacked. With "Intro_1" taken,
         /// "Intro" becomes "Intro_2".
         /// </summary>
-        private string CreateNonExistantName(string Name, Playlist playlist) {
+        private string CreateNonExistentName(string Name, Playlist playlist) {
             string NewName = Name;
             int i = 1;
             do {

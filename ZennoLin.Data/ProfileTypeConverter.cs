@@ -43,11 +43,11 @@ namespace ZennoLin.Data
             {
                 // Same rule as above: the display text is the only link to the WMVType members, so
                 // keep the three places in step.
-                List<string> newProfileList = new List<string>();
-                newProfileList.Add("Windows Media 7");
-                newProfileList.Add("Windows Media 8");
-                newProfileList.Add("Windows Media 9");
-                ret = new TypeConverter.StandardValuesCollection(newProfileList);
+                List<string> newWMVVersionList = new List<string>();
+                newWMVVersionList.Add("Windows Media 7");
+                newWMVVersionList.Add("Windows Media 8");
+                newWMVVersionList.Add("Windows Media 9");
+                ret = new TypeConverter.StandardValuesCollection(newWMVVersionList);
             }
             else if (context.PropertyDescriptor.Name == "AudioSampleRate")
             {
