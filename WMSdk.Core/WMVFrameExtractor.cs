@@ -93,8 +93,8 @@ namespace WMSdk.Core
             reader.GetOutputCount(out totalOutputsCount);
 
             // Both arrays are indexed by output number and passed together to SetStreamsSelected.
-            StreamNumbers = new ushort[(int)totalOutputsCount];
-            StreamSelections = new WMT_STREAM_SELECTION[(int)totalOutputsCount];
+            StreamNumbers = new ushort[totalOutputsCount];
+            StreamSelections = new WMT_STREAM_SELECTION[totalOutputsCount];
 
             IntPtr formatType;
 
@@ -224,7 +224,7 @@ namespace WMSdk.Core
             movieInfo.Duration = totalDurationInMs;
             // AvgTimePerFrame is in 100-nanosecond units; a zero value gives 0 instead of dividing
             // by zero. With 400,000 (40 ms per frame) this yields 25.
-            movieInfo.FrameRate = videoInfoHeader.AvgTimePerFrame == 0 ? 0 : 10000000.0 / (double)videoInfoHeader.AvgTimePerFrame;
+            movieInfo.FrameRate = videoInfoHeader.AvgTimePerFrame == 0 ? 0 : 10000000.0 / videoInfoHeader.AvgTimePerFrame;
 
             if (totalFrames != 0)
             { // Attribute NumberOfFrames defined in the stream.
@@ -234,7 +234,7 @@ namespace WMSdk.Core
             { // Attribute NumberOfFrames isn't defined in the stream, total frames will be calucated manually.
                 // Estimate from duration and frame time, counting the frame at time zero:
                 // 600,000,000 / 400,000 = 1,500, plus 1 gives 1,501.
-                movieInfo.TotalFrames = videoInfoHeader.AvgTimePerFrame == 0 ? 0 : (ulong)(totalDuration / (ulong)videoInfoHeader.AvgTimePerFrame) + 1;
+                movieInfo.TotalFrames = videoInfoHeader.AvgTimePerFrame == 0 ? 0 : totalDuration / (ulong)videoInfoHeader.AvgTimePerFrame + 1;
                 movieInfo.IsTotalFramesCalculated = true;
             }
 
@@ -611,8 +611,7 @@ namespace WMSdk.Core
             // 0xC00D002B (= 3222077483) together with a time past the end means the time is out of range.
             if (hres != 0)
             {
-                uint d = (uint)hres;
-                if (d == 3222077483 && time > totalDurationInMs)
+                if ((uint)hres == 3222077483 && time > totalDurationInMs)
                 {
                     throw new Exception("The the specified time isn't able to more then the total duration of the current file.");
                 }
@@ -648,7 +647,7 @@ namespace WMSdk.Core
             Bitmap resultBmp = null;
             
             // Create Bitmap with the loaded sample, copied out of the buffer the next frame overwrites.
-            using (Bitmap sampleBmp = new Bitmap(movieInfo.Width, movieInfo.Height, movieInfo.Stride, (PixelFormat)movieInfo.Format, bitmapBuffer))
+            using (Bitmap sampleBmp = new Bitmap(movieInfo.Width, movieInfo.Height, movieInfo.Stride, movieInfo.Format, bitmapBuffer))
             {
                 resultBmp = sampleBmp.Clone(new Rectangle(0, 0, movieInfo.Width, movieInfo.Height), sampleBmp.PixelFormat);
             }
@@ -702,7 +701,7 @@ namespace WMSdk.Core
 
             // The flags are converted even when the call failed, so state is only meaningful when
             // 1 is returned.
-            state = (FrameState)(int)pdwFlags;
+            state = (FrameState)pdwFlags;
 
             // 0xC00D0BCF: no more samples.
             if (hr == unchecked((int)0xC00D0BCF))
