@@ -64,7 +64,7 @@ namespace WMSdk.Core
 
         private MovieInfoClass movieInfo;
 
-        private int procent;
+        private int percent;
 
         #endregion
 
@@ -744,7 +744,7 @@ namespace WMSdk.Core
         /// </summary>
         void IWMStatusCallback.OnStatus(WMT_STATUS Status, IntPtr hr, WMT_ATTR_DATATYPE dwType, IntPtr pValue, IntPtr pvContext)
         {
-            procent = Marshal.ReadInt32(pValue);
+            percent = Marshal.ReadInt32(pValue);
         }
 
         /// <summary>
@@ -770,7 +770,7 @@ namespace WMSdk.Core
         }
         #endregion
 
-        #region Implementations of INSSInterface
+        #region Implementations of INSSBuffer
 
         void INSSBuffer.GetLength(out uint pdwLength)
         {
