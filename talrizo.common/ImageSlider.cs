@@ -18,7 +18,7 @@ namespace talrizo.common
 		private int _max;
 		private int _step;
 		private int _value = 0;
-		private int _trackerXoff;
+		private int _trackerYoff;
 
 		private event ValueChanged OnChange = null;
 
@@ -104,8 +104,8 @@ namespace talrizo.common
 		private void PaintTracker(Graphics G)
 		{
 			int pos = CalculateTrackerPosition();
-			// The tracker is centered on pos, and TrackerXOffset is passed as the y coordinate.
-			G.DrawImage(_track, pos - _track.Width/2, _trackerXoff);
+			// The tracker is centered on pos, and TrackerYOffset is passed as the y coordinate.
+			G.DrawImage(_track, pos - _track.Width/2, _trackerYoff);
 		}
 
 		private Bitmap OriginalSizeBitmap(Bitmap SizedBitmap)
@@ -200,10 +200,10 @@ namespace talrizo.common
 			get {return _value;}
 			set {_value = value; Refresh();}
 		}
-		public int TrackerXOffset
+		public int TrackerYOffset
 		{
-			get {return _trackerXoff;}
-			set {_trackerXoff = value; Refresh();}
+			get {return _trackerYoff;}
+			set {_trackerYoff = value; Refresh();}
 		}
 		public event ValueChanged OnValueChanged
 		{
