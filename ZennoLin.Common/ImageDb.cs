@@ -22,10 +22,10 @@ namespace ZennoLin.Common
 			/// </summary>
 			public int CompareTo(object obj)
 			{
-				ImageStoreData asd = (ImageStoreData) obj; 
+				ImageStoreData other = (ImageStoreData) obj; 
 
-				if (Ticks < asd.Ticks) return -1;
-				else if (Ticks > asd.Ticks) return 1;
+				if (Ticks < other.Ticks) return -1;
+				else if (Ticks > other.Ticks) return 1;
 				else return 0;
 			}
 			
