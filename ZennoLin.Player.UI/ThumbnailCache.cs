@@ -180,7 +180,7 @@ namespace ZennoLin.Player.UI
                             {
                                 // The disk read happens while holding the queue lock, so GetImage
                                 // callers block for the duration of each read.
-                                _cacheObject[cacheRequest.Date.Date][cacheRequest.Hour].Add(cacheRequest.Index, (Image)_imagedb.Get(RetrieveDate));
+                                _cacheObject[cacheRequest.Date.Date][cacheRequest.Hour].Add(cacheRequest.Index, _imagedb.Get(RetrieveDate));
                                 _cachedItems.AddFirst(cacheRequest);
                             }
 
