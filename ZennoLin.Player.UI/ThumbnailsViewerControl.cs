@@ -22,7 +22,7 @@ namespace ZennoLin.Player.UI
         DateTime _thumbnailDate;
         Int16 _hour;
         int _refreshInterval = 100;
-        int _refreshInterval2 = 200;
+        int _minRefreshInterval = 200;
         S.Timer _refreshTimer;
         DateTime _lastRefreshTime;
         bool _shouldRefresh;
@@ -81,10 +81,10 @@ namespace ZennoLin.Player.UI
         }
 
         [Browsable(false)]
-        public int RefreshInterval2
+        public int MinRefreshInterval
         {
-            get { return _refreshInterval2; }
-            set { _refreshInterval2 = value; }
+            get { return _minRefreshInterval; }
+            set { _minRefreshInterval = value; }
         }
 
         [Browsable(false)]
@@ -199,7 +199,7 @@ namespace ZennoLin.Player.UI
 
             if (thumbsPerWidth > 0)
             {
-                Pen thumbRectangePen = Pens.Green;
+                Pen thumbRectanglePen = Pens.Green;
                 Pen tick = Pens.Gray;
                 Brush textBrush = Brushes.Gray;
 
@@ -225,7 +225,7 @@ namespace ZennoLin.Player.UI
                     if (thumbRect.Bottom > 0)
                     {
                         if (Paint)
-                            DrawThumbnail(g, thumbRectangePen, thumbCounter, thumbRect);
+                            DrawThumbnail(g, thumbRectanglePen, thumbCounter, thumbRect);
                         else
                         {
                             if (thumbRect.Contains(_hitTestPoint))
@@ -287,7 +287,7 @@ namespace ZennoLin.Player.UI
         private void CalculateMetrics(SizeF textSize, out int totalDisplayHeight, out int thumbXStart, out int thumbsPerWidth)
         {
             // Pictures per 5-minute block: 5 * 60 / 15 = 20.
-            int KnockOff = _minuteLargeTicks * 60 / _secondStep;
+            int thumbsPerBlock = _minuteLargeTicks * 60 / _secondStep;
             thumbXStart = (int)textSize.Width + (_margin * 2) + _thumbXDistance;
             thumbsPerWidth = (Width - thumbXStart - scroller.Width - _thumbXDistance)
                 / (_thumbWidth + _thumbXDistance);
@@ -295,7 +295,7 @@ namespace ZennoLin.Player.UI
             // hour. With 6 per row, 20 pictures fill rows of 6,6,6,2, leaving 4 empty; 4 * 60 / 5
             // = 48. When 20 divides evenly, the remainder is 0 and the result equals
             // thumbsPerWidth, so it is reset to 0.
-            int extrathumbs = thumbsPerWidth > 0 ? thumbsPerWidth - (KnockOff % thumbsPerWidth) : 0;
+            int extrathumbs = thumbsPerWidth > 0 ? thumbsPerWidth - (thumbsPerBlock % thumbsPerWidth) : 0;
             if (extrathumbs == thumbsPerWidth)
                 extrathumbs = 0;
             extrathumbs = extrathumbs * 60 / _minuteLargeTicks;
@@ -306,7 +306,7 @@ namespace ZennoLin.Player.UI
                 totalDisplayHeight = Height;
         }
 
-        private void DrawThumbnail(Graphics g, Pen thumbRectangePen, int thumbCounter, Rectangle thumbRect)
+        private void DrawThumbnail(Graphics g, Pen thumbRectanglePen, int thumbCounter, Rectangle thumbRect)
         {
             Image thumb = _cache.GetImage(_thumbnailDate, _hour, (Int16)thumbCounter);
             // No picture yet: draw a green outline with the index until the cache reports it
@@ -317,7 +317,7 @@ namespace ZennoLin.Player.UI
             }
             else
             {
-                g.DrawRectangle(thumbRectangePen, thumbRect);
+                g.DrawRectangle(thumbRectanglePen, thumbRect);
                 SizeF stringSize = g.MeasureString(thumbCounter.ToString(), Font);
                 g.DrawString(thumbCounter.ToString(), Font, Brushes.Green,
                     thumbRect.X + thumbRect.Width / 2 - stringSize.Width / 2,
@@ -400,8 +400,8 @@ namespace ZennoLin.Player.UI
                 TimeSpan elapsed = DateTime.Now - _lastRefreshTime;
                 int elapsedms = (int)elapsed.TotalMilliseconds;
                 // Image-ready events that arrive in a burst collapse into one repaint at most
-                // every RefreshInterval2 ms.
-                if (_shouldRefresh && (elapsedms > _refreshInterval2))
+                // every MinRefreshInterval ms.
+                if (_shouldRefresh && (elapsedms > _minRefreshInterval))
                 {
                     _lastRefreshTime = DateTime.Now;
                     _shouldRefresh = false;
@@ -422,9 +422,9 @@ namespace ZennoLin.Player.UI
             _hitTestPoint = point;
             _hitTestIndex = -1;
             // Same layout code as painting, with a screen Graphics so text measuring matches.
-            PaintEventArgs p1 = new PaintEventArgs(CreateGraphics(), _lastClipRectangle);
-            PaintOrHittest(p1, false);
-            p1.Graphics.Dispose();
+            PaintEventArgs paintArgs = new PaintEventArgs(CreateGraphics(), _lastClipRectangle);
+            PaintOrHittest(paintArgs, false);
+            paintArgs.Graphics.Dispose();
             return _hitTestIndex;
         }
 
