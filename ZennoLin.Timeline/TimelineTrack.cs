@@ -267,8 +267,7 @@ namespace ZennoLin.Timeline
                 newSegment.StartTime = GetTime(newSegment.StartPos);
                 newSegment.EndTime = GetTime(newSegment.EndPos);
                 newSegment.TrackNumber = _index;
-                int num = _segments.Count + 1;
-                newSegment.Name = string.Format("Segment {0}", num);
+                newSegment.Name = string.Format("Segment {0}", _segments.Count + 1);
                 // The first segment on an empty track raises SegmentsAddedOrRemoved instead of
                 // TrackDirty, so listeners can tell when the track stops being empty.
                 bool noSegmentsExists = (_segments.Count == 0);
@@ -427,8 +426,7 @@ namespace ZennoLin.Timeline
         {
             TimeSpan timeSpan = _endTime.Subtract(_startTime);
             double PixelsPerSec = Bounds.Width / timeSpan.TotalSeconds;
-            TimeSpan timeSpan2 = time.Subtract(_startTime);
-            return (float)(timeSpan2.TotalSeconds * PixelsPerSec);
+            return (float)(time.Subtract(_startTime).TotalSeconds * PixelsPerSec);
         }
         /// <summary>
         /// Tells whether pos falls inside any other segment, with both ends counted. Resizing uses
@@ -547,9 +545,8 @@ namespace ZennoLin.Timeline
                         if (pos < 1)
                             return;
                         DateTime time = GetTime(pos);
-                        DateTime endTime = _selectedSegment.EndTime;
-                        TimeSpan ts1 = endTime.Subtract(time);
-                        if (ts1.TotalSeconds < 1)
+                        TimeSpan timeSpan = _selectedSegment.EndTime.Subtract(time);
+                        if (timeSpan.TotalSeconds < 1)
                             return;
 
                         if (IsSegmentContained(pos, _selectedSegment))
@@ -665,9 +662,9 @@ namespace ZennoLin.Timeline
                     // click is dropped rather than kept as a second segment.
                     float pos = e.X + ScrollOffset;
                     DateTime newEndTime = GetTime(pos);
-                    TimeSpan ts1 = newEndTime.Subtract(_selectedSegment.StartTime);
+                    TimeSpan timeSpan = newEndTime.Subtract(_selectedSegment.StartTime);
                     // A split that would leave less than 1 second is refused and disarmed.
-                    if (ts1.TotalSeconds < 1)
+                    if (timeSpan.TotalSeconds < 1)
                     {
                         _trackAction = TrackAction.None;
                         return;
@@ -700,8 +697,7 @@ namespace ZennoLin.Timeline
                 newSegment.StartTime = GetTime(newSegment.StartPos);
                 newSegment.EndTime = GetTime(newSegment.EndPos);
                 newSegment.TrackNumber = _index;
-                int num = _segments.Count + 1;
-                newSegment.Name = string.Format("Segment {0}", num);
+                newSegment.Name = string.Format("Segment {0}", _segments.Count + 1);
                 bool noSegmentsExists = (_segments.Count == 0);
                 _segments.Add(newSegment);
                 if (_videoClip != null)
