@@ -482,7 +482,7 @@ namespace JalnoVan
                 if (cmbPlaylists.SelectedItem != null)
                 {
                     Playlist pl = (Playlist)cmbPlaylists.SelectedItem;
-                    List<VideoClip> SelecetdItems = new List<VideoClip>();
+                    List<VideoClip> SelectedClips = new List<VideoClip>();
 
 
                     if (playlist.SelectedItems.Count > 0)
@@ -493,7 +493,7 @@ namespace JalnoVan
                         foreach (VideoClip item in playlist.SelectedItems)
                         {
                             pl.MoveUp(item);
-                            SelecetdItems.Add(item);
+                            SelectedClips.Add(item);
                         }
                         // The rebuild clears the selection, so it is restored afterwards by clip
                         // reference, which now sits at the new positions.
@@ -501,7 +501,7 @@ namespace JalnoVan
 
                         foreach (VideoClip item in pl.Playitems)
                         {
-                            if (SelecetdItems.Contains(item))
+                            if (SelectedClips.Contains(item))
                             {
                                 playlist.SelectedItems.Add(item);
                             }
@@ -545,7 +545,7 @@ namespace JalnoVan
                 if (cmbPlaylists.SelectedItem != null)
                 {
                     Playlist pl = (Playlist)cmbPlaylists.SelectedItem;
-                    List<VideoClip> SelecetdItems = new List<VideoClip>();
+                    List<VideoClip> SelectedClips = new List<VideoClip>();
 
 
                     if (playlist.SelectedItems.Count > 0)
@@ -557,13 +557,13 @@ namespace JalnoVan
                         {
                             VideoClip item = (VideoClip)playlist.SelectedItems[i];
                             pl.MoveDown(item);
-                            SelecetdItems.Add(item);
+                            SelectedClips.Add(item);
                         }
                         OnSelectedPlaylistChanged();
 
                         foreach (VideoClip item in pl.Playitems)
                         {
-                            if (SelecetdItems.Contains(item))
+                            if (SelectedClips.Contains(item))
                             {
                                 playlist.SelectedItems.Add(item);
                             }
@@ -973,8 +973,7 @@ namespace JalnoVan
         {
             for (int i = 0; i < videoClip.ExportType.Length; i++)
             {
-                TimelineExportType ExprtType = videoClip.ExportType[i];
-                if (ExprtType == exportType)
+                if (videoClip.ExportType[i] == exportType)
                 {
                     if (HasSegments(videoClip, i))
                     {
@@ -1120,8 +1119,7 @@ namespace JalnoVan
             List<VideoClip> items = new List<VideoClip>();
             for (int i = 0; i < playlist.SelectedItems.Count; i++)
             {
-                VideoClip c = (VideoClip)playlist.SelectedItems[i];
-                items.Add(c);
+                items.Add((VideoClip)playlist.SelectedItems[i]);
             }
             ExportSegments(items);
         }
@@ -1143,8 +1141,8 @@ namespace JalnoVan
             Playlist pl = (Playlist)cmbPlaylists.SelectedItem;
 
             // The clone keeps the playlist's own settings. Only its items are replaced.
-            Playlist OriginalPlaylist = (Playlist)pl.Clone();
-            OriginalPlaylist.Playitems.Clear();
+            Playlist exportPlaylist = (Playlist)pl.Clone();
+            exportPlaylist.Playitems.Clear();
 
             foreach (VideoClip item in videoClips)
             {
@@ -1169,14 +1167,14 @@ namespace JalnoVan
                                 // segment, not the parent clip.
                                 newclip.ClipName = GetSegmentName(newclip, i + 1, s.Name);
 
-                                OriginalPlaylist.Playitems.Add(newclip);
+                                exportPlaylist.Playitems.Add(newclip);
                             }
                         }
                     }
                 }
             }
-            ucPlayer.LoadCutlistForPlaylist(OriginalPlaylist, ParentForm);
-            ExportTasksManager.AddExportTask(OriginalPlaylist,false);
+            ucPlayer.LoadCutlistForPlaylist(exportPlaylist, ParentForm);
+            ExportTasksManager.AddExportTask(exportPlaylist,false);
         }
 
         private List<TimelineSegment> GetSegmentsForTrack(VideoClip videoClip, int trackNumber)
@@ -1294,25 +1292,24 @@ namespace JalnoVan
             List<VideoClip> items = new List<VideoClip>();
             for (int i = 0; i < playlist.SelectedItems.Count; i++)
             {
-                VideoClip c = (VideoClip)playlist.SelectedItems[i];
-                items.Add(c);
+                items.Add((VideoClip)playlist.SelectedItems[i]);
             }
 
             // This assumes a playlist is selected in the combo box. Without one, the Clone call
             // fails.
             Playlist pl = (Playlist)cmbPlaylists.SelectedItem;
 
-            Playlist OriginalPlaylist = (Playlist)pl.Clone();
-            OriginalPlaylist.Playitems.Clear();
+            Playlist exportPlaylist = (Playlist)pl.Clone();
+            exportPlaylist.Playitems.Clear();
 
             foreach (VideoClip item in items)
             {
                 VideoClip newclip = (VideoClip)item.Clone();
                 newclip.ClipName = GetClipName(item);
-                OriginalPlaylist.Playitems.Add(newclip);
+                exportPlaylist.Playitems.Add(newclip);
             }
-            ucPlayer.LoadCutlistForPlaylist(OriginalPlaylist, ParentForm);
-            ExportTasksManager.AddExportTask(OriginalPlaylist,false);
+            ucPlayer.LoadCutlistForPlaylist(exportPlaylist, ParentForm);
+            ExportTasksManager.AddExportTask(exportPlaylist,false);
         }
 
         private void FillPlaylists(BarListItem ListItem)
