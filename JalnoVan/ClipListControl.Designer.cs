@@ -287,14 +287,14 @@ namespace JalnoVan
             this.cmdMoveToPlaylist.Id = 21;
             this.cmdMoveToPlaylist.Name = "cmdMoveToPlaylist";
             this.cmdMoveToPlaylist.GetItemData += new System.EventHandler(this.cmdMoveToPlaylist_GetItemData);
-            this.cmdMoveToPlaylist.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdMoveToPlaylist_ItemClick_1);
+            this.cmdMoveToPlaylist.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdMoveToPlaylist_ItemClick);
             // 
             // cmdMoveToPlaylistDialog
             // 
             this.cmdMoveToPlaylistDialog.Caption = "Choose playlist ...";
             this.cmdMoveToPlaylistDialog.Id = 37;
             this.cmdMoveToPlaylistDialog.Name = "cmdMoveToPlaylistDialog";
-            this.cmdMoveToPlaylistDialog.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdMoveToPlaylist_ItemClick);
+            this.cmdMoveToPlaylistDialog.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdMoveToPlaylistDialog_ItemClick);
             // 
             // barSubItem4
             // 
@@ -311,14 +311,14 @@ namespace JalnoVan
             this.cmdCopyToPlaylist.Id = 22;
             this.cmdCopyToPlaylist.Name = "cmdCopyToPlaylist";
             this.cmdCopyToPlaylist.GetItemData += new System.EventHandler(this.cmdCopyToPlaylist_GetItemData);
-            this.cmdCopyToPlaylist.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdCopyToPlaylist_ItemClick_1);
+            this.cmdCopyToPlaylist.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdCopyToPlaylist_ItemClick);
             // 
             // cmdCopyToPlaylistDialog
             // 
             this.cmdCopyToPlaylistDialog.Caption = "Choose playlist ...";
             this.cmdCopyToPlaylistDialog.Id = 38;
             this.cmdCopyToPlaylistDialog.Name = "cmdCopyToPlaylistDialog";
-            this.cmdCopyToPlaylistDialog.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdCopyToPlaylist_ItemClick);
+            this.cmdCopyToPlaylistDialog.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cmdCopyToPlaylistDialog_ItemClick);
             // 
             // cmdDelete
             // 

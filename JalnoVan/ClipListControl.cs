@@ -1037,11 +1037,11 @@ namespace JalnoVan
         {
             RenameClip();
         }
-        private void cmdMoveToPlaylist_ItemClick(object sender, ItemClickEventArgs e)
+        private void cmdMoveToPlaylistDialog_ItemClick(object sender, ItemClickEventArgs e)
         {
             MoveToPlaylist();
         }
-        private void cmdCopyToPlaylist_ItemClick(object sender, ItemClickEventArgs e)
+        private void cmdCopyToPlaylistDialog_ItemClick(object sender, ItemClickEventArgs e)
         {
             CopyToPlaylist();
         }
@@ -1069,14 +1069,14 @@ namespace JalnoVan
             FillPlaylists(cmdMoveToPlaylist);
         }
 
-        private void cmdMoveToPlaylist_ItemClick_1(object sender, ItemClickEventArgs e)
+        private void cmdMoveToPlaylist_ItemClick(object sender, ItemClickEventArgs e)
         {
             // The target playlist is looked up by the caption of the menu entry that was clicked.
             // With two playlists of the same name, the first one wins.
             MoveTo(GetPlaylistByName(e.Link.Caption));
         }
 
-        private void cmdCopyToPlaylist_ItemClick_1(object sender, ItemClickEventArgs e)
+        private void cmdCopyToPlaylist_ItemClick(object sender, ItemClickEventArgs e)
         {
             CopyTo(GetPlaylistByName(e.Link.Caption));
         }
