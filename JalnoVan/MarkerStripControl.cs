@@ -187,12 +187,12 @@ namespace JalnoVan
         {
             // Buttons take the control's back colour so their face and border blend in. This is
             // copied once at Load, so later BackColor changes do not reach them.
-            foreach (Control c1 in this.Controls)
+            foreach (Control control in this.Controls)
             {
-                if (c1 is SimpleButton)
+                if (control is SimpleButton)
                 {
-                    ((SimpleButton)c1).Appearance.BackColor = this.BackColor;
-                    ((SimpleButton)c1).Appearance.BorderColor = this.BackColor;
+                    ((SimpleButton)control).Appearance.BackColor = this.BackColor;
+                    ((SimpleButton)control).Appearance.BorderColor = this.BackColor;
                 }
             }
 

@@ -445,7 +445,7 @@ namespace JalnoVan
         /// name template. For example, "%CHANNEL%-%SEGNAME%" with channel "Cam1" and segment "A"
         /// gives "Cam1-A".
         /// </summary>
-        private string GetSegmentName(VideoClip videocClip, int TrackNumber, string SegmentName)
+        private string GetSegmentName(VideoClip videoClip, int TrackNumber, string SegmentName)
         {
             // check file to see if its there
             string file = PlayerState.State.CurrentChannel.Directory + @"\ClipNames.ini";
@@ -469,7 +469,7 @@ namespace JalnoVan
             toReturn = toReturn.Replace("%CHANNEL%", PlayerState.State.CurrentChannel.ChannelName);
             // The clip name here is the cloned clip's name, which is still the original clip's
             // name.
-            toReturn = toReturn.Replace("%CLIPNAME%", videocClip.ClipName);
+            toReturn = toReturn.Replace("%CLIPNAME%", videoClip.ClipName);
             toReturn = toReturn.Replace("%SEGTRACK%", string.Format("Track {0}", TrackNumber));
             toReturn = toReturn.Replace("%SEGNAME%", SegmentName);
 
