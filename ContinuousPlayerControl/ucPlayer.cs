@@ -33,7 +33,7 @@ namespace ContinuousPlayerControl
         /// <summary>
         /// Counts the timelines built, so frames still queued from an older one are dropped.
         /// </summary>
-        private int m_Timeline;
+        private int m_TimelineCount;
         private bool m_Playing;
         private bool m_Paused;
         private bool m_SliderMoved;
@@ -234,7 +234,7 @@ namespace ContinuousPlayerControl
                 date = fileEnd;
             }
             m_Player.Build();
-            m_Timeline++;
+            m_TimelineCount++;
             m_TimelineStart = From;
             ShowPosition(0);
         }
@@ -313,12 +313,12 @@ namespace ContinuousPlayerControl
         {
             try
             {
-                int timeline = m_Timeline;
+                int timeline = m_TimelineCount;
                 if (IsHandleCreated)
                 {
                     BeginInvoke(new MethodInvoker(delegate
                     {
-                        if (timeline == m_Timeline)
+                        if (timeline == m_TimelineCount)
                             ShowPosition(Position);
                     }));
                 }
