@@ -43,7 +43,7 @@ namespace CompositePlayerLib
     }
 
     // Name: IPlayer
-    [ComImport, Guid("84BBF450-A714-4F59-830B-0E79EB0F4933"), TypeLibType(0x10c0)]
+    [ComImport, Guid("84BBF450-A714-4F59-830B-0E79EB0F4933"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
     public interface IPlayer
     {
         /// <summary>
@@ -107,7 +107,7 @@ namespace CompositePlayerLib
     }
 
     // Name: _IPlayerEvents
-    [ComImport, Guid("AF9BB366-6BA8-4B82-B11A-9DEC021FAE75"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(0x1000)]
+    [ComImport, Guid("AF9BB366-6BA8-4B82-B11A-9DEC021FAE75"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _IPlayerEvents
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(1)]
