@@ -4,7 +4,6 @@ namespace CompositePlayerLib
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
 
-    // Name: _IPlayerEvents_SinkHelper
     [TypeLibType(TypeLibTypeFlags.FHidden), ClassInterface(ClassInterfaceType.None)]
     public sealed class _IPlayerEvents_SinkHelper : _IPlayerEvents
     {
@@ -42,7 +41,6 @@ namespace CompositePlayerLib
         }
     }
 
-    // Name: IPlayer
     [ComImport, Guid("84BBF450-A714-4F59-830B-0E79EB0F4933"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
     public interface IPlayer
     {
@@ -82,7 +80,6 @@ namespace CompositePlayerLib
         void Reset([In] int Width, [In] int Height);
     }
 
-    // Name: VideoCompressionType
     public enum VideoCompressionType
     {
         /// <summary>
@@ -95,7 +92,6 @@ namespace CompositePlayerLib
         VCT_MPEG2_DVD = 3
     }
 
-    // Name: WMVVersion
     public enum WMVVersion
     {
         /// <summary>
@@ -106,7 +102,6 @@ namespace CompositePlayerLib
         WMV_V_9 = 2
     }
 
-    // Name: _IPlayerEvents
     [ComImport, Guid("AF9BB366-6BA8-4B82-B11A-9DEC021FAE75"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _IPlayerEvents
     {
@@ -114,11 +109,9 @@ namespace CompositePlayerLib
         void FrameReceived(double Position, [MarshalAs(UnmanagedType.IUnknown)] object pMediaSampleUnk);
     }
 
-    // Name: _IPlayerEvents_FrameReceivedEventHandler
     [ComVisible(false)]
     public delegate void _IPlayerEvents_FrameReceivedEventHandler(double Position, [MarshalAs(UnmanagedType.IUnknown)] object pMediaSampleUnk);
 
-    // Name: __MIDL___MIDL_itf_CompositePlayer_0000_0000_0001
     public enum __MIDL___MIDL_itf_CompositePlayer_0000_0000_0001
     {
         /// <summary>
@@ -131,7 +124,6 @@ namespace CompositePlayerLib
         VCT_MPEG2_DVD = 3
     }
 
-    // Name: __MIDL___MIDL_itf_CompositePlayer_0000_0000_0002
     public enum __MIDL___MIDL_itf_CompositePlayer_0000_0000_0002
     {
         /// <summary>
@@ -142,19 +134,16 @@ namespace CompositePlayerLib
         WMV_V_9 = 2
     }
 
-    // Name: Player
     public interface Player : IPlayer
     {
     }
 
-    // Name: _IPlayerEvents_Event
     [ComEventInterface(typeof(_IPlayerEvents), typeof(_IPlayerEvents_EventProvider)), ComVisible(false)]
     public interface _IPlayerEvents_Event
     {
         event _IPlayerEvents_FrameReceivedEventHandler FrameReceived;
     }
 
-    // Name: ExportSettings
     public interface ExportSettings
     {
         /// <summary>
@@ -175,7 +164,6 @@ namespace CompositePlayerLib
         string FileName { get; set; }
     }
 
-    // Name: _IPlayerEvents_EventProvider
     internal sealed partial class _IPlayerEvents_EventProvider
     {
         event _IPlayerEvents_FrameReceivedEventHandler _IPlayerEvents_Event.FrameReceived
