@@ -11,10 +11,8 @@ namespace CompositePlayerLib
     {
         private void Init()
         {
-            IConnectionPoint tempConnectionPoint = null;
-            Guid tempGuid = new Guid(new byte[] { 0x66, 0xB3, 0x9B, 0xAF, 0xA8, 0x6B, 0x82, 0x4B, 0xB1, 0x1A, 0x9D, 0xEC, 0x2, 0x1F, 0xAE, 0x75 });
-            m_ConnectionPointContainer.FindConnectionPoint(ref tempGuid, out tempConnectionPoint);
-            m_ConnectionPoint = (IConnectionPoint) tempConnectionPoint;
+            Guid eventsGuid = typeof(_IPlayerEvents).GUID;
+            m_ConnectionPointContainer.FindConnectionPoint(ref eventsGuid, out m_ConnectionPoint);
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
