@@ -16,11 +16,11 @@ namespace AppendWMVLib
         /// <summary>
         /// With no delegate attached, a status call from the component is dropped without error.
         /// </summary>
-        public void StatusChanged(double a)
+        public void StatusChanged(double Percents)
         {
             if (m_StatusChangedDelegate != null)
             {
-                m_StatusChangedDelegate(a);
+                m_StatusChangedDelegate(Percents);
                 return;
             }
 
