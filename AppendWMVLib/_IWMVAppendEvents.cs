@@ -14,7 +14,7 @@ namespace AppendWMVLib
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _IWMVAppendEvents
     {
-        [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(1)]
         void StatusChanged(double Percents);
     }
