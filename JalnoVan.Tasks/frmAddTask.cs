@@ -19,8 +19,8 @@ namespace JalnoVan.Tasks
 		private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.Panel pnlConfig;
 		private DevExpress.XtraEditors.SimpleButton btnBack;
+		private DevExpress.XtraEditors.SimpleButton btnNext;
 		private DevExpress.XtraEditors.SimpleButton btnCancel;
-		private DevExpress.XtraEditors.SimpleButton simpleButton1;
 		private IExportTask m_Task;
 		private bool m_ExportToOneClip;
 		private Playlist m_ExportPlaylist;
@@ -62,8 +62,8 @@ namespace JalnoVan.Tasks
 		private void InitializeComponent()
 		{
 			this.panel1 = new System.Windows.Forms.Panel();
-			this.simpleButton1 = new DevExpress.XtraEditors.SimpleButton();
 			this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
+			this.btnNext = new DevExpress.XtraEditors.SimpleButton();
 			this.btnBack = new DevExpress.XtraEditors.SimpleButton();
 			this.pnlConfig = new System.Windows.Forms.Panel();
 			this.panel1.SuspendLayout();
@@ -71,31 +71,31 @@ namespace JalnoVan.Tasks
 			// 
 			// panel1
 			// 
-			this.panel1.Controls.Add(this.simpleButton1);
 			this.panel1.Controls.Add(this.btnCancel);
+			this.panel1.Controls.Add(this.btnNext);
 			this.panel1.Controls.Add(this.btnBack);
 			this.panel1.Location = new System.Drawing.Point(12, 154);
 			this.panel1.Name = "panel1";
 			this.panel1.Size = new System.Drawing.Size(415, 38);
 			this.panel1.TabIndex = 3;
 			// 
-			// simpleButton1
-			// 
-			this.simpleButton1.Location = new System.Drawing.Point(337, 12);
-			this.simpleButton1.Name = "simpleButton1";
-			this.simpleButton1.Size = new System.Drawing.Size(75, 23);
-			this.simpleButton1.TabIndex = 2;
-			this.simpleButton1.Text = "Cancel";
-			this.simpleButton1.Click += new System.EventHandler(this.btnCancel_Click);
-			// 
 			// btnCancel
 			// 
-			this.btnCancel.Location = new System.Drawing.Point(256, 12);
+			this.btnCancel.Location = new System.Drawing.Point(337, 12);
 			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.Size = new System.Drawing.Size(75, 23);
-			this.btnCancel.TabIndex = 1;
-			this.btnCancel.Text = "Next >";
-			this.btnCancel.Click += new System.EventHandler(this.btnNext_Click);
+			this.btnCancel.TabIndex = 2;
+			this.btnCancel.Text = "Cancel";
+			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
+			// 
+			// btnNext
+			// 
+			this.btnNext.Location = new System.Drawing.Point(256, 12);
+			this.btnNext.Name = "btnNext";
+			this.btnNext.Size = new System.Drawing.Size(75, 23);
+			this.btnNext.TabIndex = 1;
+			this.btnNext.Text = "Next >";
+			this.btnNext.Click += new System.EventHandler(this.btnNext_Click);
 			// 
 			// btnBack
 			// 
@@ -139,7 +139,7 @@ namespace JalnoVan.Tasks
 			{
 				// The button text is the wizard step. It reads "Next >" on the task type page and
 				// "Finish" on the settings page.
-				if (btnCancel.Text == "Finish")
+				if (btnNext.Text == "Finish")
 				{
 					//Save settings
 					if (m_TaskControl != null && m_Task != null)
@@ -179,7 +179,7 @@ namespace JalnoVan.Tasks
 				m_TaskControl = m_Task.GetTaskControl();
 				pnlConfig.Controls.Add(m_TaskControl.TaskControl);
 				btnBack.Enabled = true;
-				btnCancel.Text = "Finish";
+				btnNext.Text = "Finish";
 			}
 			catch (Exception ex)
 			{
@@ -203,7 +203,7 @@ namespace JalnoVan.Tasks
 				pnlConfig.Controls.Add(task);
 				task.Dock = DockStyle.Fill;
 				task.SelectTaskType(taskTypeName);
-				btnCancel.Text = "Next >";
+				btnNext.Text = "Next >";
 				btnBack.Enabled = false;
 			}
 			catch (Exception ex)

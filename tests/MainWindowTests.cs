@@ -282,7 +282,7 @@ public class MainWindowTests : IDisposable
             Answer("Add Export Task", d =>
             {
                 ((ucSelectTask)d.Controls.Find("ucSelectTask", true)[0]).SelectTaskType("CExportToDirectoryFast");
-                Button next = (Button)d.Controls.Find("btnCancel", true)[0];
+                Button next = (Button)d.Controls.Find("btnNext", true)[0];
                 next.PerformClick();
                 ((ucBrowseDir)d.Controls.Find("pnlConfig", true)[0].Controls[0]).OutputDir = output;
                 next.PerformClick();
