@@ -94,9 +94,9 @@ namespace JalnoVan.Tasks
 
         public override void Execute()
         {
-            System.Threading.Thread m_Thread = new System.Threading.Thread( new System.Threading.ThreadStart( ExecuteThread ) );
-            m_Thread.Name = "Execute Thread";
-            m_Thread.Start();
+            System.Threading.Thread thread = new System.Threading.Thread( new System.Threading.ThreadStart( ExecuteThread ) );
+            thread.Name = "Execute Thread";
+            thread.Start();
         }
 
         private string m_ProgressText = "";

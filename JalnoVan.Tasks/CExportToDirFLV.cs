@@ -113,9 +113,9 @@ namespace JalnoVan.Tasks
         public override void Execute()
         {
             // The export runs on a background thread so the caller is not blocked.
-            Thread threadDecompress = new Thread(new ThreadStart(this.ExecuteThread));
-            threadDecompress.Name = "Execute Thread";
-            threadDecompress.Start();
+            Thread thread = new Thread(new ThreadStart(this.ExecuteThread));
+            thread.Name = "Execute Thread";
+            thread.Start();
         }
 
         private void ExecuteThread()
@@ -197,20 +197,20 @@ namespace JalnoVan.Tasks
 
         private CompositePlayerLib.ExportSettingsClass GetExportSettings()
         {
-            CompositePlayerLib.ExportSettingsClass dd = new CompositePlayerLib.ExportSettingsClass();
+            CompositePlayerLib.ExportSettingsClass settings = new CompositePlayerLib.ExportSettingsClass();
             VideoExportProfile prof = m_Profile;
-            dd.AudioBitrate = prof.AudioBitrate;
-            dd.AudioSampleRate = prof.AudioSampleRate;
-            dd.CompressionType = (CompositePlayerLib.VideoCompressionType)prof.CompressionType;
-            dd.FPS = prof.FPS;
-            dd.Height = prof.Height;
-            dd.VideoBitrate = prof.VideoBitrate;
-            dd.Width = prof.Width;
-            dd.WMVVersion = (CompositePlayerLib.WMVVersion)prof.WMVVersion;
+            settings.AudioBitrate = prof.AudioBitrate;
+            settings.AudioSampleRate = prof.AudioSampleRate;
+            settings.CompressionType = (CompositePlayerLib.VideoCompressionType)prof.CompressionType;
+            settings.FPS = prof.FPS;
+            settings.Height = prof.Height;
+            settings.VideoBitrate = prof.VideoBitrate;
+            settings.Width = prof.Width;
+            settings.WMVVersion = (CompositePlayerLib.WMVVersion)prof.WMVVersion;
 
-            dd.Quality = prof.Quality;
+            settings.Quality = prof.Quality;
             
-            return dd;
+            return settings;
         }
         /// <summary>
         /// Queues the clips that overlap _startTime.._endTime onto the player. Each gap between
@@ -255,7 +255,7 @@ namespace JalnoVan.Tasks
             }
 
             double StartTime = 0.0;
-            double Duration = Math.Round(fi.Duration / 1000.0, 2);
+            double EndTime = Math.Round(fi.Duration / 1000.0, 2);
 
             // Only the first clip that is added is trimmed at the front, by the offset of
             // _startTime into it.
@@ -275,11 +275,11 @@ namespace JalnoVan.Tasks
                 t = fi.StartTime;
               TimeSpan ts1 = _endTime.Subtract(t);
               
-              Duration = StartTime + ts1.TotalSeconds;
+              EndTime = StartTime + ts1.TotalSeconds;
               bBreak = true;
             }
 
-            _player.AddFile(_directory + "\\" + fi.FileName, StartTime, Duration);
+            _player.AddFile(_directory + "\\" + fi.FileName, StartTime, EndTime);
 
             i++;
 

@@ -134,8 +134,7 @@ namespace JalnoVan.Tasks
         /// </summary>
         public override void Execute()
         {
-            ThreadStart ts = new ThreadStart(ExecuteThread);
-            Thread thread = new Thread(ts);
+            Thread thread = new Thread(new ThreadStart(ExecuteThread));
             thread.Name = "Execute Thread";
             thread.Start();
         }
@@ -193,8 +192,8 @@ namespace JalnoVan.Tasks
         {
             m_AbortExportThread = true;
             m_Aborted = true;
-            WaitHandle[] infothread = new WaitHandle[] { this.m_ThreadAbortEvent };
-            WaitHandle.WaitAny(infothread);
+            WaitHandle[] handles = new WaitHandle[] { this.m_ThreadAbortEvent };
+            WaitHandle.WaitAny(handles);
 
             ExportListManager.Save();
             FireTaskCompleted();
@@ -287,7 +286,7 @@ namespace JalnoVan.Tasks
                     }
                     double fileStart = 0;
                     // Duration is in milliseconds. For example, 61234 becomes 61.23 seconds.
-                    double fileEnd = (double)Math.Round(fileInfo.Duration / 1000.0, 2);
+                    double fileEnd = Math.Round(fileInfo.Duration / 1000.0, 2);
                     // Only the first file used is trimmed at its start.
                     if (_fileCount == 0 && _startTime > fileInfo.StartTime)
                     {

@@ -216,7 +216,7 @@ namespace JalnoVan.Tasks
         {
             // This counts the files added so far, and only the first added file gets trimmed to
             // the requested start.
-            int x = 0;
+            int fileCount = 0;
 
             // This tracks the timeline position reached, and any gap between it and the next clip
             // start is filled with the no-signal image.
@@ -250,7 +250,7 @@ namespace JalnoVan.Tasks
                     // If the image file is missing, the gap is dropped with no filler, so later
                     // clips play earlier. The gap before the first file added starts before the
                     // requested start, so it is dropped too.
-                    if (x > 0 && File.Exists(noshowImage))
+                    if (fileCount > 0 && File.Exists(noshowImage))
                     {
                         // The gap length is rounded to whole seconds, so a 1.4 s gap becomes a 1 s
                         // image.
@@ -265,7 +265,7 @@ namespace JalnoVan.Tasks
 
                 // For example, asking for 10:00:05 in a clip that starts at 10:00:00 starts
                 // playback at 5 s into that file.
-                if (x == 0 && _startTime > inf.StartTime)
+                if (fileCount == 0 && _startTime > inf.StartTime)
                 {
                     TimeSpan ts = _startTime.Subtract(inf.StartTime);
                     startTime = ts.TotalSeconds;
@@ -289,7 +289,7 @@ namespace JalnoVan.Tasks
 
                 _player.AddFile(_directory + "\\" + inf.FileName, startTime, endTime);
 
-                x++;
+                fileCount++;
 
                 fileTimePosition = fileTimePosition.AddMilliseconds(inf.Duration);
 

@@ -156,8 +156,8 @@ namespace JalnoVan.Tasks {
             // only one waiter.
             m_AbortExportThread = true;
             m_Aborted = true;
-            WaitHandle[] _h = { m_ThreadAbortEvent };
-            WaitHandle.WaitAny( _h );
+            WaitHandle[] handles = { m_ThreadAbortEvent };
+            WaitHandle.WaitAny( handles );
             ExportListManager.Save();
         }
 
@@ -183,7 +183,7 @@ namespace JalnoVan.Tasks {
         /// order of the list, which is assumed to be sorted by time. Clip positions are in seconds,
         /// and Duration is converted from milliseconds, so 12345 gives 12.35.
         /// </summary>
-        public void LoadCutlist( List<VideoFileInfo> Cutlist, WMVAppendClass _player, DateTime _startTime, DateTime _endTime, string _directory ) {
+        public void LoadCutlist( List<VideoFileInfo> Cutlist, WMVAppendClass _appender, DateTime _startTime, DateTime _endTime, string _directory ) {
             int i = 0;
             foreach( VideoFileInfo Info in Cutlist ) {
                 // Clips that start at or after the end of the window, and all after them, are left
@@ -222,11 +222,11 @@ namespace JalnoVan.Tasks {
                     exitLoop = true;
                 }
 
-                AppendWMVLib.Content _c = new AppendWMVLib.ContentClass();
-                _c.FileName = _directory + "\\" + Info.FileName;
-                _c.StartTime = startTime;
-                _c.EndTime = endTime;
-                _player.AddContent( _c );
+                AppendWMVLib.Content content = new AppendWMVLib.ContentClass();
+                content.FileName = _directory + "\\" + Info.FileName;
+                content.StartTime = startTime;
+                content.EndTime = endTime;
+                _appender.AddContent( content );
                 i++;
                 if( exitLoop ) {
                     break;
