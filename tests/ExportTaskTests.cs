@@ -198,7 +198,7 @@ public class ExportTaskTests : IDisposable
         task.FrameProcess -= hold;
         Assert.False(task.Finished);
         Assert.Empty(Directory.GetFiles(task.OutputDir));
-        ExportTaskControl item = m_List.newPanel.Controls.Cast<ExportTaskControl>().Single();
+        ExportTaskControl item = m_List.pnlItems.Controls.Cast<ExportTaskControl>().Single();
         Button button = (Button)item.Controls["btnAbort"];
         Pump(() => button.Text == "Restart", 5);
         Assert.Equal(ExportTasksStatus.RunningIdle, m_List.Status);
@@ -222,7 +222,7 @@ public class ExportTaskTests : IDisposable
         m_List.Paused = true;
         IExportTask task = Configure(new CExportToOneFileFastBuilder().Build(), "C");
         m_List.AddTask(task);
-        ExportTaskControl item = m_List.newPanel.Controls.Cast<ExportTaskControl>().Single();
+        ExportTaskControl item = m_List.pnlItems.Controls.Cast<ExportTaskControl>().Single();
         string file = Path.Combine(m_Out, "C2.wmv");
         AnswerDialog(dialog =>
         {
@@ -254,7 +254,7 @@ public class ExportTaskTests : IDisposable
         after.LoadTasks();
         IExportTaskList list = ExportListManager.TaskList;
         Assert.Equal(new[] { done.GetType(), waiting.GetType() }, list.Select(t => t.GetType()));
-        Assert.Equal(2, after.newPanel.Controls.Count);
+        Assert.Equal(2, after.pnlItems.Controls.Count);
         Assert.True(list[0].Finished);
         Assert.Equal(waiting.Description, list[1].Description);
         Assert.Equal(ExportTasksStatus.Paused, after.Status);
@@ -409,7 +409,7 @@ public class ExportTaskTests : IDisposable
         task.FrameProcess += hold;
         m_List.AddTask(task);
         Pump(() => held);
-        ExportTaskControl item = m_List.newPanel.Controls.Cast<ExportTaskControl>().Single();
+        ExportTaskControl item = m_List.pnlItems.Controls.Cast<ExportTaskControl>().Single();
         MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
         item.Selected = true;
         keyDown.Invoke(item, new object[] { new KeyEventArgs(Keys.Delete) });

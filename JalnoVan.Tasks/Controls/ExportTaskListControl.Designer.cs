@@ -34,7 +34,7 @@ namespace JalnoVan.Tasks.Controls
             this.btnUp = new DevExpress.XtraEditors.SimpleButton();
             this.btnDown = new DevExpress.XtraEditors.SimpleButton();
             this.pnlTasks = new System.Windows.Forms.Panel();
-            this.newPanel = new System.Windows.Forms.Panel();
+            this.pnlItems = new System.Windows.Forms.Panel();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.pnlButtons.SuspendLayout();
             this.pnlTasks.SuspendLayout();
@@ -86,22 +86,22 @@ namespace JalnoVan.Tasks.Controls
             // 
             this.pnlTasks.AutoScroll = true;
             this.pnlTasks.BackColor = System.Drawing.Color.Transparent;
-            this.pnlTasks.Controls.Add(this.newPanel);
+            this.pnlTasks.Controls.Add(this.pnlItems);
             this.pnlTasks.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlTasks.Location = new System.Drawing.Point(0, 29);
             this.pnlTasks.Name = "pnlTasks";
             this.pnlTasks.Size = new System.Drawing.Size(280, 371);
             this.pnlTasks.TabIndex = 1;
             // 
-            // newPanel
+            // pnlItems
             // 
-            this.newPanel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.pnlItems.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.newPanel.BackColor = System.Drawing.Color.Transparent;
-            this.newPanel.Location = new System.Drawing.Point(0, 0);
-            this.newPanel.Name = "newPanel";
-            this.newPanel.Size = new System.Drawing.Size(263, 0);
-            this.newPanel.TabIndex = 0;
+            this.pnlItems.BackColor = System.Drawing.Color.Transparent;
+            this.pnlItems.Location = new System.Drawing.Point(0, 0);
+            this.pnlItems.Name = "pnlItems";
+            this.pnlItems.Size = new System.Drawing.Size(263, 0);
+            this.pnlItems.TabIndex = 0;
             // 
             // ExportTaskListControl
             // 

@@ -72,8 +72,8 @@ namespace JalnoVan.Tasks.Controls
             ctrl.OnTaskClone += new EventHandler(ctrl_OnTaskClone);
             // The last control of the panel is placed topmost, so a task at the end of the list
             // goes first in the panel.
-            newPanel.Controls.Add(ctrl);
-            newPanel.Controls.SetChildIndex(ctrl, 0);
+            pnlItems.Controls.Add(ctrl);
+            pnlItems.Controls.SetChildIndex(ctrl, 0);
             RepositionControls();
         }
 
@@ -97,7 +97,7 @@ namespace JalnoVan.Tasks.Controls
         {
             get
             {
-                foreach (ExportTaskControl ctrl in newPanel.Controls)
+                foreach (ExportTaskControl ctrl in pnlItems.Controls)
                 {
                     if (ctrl.Selected)
                         return ctrl;
@@ -108,9 +108,9 @@ namespace JalnoVan.Tasks.Controls
 
         private void SelectNeighbour(Control Ctrl, int Step)
         {
-            int index = newPanel.Controls.GetChildIndex(Ctrl) + Step;
-            if (index >= 0 && index < newPanel.Controls.Count)
-                newPanel.Controls[index].Focus();
+            int index = pnlItems.Controls.GetChildIndex(Ctrl) + Step;
+            if (index >= 0 && index < pnlItems.Controls.Count)
+                pnlItems.Controls[index].Focus();
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace JalnoVan.Tasks.Controls
                 return;
             list.Reorder(index, ctrl.ExportTask);
             ExportListManager.Save();
-            newPanel.Controls.SetChildIndex(ctrl, list.Count - 1 - index);
+            pnlItems.Controls.SetChildIndex(ctrl, list.Count - 1 - index);
             RepositionControls();
         }
 
@@ -144,7 +144,7 @@ namespace JalnoVan.Tasks.Controls
 
         private void ctrl_OnSelected(object sender, TaskSelectEventArgs args)
         {
-            foreach (ExportTaskControl ctrl in newPanel.Controls)
+            foreach (ExportTaskControl ctrl in pnlItems.Controls)
             {
                 if (ctrl != args.Control)
                     ctrl.Selected = false;
@@ -156,7 +156,7 @@ namespace JalnoVan.Tasks.Controls
             ExportTaskControl ctrl = (ExportTaskControl)args.Control;
             ExportListManager.TaskList.Remove(ctrl.ExportTask);
             ExportListManager.Save();
-            newPanel.Controls.Remove(ctrl);
+            pnlItems.Controls.Remove(ctrl);
             ctrl.Dispose();
             RepositionControls();
         }

@@ -7,7 +7,7 @@ namespace JalnoVan.Tasks.Controls
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        public System.Windows.Forms.Panel newPanel;
+        public System.Windows.Forms.Panel pnlItems;
 
         /// <summary>
         /// Clean up any resources being used.

@@ -12,16 +12,16 @@ namespace JalnoVan.Tasks.Controls
 
         public virtual void RepositionControls()
         {
-            if (newPanel != null)
+            if (pnlItems != null)
             {
                 int heightSum = 0;
-                if (newPanel.Controls.Count > 0)
+                if (pnlItems.Controls.Count > 0)
                 {
                     // Walk from the highest index down, so the last control in the collection is
                     // placed topmost.
-                    for (int i = newPanel.Controls.Count - 1; i >= 0; i--)
+                    for (int i = pnlItems.Controls.Count - 1; i >= 0; i--)
                     {
-                        Control ctrl = newPanel.Controls[i];
+                        Control ctrl = pnlItems.Controls[i];
                         ExportTaskControl exportCtrl = ctrl as ExportTaskControl;
                         if (exportCtrl != null)
                         {
@@ -35,7 +35,7 @@ namespace JalnoVan.Tasks.Controls
                     }
                 }
                 // With no ExportTaskControl children this collapses the panel to zero height.
-                newPanel.Height = heightSum;
+                pnlItems.Height = heightSum;
             }
         }
     }
