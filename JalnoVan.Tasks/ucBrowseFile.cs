@@ -6,10 +6,6 @@ namespace JalnoVan.Tasks
 {
     public partial class ucBrowseFile : UserControl, IExportTaskControl
     {
-        /// <summary>
-        /// Focus also takes precedence over Selected: a focused control always uses SelectedColor
-        /// for the top of its gradient.
-        /// </summary>
         IExportTask m_ExportTask;
         bool m_ReadOnly;
 

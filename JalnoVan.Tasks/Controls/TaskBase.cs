@@ -58,14 +58,13 @@ namespace JalnoVan.Tasks.Controls
             set { m_Padding = value; this.Update(); }
         }
 
+        /// <summary>
+        /// Focus also takes precedence over Selected: a focused control always uses SelectedColor
+        /// for the top of its gradient.
+        /// </summary>
         private void TaskBase_Paint(object sender, PaintEventArgs e)
         {
-            int t = this.Top;
-            int b = this.Bottom;
             short h = (short)this.Height;
-
-            int l = this.Left;
-            int r = this.Right;
             short w = (short)this.Width;
 
             // Width and height are reduced by one because an outlined rectangle covers one pixel
