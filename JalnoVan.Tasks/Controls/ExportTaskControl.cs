@@ -455,8 +455,7 @@ namespace JalnoVan.Tasks.Controls {
         /// </summary>
         private void m_ExportTask_TaskProgress( object sender, CTaskProgressEventArgs args ) {
             if( this.InvokeRequired ) {
-                ProgressInvoker d = new ProgressInvoker( m_ExportTask_TaskProgress );
-                this.BeginInvoke( d, sender, args );
+                this.BeginInvoke( new ProgressInvoker( m_ExportTask_TaskProgress ), sender, args );
                 return;
             }
             this.Progress.Text = args.Message;
