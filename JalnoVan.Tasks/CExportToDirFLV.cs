@@ -14,26 +14,27 @@ using System.Drawing.Drawing2D;
 namespace JalnoVan.Tasks
 {
     [Serializable]
-    public partial class CExportToDir : CExportTaskBase
+    partial class CExportToDirFLV : CExportTaskBase
     {
         private bool m_AbortExportThread = false;
         private AutoResetEvent m_ThreadAbortEvent = new AutoResetEvent(false);
-
-        public CExportToDir()
+        
+        public CExportToDirFLV()
             : base()
         {
             CreateDescription();
         }
 
-        public CExportToDir(SerializationInfo info, StreamingContext context)
+        public CExportToDirFLV(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
             CreateDescription();
         }
 
         /// <summary>
-        /// Builds a description such as "Export to directory(WMV): clips. Profile: P1. " when
-        /// OutputDir is C:\out\clips. m_Profile must not be null here.
+        /// Builds a description such as "Export to directory(FLV): clips. Profile: P1. " when
+        /// OutputDir is C:\out\clips. Only the folder's final name is used. m_Profile must not be
+        /// null here.
         /// </summary>
         protected override void CreateDescription()
         {
@@ -44,13 +45,14 @@ namespace JalnoVan.Tasks
                 sDirName = di.Name;
             }
 
-            m_Description = String.Format("Export to directory(WMV): {0}. ", sDirName);
+            m_Description = String.Format("Export to directory(FLV): {0}. ", sDirName);
             m_Description += String.Format("Profile: {0}. ", m_Profile.ProfileName);
         }
 
         public override IExportTaskControl GetTaskControl()
         {
-            return new ucBrowseDirTranscoder(ZennoLin.Data.CompressionTypes.Wmv);
+
+            return new ucBrowseDirTranscoder(ZennoLin.Data.CompressionTypes.FLV); ;
         }
         
         public override bool ShowConfig(bool ReadOnly)
@@ -59,13 +61,16 @@ namespace JalnoVan.Tasks
 
             try
             {
+                // The control gets the task before ReadOnly is set, so its fields are filled even
+                // when editing is blocked.
                 ucBrowseDirTranscoder ctrl = (ucBrowseDirTranscoder)GetTaskControl();
                 if (ctrl != null)
+                {
                     ctrl.Task = this;
+                    ctrl.ReadOnly = ReadOnly;
+                }
+
                 frmTaskConfig frm = new frmTaskConfig(ctrl);
-                // ReadOnly is set after the Task assignment, so the fields are filled before they
-                // are disabled.
-                ctrl.ReadOnly = ReadOnly;
                 if (frm.ShowDialog() == DialogResult.OK)
                 {
                     bRet = true;
@@ -108,9 +113,9 @@ namespace JalnoVan.Tasks
         public override void Execute()
         {
             // The export runs on a background thread so the caller is not blocked.
-            Thread threadDecompress = new Thread(new ThreadStart(this.ExecuteThread));
-            threadDecompress.Name = "Execute Thread";
-            threadDecompress.Start();
+            Thread thread = new Thread(new ThreadStart(this.ExecuteThread));
+            thread.Name = "Execute Thread";
+            thread.Start();
         }
 
         private void ExecuteThread()
@@ -119,7 +124,7 @@ namespace JalnoVan.Tasks
             m_AbortExportThread = false;
             FireTaskStarted();
             CExportRun run = new CExportRun(this, FireTaskProgress, delegate { return m_AbortExportThread; });
-            run.Transcode(".wmv", LoadCutlist, GetExportSettings, Exporter_FrameReceived);
+            run.Transcode(".flv", LoadCutlist, GetExportSettings, Exporter_FrameReceived);
             m_Running = false;
             FireTaskCompleted();
             m_ThreadAbortEvent.Set();
@@ -134,11 +139,11 @@ namespace JalnoVan.Tasks
             {
                 media.GetPointer(out buffer);
 
-                // Rows of a 24-bit bitmap are padded to a multiple of 4 bytes. For example, a
-                // width of 101 gives 101*3+3 = 306, and 306 & ~3 = 304.
+                // Rows of a 24-bit bitmap are padded to a multiple of 4 bytes. Because + binds
+                // tighter than &, a width of 101 gives 101*3+3 = 306, and 306 & ~3 = 304.
                 int stride = m_Profile.Width * 3 + 3 & ~3;
-                // The bitmap wraps the sample's buffer without copying it, so it is valid only
-                // until the release below.
+                // The bitmap wraps the sample's buffer directly and does not copy it, so it is
+                // valid only until the sample is released below.
                 Bitmap bitmap = new Bitmap(m_Profile.Width, m_Profile.Height, stride, PixelFormat.Format24bppRgb, buffer);
                 FireFrameProcess(Position, bitmap);
                 bitmap.Dispose();
@@ -148,15 +153,16 @@ namespace JalnoVan.Tasks
             }
             finally
             {
-                // The COM sample is released on every path, including after an error.
+                // The COM sample is released on every path, including after an error, so samples
+                // are not held.
                 Marshal.ReleaseComObject(pMediaSampleUnk);
             }
         }
 
         public override void Abort()
         {
-            // Abort blocks until the export thread signals m_ThreadAbortEvent. Only then is the
-            // list saved and completion fired.
+            // Abort blocks the caller until the export thread signals m_ThreadAbortEvent. If that
+            // event is never set, the wait does not return.
             m_AbortExportThread = true;
             m_Aborted = true;
 
@@ -170,11 +176,12 @@ namespace JalnoVan.Tasks
         #region ICloneable Members
 
         /// <summary>
-        /// Playlist and profile are cloned, so the copy does not share them with this task.
+        /// Playlist and profile are cloned, so the copy does not share them with this task. Other
+        /// fields go through CloneValues.
         /// </summary>
         public override object Clone()
         {
-            IExportTask task = new CExportToDir();
+            IExportTask task = new CExportToDirFLV();
 
             if (this.ExportPlaylist != null)
                 task.ExportPlaylist = (Playlist)this.ExportPlaylist.Clone();
@@ -190,24 +197,25 @@ namespace JalnoVan.Tasks
 
         private CompositePlayerLib.ExportSettingsClass GetExportSettings()
         {
-            CompositePlayerLib.ExportSettingsClass dd = new CompositePlayerLib.ExportSettingsClass();
+            CompositePlayerLib.ExportSettingsClass settings = new CompositePlayerLib.ExportSettingsClass();
             VideoExportProfile prof = m_Profile;
-            dd.AudioBitrate = prof.AudioBitrate;
-            dd.AudioSampleRate = prof.AudioSampleRate;
-            dd.CompressionType = (CompositePlayerLib.VideoCompressionType)prof.CompressionType;
-            dd.FPS = prof.FPS;
-            dd.Height = prof.Height;
-            dd.VideoBitrate = prof.VideoBitrate;
-            dd.Width = prof.Width;
-            dd.WMVVersion = (CompositePlayerLib.WMVVersion)prof.WMVVersion;
+            settings.AudioBitrate = prof.AudioBitrate;
+            settings.AudioSampleRate = prof.AudioSampleRate;
+            settings.CompressionType = (CompositePlayerLib.VideoCompressionType)prof.CompressionType;
+            settings.FPS = prof.FPS;
+            settings.Height = prof.Height;
+            settings.VideoBitrate = prof.VideoBitrate;
+            settings.Width = prof.Width;
+            settings.WMVVersion = (CompositePlayerLib.WMVVersion)prof.WMVVersion;
 
-            dd.Quality = prof.Quality;
+            settings.Quality = prof.Quality;
             
-            return dd;
+            return settings;
         }
         /// <summary>
-        /// Queues the clips that overlap _startTime.._endTime, and fills the gaps between
-        /// recordings with a NoSignal image. Durations are in ms; player times are in seconds.
+        /// Queues the clips that overlap _startTime.._endTime onto the player. Each gap between
+        /// recordings is filled with a NoSignal image lasting the gap's length in whole seconds.
+        /// Durations are in ms; player times are in seconds.
         /// </summary>
         public void LoadCutlist(List<VideoFileInfo> Cutlist, CompositePlayerLib.PlayerClass _player, DateTime _startTime, DateTime _endTime, string _directory)
         {
@@ -228,15 +236,15 @@ namespace JalnoVan.Tasks
 
             // Clips that end before the range are skipped, but the timeline cursor still moves
             // past them.
-            if(_startTime > fi.EndTime)
+            if (_startTime > fi.EndTime)
             {
               commonStartTime = commonStartTime.AddMilliseconds(fi.Duration);
               continue;
             }
 
-            // Example: a 5 s gap between the cursor and the clip's start adds a 5 s image, then
-            // the cursor jumps to the clip's start. The gap before the first clip added starts
-            // before the range and gets no image.
+            // Example: the cursor is at 10:00:00 and the clip starts at 10:00:05. A 5 s image is
+            // added, and the cursor jumps to the clip's start. The gap before the first clip added
+            // starts before the range and gets no image.
             if (fi.StartTime > commonStartTime)
             {
               if ((i > 0) && System.IO.File.Exists(ImagePath))
@@ -247,9 +255,10 @@ namespace JalnoVan.Tasks
             }
 
             double StartTime = 0.0;
-            double Duration = Math.Round(fi.Duration / 1000.0, 2);
+            double EndTime = Math.Round(fi.Duration / 1000.0, 2);
 
-            // Only the first clip that is added is trimmed at the front.
+            // Only the first clip that is added is trimmed at the front, by the offset of
+            // _startTime into it.
             if ((i == 0) && (_startTime > fi.StartTime))
             {
               TimeSpan ts = _startTime.Subtract(fi.StartTime);
@@ -258,7 +267,7 @@ namespace JalnoVan.Tasks
 
             bool bBreak = false;
             // The clip that crosses _endTime is cut there and ends the loop. Its length is the
-            // front trim plus the time from max(_startTime, clip start) to _endTime.
+            // time from max(_startTime, clip start) to _endTime, plus the front trim.
             if (fi.EndTime > _endTime)
             {
               DateTime t = _startTime;
@@ -266,11 +275,11 @@ namespace JalnoVan.Tasks
                 t = fi.StartTime;
               TimeSpan ts1 = _endTime.Subtract(t);
               
-              Duration = StartTime + ts1.TotalSeconds; 
-              bBreak = true; 
+              EndTime = StartTime + ts1.TotalSeconds;
+              bBreak = true;
             }
 
-            _player.AddFile(_directory + "\\" + fi.FileName, StartTime, Duration);
+            _player.AddFile(_directory + "\\" + fi.FileName, StartTime, EndTime);
 
             i++;
 
@@ -280,35 +289,37 @@ namespace JalnoVan.Tasks
           }
 
         }
+
+
     }
 
-    public class CExportToDirBuilder : CExportTaskBuilder
+    public class CExportToDirFLVBuilder : CExportTaskBuilder
     {
         public override CExportTaskDescriptor TaskDescriptor
         {
             get
             {
                 CExportTaskDescriptor Descriptor = new CExportTaskDescriptor();
-                Descriptor.Description = "Exports the playlist clip by clip, using transcoder with a selectable profile, to Windows Media Format.";
-                Descriptor.DisplayName = "Export to directory (WMV)";
+                Descriptor.Description = "Exports the playlist clip by clip, using transcoder with a selectable profile, to FLV.";
+                Descriptor.DisplayName = "Export to directory (FLV)";
                 Descriptor.ExportOneClip = false;
-                Descriptor.Type = typeof(CExportToDir).Name;
+                Descriptor.Type = typeof(CExportToDirFLV).Name;
                 return Descriptor;
             }
         }
 
-        public CExportToDirBuilder()
+        public CExportToDirFLVBuilder()
         {
         }
 
         public override IExportTask Build()
         {
-            return new CExportToDir();
+            return new CExportToDirFLV();
         }
 
         public override IExportTask Build(object[] constructorValues)
         {
-            return new CExportToDir();
+            return new CExportToDirFLV();
         }
     }
 }
