@@ -41,12 +41,12 @@ namespace JalnoVan
 
         private ImageCollection icons;
 
-        private SimpleButton cmd1;
-        private SimpleButton cmd2;
-        private SimpleButton cmd3;
-        private SimpleButton cmd4;
-        private SimpleButton cmd5;
-        private SimpleButton cmd6;
+        private SimpleButton cmdBack5Minutes;
+        private SimpleButton cmdBack1Minute;
+        private SimpleButton cmdBack10Seconds;
+        private SimpleButton cmdForward10Seconds;
+        private SimpleButton cmdForward1Minute;
+        private SimpleButton cmdForward5Minutes;
         private ToolTipController toolTipController;
 
 
@@ -64,12 +64,12 @@ namespace JalnoVan
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MarkerStripControl));
             this.icons = new DevExpress.Utils.ImageCollection(this.components);
-            this.cmd1 = new DevExpress.XtraEditors.SimpleButton();
-            this.cmd2 = new DevExpress.XtraEditors.SimpleButton();
-            this.cmd3 = new DevExpress.XtraEditors.SimpleButton();
-            this.cmd4 = new DevExpress.XtraEditors.SimpleButton();
-            this.cmd5 = new DevExpress.XtraEditors.SimpleButton();
-            this.cmd6 = new DevExpress.XtraEditors.SimpleButton();
+            this.cmdBack5Minutes = new DevExpress.XtraEditors.SimpleButton();
+            this.cmdBack1Minute = new DevExpress.XtraEditors.SimpleButton();
+            this.cmdBack10Seconds = new DevExpress.XtraEditors.SimpleButton();
+            this.cmdForward10Seconds = new DevExpress.XtraEditors.SimpleButton();
+            this.cmdForward1Minute = new DevExpress.XtraEditors.SimpleButton();
+            this.cmdForward5Minutes = new DevExpress.XtraEditors.SimpleButton();
             this.toolTipController = new DevExpress.Utils.ToolTipController(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.icons)).BeginInit();
             this.SuspendLayout();
@@ -79,95 +79,95 @@ namespace JalnoVan
             this.icons.ImageStream = ((DevExpress.Utils.ImageCollectionStreamer)(resources.GetObject("icons.ImageStream")));
             this.icons.TransparentColor = System.Drawing.Color.Magenta;
             // 
-            // cmd1
+            // cmdBack5Minutes
             // 
-            this.cmd1.AllowFocus = false;
-            this.cmd1.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
-            this.cmd1.ImageIndex = 0;
-            this.cmd1.ImageList = this.icons;
-            this.cmd1.Location = new System.Drawing.Point(0, 0);
-            this.cmd1.Name = "cmd1";
-            this.cmd1.Size = new System.Drawing.Size(18, 16);
-            this.cmd1.TabIndex = 0;
-            this.cmd1.ToolTip = "back 5 minutes";
-            this.cmd1.Click += new System.EventHandler(this.cmd_Click);
+            this.cmdBack5Minutes.AllowFocus = false;
+            this.cmdBack5Minutes.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            this.cmdBack5Minutes.ImageIndex = 0;
+            this.cmdBack5Minutes.ImageList = this.icons;
+            this.cmdBack5Minutes.Location = new System.Drawing.Point(0, 0);
+            this.cmdBack5Minutes.Name = "cmdBack5Minutes";
+            this.cmdBack5Minutes.Size = new System.Drawing.Size(18, 16);
+            this.cmdBack5Minutes.TabIndex = 0;
+            this.cmdBack5Minutes.ToolTip = "back 5 minutes";
+            this.cmdBack5Minutes.Click += new System.EventHandler(this.cmd_Click);
             // 
-            // cmd2
+            // cmdBack1Minute
             // 
-            this.cmd2.AllowFocus = false;
-            this.cmd2.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
-            this.cmd2.ImageIndex = 1;
-            this.cmd2.ImageList = this.icons;
-            this.cmd2.Location = new System.Drawing.Point(18, 0);
-            this.cmd2.Name = "cmd2";
-            this.cmd2.Size = new System.Drawing.Size(16, 16);
-            this.cmd2.TabIndex = 1;
-            this.cmd2.ToolTip = "back 1 minute";
-            this.cmd2.Click += new System.EventHandler(this.cmd_Click);
+            this.cmdBack1Minute.AllowFocus = false;
+            this.cmdBack1Minute.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            this.cmdBack1Minute.ImageIndex = 1;
+            this.cmdBack1Minute.ImageList = this.icons;
+            this.cmdBack1Minute.Location = new System.Drawing.Point(18, 0);
+            this.cmdBack1Minute.Name = "cmdBack1Minute";
+            this.cmdBack1Minute.Size = new System.Drawing.Size(16, 16);
+            this.cmdBack1Minute.TabIndex = 1;
+            this.cmdBack1Minute.ToolTip = "back 1 minute";
+            this.cmdBack1Minute.Click += new System.EventHandler(this.cmd_Click);
             // 
-            // cmd3
+            // cmdBack10Seconds
             // 
-            this.cmd3.AllowFocus = false;
-            this.cmd3.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
-            this.cmd3.ImageIndex = 2;
-            this.cmd3.ImageList = this.icons;
-            this.cmd3.Location = new System.Drawing.Point(34, 0);
-            this.cmd3.Name = "cmd3";
-            this.cmd3.Size = new System.Drawing.Size(16, 16);
-            this.cmd3.TabIndex = 2;
-            this.cmd3.ToolTip = "back 10 seconds";
-            this.cmd3.Click += new System.EventHandler(this.cmd_Click);
+            this.cmdBack10Seconds.AllowFocus = false;
+            this.cmdBack10Seconds.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            this.cmdBack10Seconds.ImageIndex = 2;
+            this.cmdBack10Seconds.ImageList = this.icons;
+            this.cmdBack10Seconds.Location = new System.Drawing.Point(34, 0);
+            this.cmdBack10Seconds.Name = "cmdBack10Seconds";
+            this.cmdBack10Seconds.Size = new System.Drawing.Size(16, 16);
+            this.cmdBack10Seconds.TabIndex = 2;
+            this.cmdBack10Seconds.ToolTip = "back 10 seconds";
+            this.cmdBack10Seconds.Click += new System.EventHandler(this.cmd_Click);
             // 
-            // cmd4
+            // cmdForward10Seconds
             // 
-            this.cmd4.AllowFocus = false;
-            this.cmd4.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
-            this.cmd4.ImageIndex = 3;
-            this.cmd4.ImageList = this.icons;
-            this.cmd4.Location = new System.Drawing.Point(50, 0);
-            this.cmd4.Name = "cmd4";
-            this.cmd4.Size = new System.Drawing.Size(16, 16);
-            this.cmd4.TabIndex = 3;
-            this.cmd4.ToolTip = "forward 10 seconds";
-            this.cmd4.Click += new System.EventHandler(this.cmd_Click);
+            this.cmdForward10Seconds.AllowFocus = false;
+            this.cmdForward10Seconds.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            this.cmdForward10Seconds.ImageIndex = 3;
+            this.cmdForward10Seconds.ImageList = this.icons;
+            this.cmdForward10Seconds.Location = new System.Drawing.Point(50, 0);
+            this.cmdForward10Seconds.Name = "cmdForward10Seconds";
+            this.cmdForward10Seconds.Size = new System.Drawing.Size(16, 16);
+            this.cmdForward10Seconds.TabIndex = 3;
+            this.cmdForward10Seconds.ToolTip = "forward 10 seconds";
+            this.cmdForward10Seconds.Click += new System.EventHandler(this.cmd_Click);
             // 
-            // cmd5
+            // cmdForward1Minute
             // 
-            this.cmd5.AllowFocus = false;
-            this.cmd5.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
-            this.cmd5.ImageIndex = 4;
-            this.cmd5.ImageList = this.icons;
-            this.cmd5.Location = new System.Drawing.Point(66, 0);
-            this.cmd5.Name = "cmd5";
-            this.cmd5.Size = new System.Drawing.Size(16, 16);
-            this.cmd5.TabIndex = 4;
-            this.cmd5.ToolTip = "forward 1 minute";
-            this.cmd5.Click += new System.EventHandler(this.cmd_Click);
+            this.cmdForward1Minute.AllowFocus = false;
+            this.cmdForward1Minute.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            this.cmdForward1Minute.ImageIndex = 4;
+            this.cmdForward1Minute.ImageList = this.icons;
+            this.cmdForward1Minute.Location = new System.Drawing.Point(66, 0);
+            this.cmdForward1Minute.Name = "cmdForward1Minute";
+            this.cmdForward1Minute.Size = new System.Drawing.Size(16, 16);
+            this.cmdForward1Minute.TabIndex = 4;
+            this.cmdForward1Minute.ToolTip = "forward 1 minute";
+            this.cmdForward1Minute.Click += new System.EventHandler(this.cmd_Click);
             // 
-            // cmd6
+            // cmdForward5Minutes
             // 
-            this.cmd6.AllowFocus = false;
-            this.cmd6.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
-            this.cmd6.ImageAlignment = DevExpress.Utils.HorzAlignment.Far;
-            this.cmd6.ImageIndex = 5;
-            this.cmd6.ImageList = this.icons;
-            this.cmd6.Location = new System.Drawing.Point(82, 0);
-            this.cmd6.Name = "cmd6";
-            this.cmd6.Size = new System.Drawing.Size(18, 16);
-            this.cmd6.TabIndex = 5;
-            this.cmd6.ToolTip = "forward 5 minutes";
-            this.cmd6.Click += new System.EventHandler(this.cmd_Click);
+            this.cmdForward5Minutes.AllowFocus = false;
+            this.cmdForward5Minutes.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            this.cmdForward5Minutes.ImageAlignment = DevExpress.Utils.HorzAlignment.Far;
+            this.cmdForward5Minutes.ImageIndex = 5;
+            this.cmdForward5Minutes.ImageList = this.icons;
+            this.cmdForward5Minutes.Location = new System.Drawing.Point(82, 0);
+            this.cmdForward5Minutes.Name = "cmdForward5Minutes";
+            this.cmdForward5Minutes.Size = new System.Drawing.Size(18, 16);
+            this.cmdForward5Minutes.TabIndex = 5;
+            this.cmdForward5Minutes.ToolTip = "forward 5 minutes";
+            this.cmdForward5Minutes.Click += new System.EventHandler(this.cmd_Click);
             // 
             // MarkerStripControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
-            this.Controls.Add(this.cmd6);
-            this.Controls.Add(this.cmd5);
-            this.Controls.Add(this.cmd4);
-            this.Controls.Add(this.cmd3);
-            this.Controls.Add(this.cmd2);
-            this.Controls.Add(this.cmd1);
+            this.Controls.Add(this.cmdForward5Minutes);
+            this.Controls.Add(this.cmdForward1Minute);
+            this.Controls.Add(this.cmdForward10Seconds);
+            this.Controls.Add(this.cmdBack10Seconds);
+            this.Controls.Add(this.cmdBack1Minute);
+            this.Controls.Add(this.cmdBack5Minutes);
             this.Name = "MarkerStripControl";
             this.Size = new System.Drawing.Size(100, 16);
             this.toolTipController.SetSuperTip(this, null);
@@ -197,13 +197,13 @@ namespace JalnoVan
             }
 
             // cmd_Click casts Tag to TimeSpan, so every button wired to it needs a TimeSpan here.
-            // For example, cmd3 gives -10 s and cmd6 gives +5 min.
-            cmd1.Tag = new TimeSpan(0, -5, 0);
-            cmd2.Tag = new TimeSpan(0, -1, 0);
-            cmd3.Tag = new TimeSpan(0, 0, -10);
-            cmd4.Tag = new TimeSpan(0, 0, 10);
-            cmd5.Tag = new TimeSpan(0, 1, 0);
-            cmd6.Tag = new TimeSpan(0, 5, 0);
+            // For example, cmdBack10Seconds gives -10 s and cmdForward5Minutes gives +5 min.
+            cmdBack5Minutes.Tag = new TimeSpan(0, -5, 0);
+            cmdBack1Minute.Tag = new TimeSpan(0, -1, 0);
+            cmdBack10Seconds.Tag = new TimeSpan(0, 0, -10);
+            cmdForward10Seconds.Tag = new TimeSpan(0, 0, 10);
+            cmdForward1Minute.Tag = new TimeSpan(0, 1, 0);
+            cmdForward5Minutes.Tag = new TimeSpan(0, 5, 0);
         }
 
         private void cmd_Click(System.Object sender, System.EventArgs e)
