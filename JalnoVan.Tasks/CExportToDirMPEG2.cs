@@ -102,9 +102,9 @@ namespace JalnoVan.Tasks
         {
             // Work runs on a separate thread so the UI stays responsive; Abort later waits on
             // m_ThreadAbortEvent for that thread to finish.
-            Thread m_Thread = new Thread( new ThreadStart( ExecuteThread ) );
-            m_Thread.Name = "Execute Thread";
-            m_Thread.Start();
+            Thread thread = new Thread( new ThreadStart( ExecuteThread ) );
+            thread.Name = "Execute Thread";
+            thread.Start();
         }
 
         private void ExecuteThread()
@@ -182,20 +182,20 @@ namespace JalnoVan.Tasks
 
         private ExportSettingsClass GetExportSettings()
         {
-            ExportSettingsClass exporttSetting = new ExportSettingsClass();
+            ExportSettingsClass settings = new ExportSettingsClass();
             VideoExportProfile profile = m_Profile;
 
-            exporttSetting.AudioBitrate = profile.AudioBitrate;
-            exporttSetting.AudioSampleRate = profile.AudioSampleRate;
-            exporttSetting.CompressionType = (CompositePlayerLib.VideoCompressionType)profile.CompressionType;
-            exporttSetting.FPS = profile.FPS;
-            exporttSetting.Height = profile.Height;
-            exporttSetting.VideoBitrate = profile.VideoBitrate;
-            exporttSetting.Width = profile.Width;
-            exporttSetting.WMVVersion = (CompositePlayerLib.WMVVersion)profile.WMVVersion;
-            exporttSetting.Quality = profile.Quality;
+            settings.AudioBitrate = profile.AudioBitrate;
+            settings.AudioSampleRate = profile.AudioSampleRate;
+            settings.CompressionType = (CompositePlayerLib.VideoCompressionType)profile.CompressionType;
+            settings.FPS = profile.FPS;
+            settings.Height = profile.Height;
+            settings.VideoBitrate = profile.VideoBitrate;
+            settings.Width = profile.Width;
+            settings.WMVVersion = (CompositePlayerLib.WMVVersion)profile.WMVVersion;
+            settings.Quality = profile.Quality;
 
-            return exporttSetting;
+            return settings;
         }
 
         /// <summary>
