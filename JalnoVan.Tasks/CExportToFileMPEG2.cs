@@ -57,9 +57,7 @@ namespace JalnoVan.Tasks
         public override IExportTaskControl GetTaskControl()
         {
 
-            ucBrowseFileMPEG2 List = new ucBrowseFileMPEG2();
-
-            return List;
+            return new ucBrowseFileMPEG2();
         }
 
 
@@ -217,22 +215,22 @@ namespace JalnoVan.Tasks
         public override object Clone()
         {
             // Playlist and profile are cloned so the copy does not share them with this task.
-            IExportTask W = new CExportToFileMPEG2();
+            IExportTask task = new CExportToFileMPEG2();
 
             if (this.ExportPlaylist != null)
             {
-                W.ExportPlaylist = (Playlist)this.ExportPlaylist.Clone();
+                task.ExportPlaylist = (Playlist)this.ExportPlaylist.Clone();
             }
 
             if (this.ExportProfile != null)
             {
-                W.ExportProfile = (VideoExportProfile)this.ExportProfile.Clone();
+                task.ExportProfile = (VideoExportProfile)this.ExportProfile.Clone();
             }
 
-            CloneValues(W);
+            CloneValues(task);
          
 
-            return W;
+            return task;
         }
 
 
