@@ -31,8 +31,7 @@ namespace JalnoVan.Tasks
         /// <returns></returns>
         public override IExportTask Build()
         {
-            IExportTask ExportItem = new CExportToFileMPEG2();
-            return ExportItem;
+            return new CExportToFileMPEG2();
         }
 
 
@@ -45,8 +44,7 @@ namespace JalnoVan.Tasks
         {
             // Constructor values are ignored; the task is always built with default settings and
             // configured later.
-            IExportTask ExportItem = new CExportToFileMPEG2();
-            return ExportItem;
+            return new CExportToFileMPEG2();
         }
     }
 }
